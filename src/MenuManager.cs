@@ -1,0 +1,31 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MenuManager : MonoBehaviour
+{
+    [SerializeField] private string menuScene;
+
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Debug.Log("Escape key pressed"); 
+            HandleBackButtonPress(); 
+        }
+    }
+
+    void HandleBackButtonPress()
+    {
+        SceneManager.LoadScene("menuScene"); 
+        StartCoroutine(SetPortraitMode()); 
+    }
+
+    private IEnumerator SetPortraitMode()
+    {
+        yield return null;
+        Screen.orientation = ScreenOrientation.Portrait;
+    }
+}

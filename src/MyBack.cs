@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MyBack : MonoBehaviour
+{
+    public static string demoSceneMyBack;
+    public static string sceneTypeMyBack;
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Vector algebra lesson: switches the main camera projection together with the matching camera and
+/// graph objects.
+/// </summary>
+public class PhysCh2VectorAlgebraController : MonoBehaviour
+{
+    public Color definitionButtonInactiveColor;
+    public Color definitionButtonActiveColor = Color.white;
+    public List<string> vectorDefinitions;
+
+    public GameObject camera2D;
+    public GameObject camera3D;
+
+    public GameObject graph2D;
+    public GameObject graph3D;
+    Camera mainCamera;
+
+    public GameObject physicsVectorPrefab;
+
+    /// <summary>
+    /// Re-reads Camera.main on every enable, so a camera swapped between lessons is still found.
+    /// </summary>
+    private void OnEnable()
+    {
+        mainCamera = Camera.main;
+        Enable2DGraph();
+    }
+
+
+    /// <summary>
+    /// Throws if index is outside vectorDefinitions.
+    /// </summary>
+    public string GetDefinition(int index) => vectorDefinitions[index];
+
+
+    public void Enable2DGraph()
+    {
+        mainCamera.orthographic = true;
+
+        camera3D.SetActive(false);
+        camera2D.SetActive(true);
+
+        graph3D.SetActive(false);
+        graph2D.SetActive(true);
+    }
+    public void Enable3DGraph()
+    {
+        mainCamera.orthographic = false;
+
+        camera2D.SetActive(false);
+        camera3D.SetActive(true);
+
+        graph2D.SetActive(false);
+        graph3D.SetActive(true);
+    }
+
+    public void Reset()
+    {
+        Enable2DGraph();
+    }
+}

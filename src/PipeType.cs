@@ -1,0 +1,8 @@
+/// <summary>
+/// OpenOpen is 0, so an unset pipe reads as OpenOpen.
+/// </summary>
+public enum PipeType
+{
+    OpenOpen,
+    ClosedOpen
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SubsectionTogle : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

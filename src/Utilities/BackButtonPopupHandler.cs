@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Utilities
+{
+    /// <summary>
+    /// Opens the quit confirmation from the exit button.
+    /// </summary>
+    public class BackButtonPopupHandler : MonoBehaviour
+    {
+        [SerializeField] private NoticePopUP noticePopUP;
+        [SerializeField] private Button exitButton;
+
+        void Start()
+        {
+            if (exitButton != null)
+            {
+                exitButton.onClick.AddListener(TryShowPopup);
+            }
+        }
+
+        void Update()
+        {
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                Input.GetKeyDown(KeyCode.Escape);
+            }
+        }
+
+        /// <summary>
+        /// Shows the quit popup if a popup reference is assigned.
+        /// </summary>
+        public void TryShowPopup()
+        {
+            // With no popup assigned the button does nothing.
+            if (!noticePopUP)
+            {
+                return;
+            }
+            
+
+            // Show the popup for Yes/No choice
+            noticePopUP.ShowQuitPopup(
+                onYes: () => { Application.Quit(); },
+                onNo: () => { }
+            );
+        }
+    }
+}

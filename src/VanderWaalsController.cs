@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class VanderWaalsController : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
