@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+using StandIn;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>The typed commands of the host, one a line; each is followed by one frame, `wait S` by S seconds of frames.</summary>
+    public static class Commands
+    {
+        public static bool Run(string line)
+        {
+            var parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string verb = parts[0], name = parts.Length > 1 ? parts[1] : null, rest = parts.Length > 2 ? parts[2] : null;
+            try
+            {
+                switch (verb)
+                {
+                    case "quit": return false;
+                    case "wait": Player.Run(Number(name), Program.Frame); return true;
+                    case "scene": UnityEngine.SceneManagement.SceneManager.LoadScene(name); break;
+                    case "show": foreach (var (go, text) in User.VisibleTexts()) Console.WriteLine(PathOf(go) + ": " + text); return true;
+                    default: Console.WriteLine("Unknown command: " + line); return true;
+                }
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException)
+            {
+                Console.WriteLine(verb + ": " + e.Message);
+            }
+            Player.Step(Program.Frame);
+            return true;
+        }
+
+        internal static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        public static string PathOf(GameObject go)
+        {
+            var path = go.name;
+            for (var t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return path;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// The start: does Unity's part. Fills the scene table, starts the first scene (or a named scene, or a scene that
+    /// holds one component), then runs one frame per typed command and prints what the scripts log and the texts
+    /// they change.
+    /// </summary>
+    public static class Program
+    {
+        public const float Frame = 1f / 60f;
+
+        public static int Main(string[] args)
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            Player.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "standin-game"));
+            Player.TextChanged += (go, text) => Console.WriteLine(Commands.PathOf(go) + ": " + text);
+            Scenes.Fill();
+            string start = args.Length > 0 ? args[0] : Scenes.First;
+            if (!Scenes.Start(start))
+            {
+                Console.Error.WriteLine("No scene or component named " + start + ". Scenes: " + string.Join(", ", Player.Scenes.Keys));
+                return 2;
+            }
+            Player.Step(Frame);
+            string line;
+            while (!Player.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                if (string.IsNullOrWhiteSpace(line)) continue;
+                if (!Commands.Run(line.Trim())) break;
+            }
+            return 0;
+        }
+    }
+}

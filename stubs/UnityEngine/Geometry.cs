@@ -1,0 +1,58 @@
+// Stand-in of Unity's UnityEngine math types (Rect, Bounds, Ray, Matrix4x4), for running this project without Unity.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        // Inside when x lies in [xMin, xMax) and y in [yMin, yMax); z is ignored.
+        public bool Contains(Vector3 point) =>
+            point.x >= Math.Min(x, x + width) && point.x < Math.Max(x, x + width)
+            && point.y >= Math.Min(y, y + height) && point.y < Math.Max(y, y + height);
+    }
+
+    // An axis-aligned box; the code only keeps one in a field.
+    [Serializable]
+    public struct Bounds
+    {
+    }
+
+    // A half-line from origin along direction, which is always kept normalized.
+    public struct Ray
+    {
+        Vector3 dir;
+
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
+
+        public Vector3 origin { get; set; }
+        public Vector3 direction { get => dir; set => dir = value.normalized; }
+    }
+
+    [Serializable]
+    public struct Matrix4x4
+    {
+        public float m00, m10, m20, m30;
+        public float m01, m11, m21, m31;
+        public float m02, m12, m22, m32;
+        public float m03, m13, m23, m33;
+
+        // The rotation matrix of q: its columns are q's rotated X, Y and Z axes.
+        public static Matrix4x4 Rotate(Quaternion q)
+        {
+            float x = q.x, y = q.y, z = q.z, w = q.w;
+            return new Matrix4x4
+            {
+                m00 = 1f - 2f * (y * y + z * z), m01 = 2f * (x * y - z * w), m02 = 2f * (x * z + y * w),
+                m10 = 2f * (x * y + z * w), m11 = 1f - 2f * (x * x + z * z), m12 = 2f * (y * z - x * w),
+                m20 = 2f * (x * z - y * w), m21 = 2f * (y * z + x * w), m22 = 1f - 2f * (x * x + y * y),
+                m33 = 1f,
+            };
+        }
+    }
+}
