@@ -11,6 +11,12 @@ namespace UnityEngine
         public float width;
         public float height;
 
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public Vector2 min => new Vector2(x, y);
+        public Vector2 max => new Vector2(x + width, y + height);
+        public Vector2 size => new Vector2(width, height);
+        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
+
         // Inside when x lies in [xMin, xMax) and y in [yMin, yMax); z is ignored.
         public bool Contains(Vector3 point) =>
             point.x >= Math.Min(x, x + width) && point.x < Math.Max(x, x + width)
