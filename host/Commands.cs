@@ -20,6 +20,16 @@ namespace Host
                     case "wait": Player.Run(Number(name), Program.Frame); return true;
                     case "scene": UnityEngine.SceneManagement.SceneManager.LoadScene(name); break;
                     case "show": foreach (var (go, text) in User.VisibleTexts()) Console.WriteLine(PathOf(go) + ": " + text); return true;
+                    case "click": User.Click(name); break;
+                    case "type": User.Type(name, rest ?? ""); break;
+                    case "slide": User.Slide(name, Number(rest)); break;
+                    case "toggle": User.Toggle(name); break;
+                    case "pick": User.Pick(name, int.Parse(rest, CultureInfo.InvariantCulture)); break;
+                    case "drag":
+                        var d = (rest ?? "").Split(' ');
+                        User.Drag(name, Number(d[0]), Number(d[1]));
+                        break;
+                    case "key": User.Key(Enum.Parse<KeyCode>(name, true)); break;
                     default: Console.WriteLine("Unknown command: " + line); return true;
                 }
             }

@@ -48,7 +48,7 @@ namespace Host
             }
             var type = ComponentType(name);
             if (type == null) return false;
-            Player.Scenes[name] = () => { WireNew(() => { Basics(); new GameObject(type.Name).AddComponent(type); }); setUp?.Invoke(); };
+            Player.Scenes[name] = () => { WireNew(() => Holder(type, Basics()).AddComponent(type)); setUp?.Invoke(); };
             Player.LoadScene(name);
             return true;
         }
@@ -57,18 +57,21 @@ namespace Host
             new[] { "Game", "Physics" }.SelectMany(a => System.Reflection.Assembly.Load(a).GetTypes())
                 .FirstOrDefault(t => (t.Name == name || t.FullName == name) && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract);
 
-        /// <summary>What every scene has: a camera tagged MainCamera and, where the stand-in has one, an EventSystem.</summary>
-        static void Basics()
+        /// <summary>What every scene has: a camera tagged MainCamera, an EventSystem and a screen-space Canvas.</summary>
+        static Transform Basics()
         {
-            var cam = new GameObject("Main Camera") { tag = "MainCamera" };
-            AddIfPresent(cam, "UnityEngine.Camera");
-            AddIfPresent(new GameObject("EventSystem"), "UnityEngine.EventSystems.EventSystem");
+            new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+            new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+            return new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform;
         }
 
-        static void AddIfPresent(GameObject go, string typeName)
+        /// <summary>The object that holds a one-component scene's script: on the canvas when the script is UI.</summary>
+        static GameObject Holder(Type type, Transform canvas)
         {
-            var t = typeof(GameObject).Assembly.GetType(typeName);
-            if (t != null) go.AddComponent(t);
+            if (!Wiring.IsUi(type)) return new GameObject(type.Name);
+            var go = new GameObject(type.Name, typeof(RectTransform));
+            go.transform.SetParent(canvas, false);
+            return go;
         }
     }
 }
