@@ -17,6 +17,7 @@ namespace Host
         {
             Player.Scenes.Clear();
             order.Clear();
+            AddControls();
         }
 
         /// <summary>Adds a scene to the table; its objects are wired by the generic rule once the entry has made them.</summary>
@@ -63,6 +64,15 @@ namespace Host
             new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
             new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
             return new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform;
+        }
+
+        /// <summary>A UI object (with a RectTransform) under the parent, with the components.</summary>
+        static GameObject Ui(string name, Transform parent, params Type[] components)
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
         }
 
         /// <summary>The object that holds a one-component scene's script: on the canvas when the script is UI.</summary>

@@ -63,7 +63,15 @@ namespace StandIn
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (t != null && !t.IsAbstract && go.GetComponent(t) == null) AddComponent(go, t);
-            var c = (Component)Activator.CreateInstance(type, true);
+            Component c;
+            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null)
+                c = (Component)Activator.CreateInstance(type, true);
+            else
+            {
+                // A script with no parameterless constructor is still added, its fields left at their defaults.
+                c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                if (c is Behaviour b) b.enabledFlag = true;
+            }
             if (c is Transform nt)
             {
                 var old = go.transform;

@@ -9,7 +9,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool awoken, started, enabledCalled;
-        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        [NonSerialized] List<Coroutine> running;
+        internal List<Coroutine> coroutines => running ??= new List<Coroutine>();
 
         public bool useGUILayout { get; set; } = true;
 

@@ -9,14 +9,14 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int id = ++nextId;
+        int id;
         internal bool destroyed;
         string ownName;
 
         public virtual string name { get => ownName; set => ownName = value; }
-        public int GetInstanceID() => id;
+        public int GetInstanceID() => id == 0 ? id = ++nextId : id;
         public override string ToString() => name + " (" + GetType().Name + ")";
-        public override int GetHashCode() => id;
+        public override int GetHashCode() => GetInstanceID();
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
 
         public static bool operator ==(Object a, Object b)

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using Host;
 using StandIn;
 using UnityEngine;
@@ -33,17 +32,7 @@ namespace Game.Tests
         public static T Find<T>() where T : Object => Object.FindFirstObjectByType<T>();
         public static GameObject Go(string name) => GameObject.Find(name);
 
-        public static object Get(object target, string field) => Field(target, field).GetValue(target);
-        public static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
-
-        static FieldInfo Field(object target, string field)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
+        public static object Get(object target, string field) => Wiring.Field(target, field).GetValue(target);
+        public static void Set(object target, string field, object value) => Wiring.Set(target, field, value);
     }
 }

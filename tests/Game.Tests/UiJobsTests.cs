@@ -15,13 +15,6 @@ namespace Game.Tests
     {
         static readonly Color Selected = Color.green, Default = Color.white;
 
-        static Image ChildImage(Button button)
-        {
-            var icon = new GameObject("icon", typeof(RectTransform), typeof(Image));
-            icon.transform.SetParent(button.transform, false);
-            return icon.GetComponent<Image>();
-        }
-
         [Fact] // J-B2b-17
         public void ButtonColorControllTogglesTheIconColour()
         {
@@ -31,8 +24,8 @@ namespace Game.Tests
                 var c = Find<ButtonColorControll>();
                 Set(c, "selectedColor", Selected);
                 Set(c, "defaultColor", Default);
-                icon = ChildImage((Button)Get(c, "button"));
             });
+            icon = Go("icon").GetComponent<Image>();
             Find<ButtonColorControll>().OnButtonColorChanged();
             Assert.Equal(Selected, icon.color);
             Find<ButtonColorControll>().OnButtonColorChanged();
@@ -107,7 +100,6 @@ namespace Game.Tests
             Start("TestToggleButton", () =>
             {
                 var c = Find<TestToggleButton>();
-                c.gameObject.AddComponent<Image>();
                 Set(c, "selectedColor", Selected);
                 Set(c, "defaultColor", Default);
                 var other = new GameObject("other", typeof(RectTransform), typeof(Image));
@@ -134,8 +126,8 @@ namespace Game.Tests
                 var c = Find<ToogleImageChange>();
                 Set(c, "onImage", on);
                 Set(c, "offImage", off);
-                icon = ChildImage((Button)Get(c, "button"));
             });
+            icon = Go("icon").GetComponent<Image>();
             User.Click("button");
             Assert.Same(on, icon.sprite);
             User.Click("button");
