@@ -33,7 +33,7 @@ namespace Host
                     default: Console.WriteLine("Unknown command: " + line); return true;
                 }
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException || e is IndexOutOfRangeException)
             {
                 Console.WriteLine(verb + ": " + e.Message);
             }

@@ -16,7 +16,7 @@ namespace StandIn
         /// <summary>A control that takes typed characters once it has the focus.</summary>
         internal interface ITypable { void TypeCharacter(char c); }
         /// <summary>A control whose entries are picked by index.</summary>
-        internal interface IPickable { void Pick(int index); }
+        internal interface IPickable { int Count { get; } void Pick(int index); }
 
         const int DragSteps = 10;
         static readonly List<GameObject> entered = new List<GameObject>();
@@ -170,7 +170,7 @@ namespace StandIn
             var field = Find(name).GetComponents<Component>().OfType<ITypable>().FirstOrDefault()
                 ?? throw new InvalidOperationException(name + " takes no typing");
             if (EventSystem.current == null || EventSystem.current.currentSelectedGameObject != Find(name)) return;
-            foreach (var c in text) field.TypeCharacter(c);
+            foreach (var c in text) AsHandler(() => field.TypeCharacter(c));
         }
 
         /// <summary>Moves a slider's handle to the value.</summary>
@@ -178,7 +178,7 @@ namespace StandIn
         {
             var slider = Active(name).GetComponent<Slider>() ?? throw new InvalidOperationException(name + " is no slider");
             var data = Press(slider.gameObject);
-            if (slider.IsActive() && slider.IsInteractable()) slider.value = value;
+            if (slider.IsActive() && slider.IsInteractable()) AsHandler(() => slider.value = value);
             Player.Step();
             Release(slider.gameObject, data);
         }
@@ -195,9 +195,17 @@ namespace StandIn
         {
             var go = Active(name);
             var list = go.GetComponents<Component>().OfType<IPickable>().FirstOrDefault() ?? throw new InvalidOperationException(name + " is no dropdown");
+            if (index < 0 || index >= list.Count) throw new ArgumentOutOfRangeException(nameof(index), name + " has " + list.Count + " entries");
             Click(name);
             var s = go.GetComponent<Selectable>();
-            if (s == null || (s.IsActive() && s.IsInteractable())) list.Pick(index);
+            if (s == null || (s.IsActive() && s.IsInteractable())) AsHandler(() => list.Pick(index));
+        }
+
+        /// <summary>Runs what a control does for the user as the event system runs a handler: what the scripts throw is logged.</summary>
+        static void AsHandler(Action act)
+        {
+            try { act(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         /// <summary>Presses and releases a key, a frame apart.</summary>

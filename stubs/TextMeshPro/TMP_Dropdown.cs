@@ -59,11 +59,8 @@ namespace TMPro
         public void AddOptions(List<string> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); Refresh(); }
         public void ClearOptions() { m_Options.Clear(); m_Value = m_Placeholder != null ? -1 : 0; Refresh(); }
 
+        int User.IPickable.Count => m_Options.Count;
         /// <summary>The user picks an entry of the open list.</summary>
-        void User.IPickable.Pick(int index)
-        {
-            if (index < 0 || index >= m_Options.Count) throw new ArgumentOutOfRangeException(nameof(index), name + " has " + m_Options.Count + " options");
-            value = index;
-        }
+        void User.IPickable.Pick(int index) => value = index;
     }
 }

@@ -97,11 +97,15 @@ namespace UnityEngine.EventSystems
             go == null || !go.activeInHierarchy ? Enumerable.Empty<T>()
                 : go.GetComponents<Component>().Where(c => !(c is Behaviour b) || b.isActiveAndEnabled).OfType<T>();
 
-        /// <summary>Runs the event on every active handler of the object; true when there was one.</summary>
+        /// <summary>Runs the event on every active handler of the object, logging what a handler throws; true when there was one.</summary>
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             var handlers = Handlers<T>(target).ToList();
-            foreach (var h in handlers) functor(h, eventData);
+            foreach (var h in handlers)
+            {
+                try { functor(h, eventData); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             return handlers.Count > 0;
         }
 
