@@ -23,7 +23,6 @@ namespace StandIn
         public static bool QuitRequested { get; internal set; }
         /// <summary>Whether the machine is online, as Application.internetReachability reports it.</summary>
         public static bool Online { get; set; } = true;
-        public static int Frame => Time.frameCount;
 
         internal static event Action FrameStarting, Updating, LateUpdating, FixedUpdating;
         static readonly MainThreadContext context = new MainThreadContext();
@@ -129,8 +128,6 @@ namespace StandIn
                 catch (Exception e) { Debug.LogException(e); }
             }
         }
-        /// <summary>Runs what is queued now, so that a test or the host can let awaited work go on.</summary>
-        internal bool Pending { get { lock (queue) return queue.Count > 0; } }
     }
 
     internal static class Coroutines
@@ -209,8 +206,6 @@ namespace StandIn
             entries.Add(new Entry { owner = owner, method = method, at = Time.time + time, repeat = repeat });
         internal static void Cancel(MonoBehaviour owner, string method) =>
             entries.RemoveAll(e => e.owner == owner && (method == null || e.method == method));
-        internal static bool Has(MonoBehaviour owner, string method) =>
-            entries.Any(e => e.owner == owner && (method == null || e.method == method));
 
         internal static void Run()
         {

@@ -91,7 +91,6 @@ namespace StandIn
                 data.eligibleForClick = true;
                 data.pointerPressRaycast = data.pointerCurrentRaycast;
                 data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
-                if (data.pointerDrag != null) ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.initializePotentialDrag);
             }
             else
             {

@@ -30,7 +30,7 @@ namespace StandIn
             if (typeof(T) == typeof(GameObject))
                 return Objects().Where(g => includeInactive || g.activeInHierarchy).Cast<T>();
             return Objects().Where(g => includeInactive || g.activeInHierarchy)
-                .SelectMany(g => g.components).Where(c => !c.destroyed && (includeInactive || !(c is Behaviour b) || b.enabled)).OfType<T>();
+                .SelectMany(g => g.components).Where(c => !c.destroyed).OfType<T>();
         }
 
         internal static GameObject FindByName(string name)
@@ -162,12 +162,6 @@ namespace StandIn
         {
             foreach (var mb in Behaviours().ToList())
                 if (mb.started && mb.enabledCalled && !mb.destroyed) Call(mb, message, null, optional: true);
-        }
-
-        internal static void Send(GameObject go, string method, object value, bool required)
-        {
-            foreach (var mb in go.components.OfType<MonoBehaviour>().ToList())
-                Call(mb, method, value == null ? null : new[] { value }, optional: true);
         }
 
         static MethodInfo Method(Type type, string name, int args)

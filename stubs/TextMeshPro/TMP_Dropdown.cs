@@ -21,14 +21,11 @@ namespace TMPro
 
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
-        [SerializeField] TMP_Text m_CaptionText;
         [SerializeField] Graphic m_Placeholder;
         [SerializeField] int m_Value;
         [SerializeField] List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        /// <summary>The text that shows the chosen option.</summary>
-        public TMP_Text captionText { get => m_CaptionText; set { m_CaptionText = value; Refresh(); } }
         /// <summary>Shown while nothing is chosen; with one, value may be -1 (nothing chosen).</summary>
         public Graphic placeholder { get => m_Placeholder; set { m_Placeholder = value; Refresh(); } }
         public List<OptionData> options { get => m_Options; set { m_Options = value ?? new List<OptionData>(); Refresh(); } }
@@ -48,11 +45,10 @@ namespace TMPro
             }
         }
 
-        /// <summary>Shows the chosen option's text in the caption, and the placeholder while nothing is chosen.</summary>
+        /// <summary>Shows the placeholder while nothing is chosen.</summary>
         void Refresh()
         {
             bool chosen = m_Value >= 0 && m_Value < m_Options.Count;
-            if (m_CaptionText != null) m_CaptionText.text = chosen ? m_Options[m_Value].text : "";
             if (m_Placeholder != null) m_Placeholder.enabled = !chosen;
         }
 

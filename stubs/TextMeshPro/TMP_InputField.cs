@@ -27,7 +27,6 @@ namespace TMPro
         [SerializeField] ContentType m_ContentType;
         [SerializeField] CharacterValidation m_CharacterValidation;
         [SerializeField] TMP_InputValidator m_InputValidator;
-        [SerializeField] int m_CharacterLimit;
         [SerializeField] bool m_HideMobileInput;
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -44,8 +43,6 @@ namespace TMPro
 
         /// <summary>The text that shows the field's text (masked for a password).</summary>
         public TMP_Text textComponent { get => m_TextComponent; set { m_TextComponent = value; ForceLabelUpdate(); } }
-        /// <summary>At most this many characters; 0 for no limit.</summary>
-        public int characterLimit { get => m_CharacterLimit; set { m_CharacterLimit = Math.Max(0, value); Set(m_Text, true); } }
         public CharacterValidation characterValidation { get => m_CharacterValidation; set => m_CharacterValidation = value; }
         /// <summary>Setting a validator makes the validation CustomValidator.</summary>
         public TMP_InputValidator inputValidator
@@ -81,7 +78,6 @@ namespace TMPro
         void Set(string value, bool notify)
         {
             value ??= "";
-            if (m_CharacterLimit > 0 && value.Length > m_CharacterLimit) value = value.Substring(0, m_CharacterLimit);
             if (m_Text == value) return;
             m_Text = value;
             caret = Math.Min(caret, value.Length);
@@ -137,12 +133,11 @@ namespace TMPro
         }
 
         /// <summary>A typed character, taken only while the field is being edited. Enter ends the edit; another character goes
-        /// through the custom validator (which puts it into the text itself) or the validation rule, within the character limit.</summary>
+        /// through the custom validator (which puts it into the text itself) or the validation rule.</summary>
         void User.ITypable.TypeCharacter(char c)
         {
             if (!IsActive() || !IsInteractable() || !Focused) return;
             if (c == '\n' || c == '\r') { DeactivateInputField(); return; }
-            if (m_CharacterLimit > 0 && m_Text.Length >= m_CharacterLimit) return;
             string t = m_Text;
             int pos = caret = Math.Clamp(caret, 0, m_Text.Length);
             if (m_CharacterValidation == CharacterValidation.CustomValidator && m_InputValidator != null)
@@ -154,7 +149,6 @@ namespace TMPro
                 t = t.Insert(pos++, ok.ToString());
             }
             t ??= "";
-            if (m_CharacterLimit > 0 && t.Length > m_CharacterLimit) return;
             caret = Math.Clamp(pos, 0, t.Length);
             Set(t, true);
         }

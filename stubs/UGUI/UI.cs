@@ -13,27 +13,16 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] Color m_Color = Color.white;
-        public bool raycastTarget = true;
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas => GetComponentInParent<Canvas>();
-        public virtual void SetAllDirty() { }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable = true;
-    }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite;
-        public Sprite overrideSprite { get => sprite; set => sprite = value; }
-        public Type type;
-        public FillMethod fillMethod = FillMethod.Radial360;
-        public bool preserveAspect;
         float fill = 1f;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
@@ -41,7 +30,6 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 
     public class Text : MaskableGraphic, User.IVisibleText
@@ -57,24 +45,10 @@ namespace UnityEngine.UI
         string User.IVisibleText.Shown => m_Text;
     }
 
-    [Serializable]
-    public struct ColorBlock
-    {
-        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            selectedColor = new Color(0.96f, 0.96f, 0.96f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1f, fadeDuration = 0.1f
-        };
-    }
-
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         [SerializeField] bool m_Interactable = true;
         public Graphic targetGraphic;
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
 
@@ -129,7 +103,6 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] ToggleGroup m_Group;
         [SerializeField] bool m_IsOn;
-        public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         public ToggleGroup group
@@ -175,15 +148,6 @@ namespace UnityEngine.UI
                     if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
                 }
         }
-        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-        public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            var keep = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (var t in toggles.ToList()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            allowSwitchOff = keep;
-        }
     }
 
     public class Slider : Selectable
@@ -193,18 +157,12 @@ namespace UnityEngine.UI
         [SerializeField] float m_MaxValue = 1f;
         [SerializeField] bool m_WholeNumbers;
         [SerializeField] protected float m_Value;
-        public RectTransform fillRect, handleRect;
         public SliderEvent onValueChanged = new SliderEvent();
 
         public float minValue { get => m_MinValue; set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value, true); } }
         public float maxValue { get => m_MaxValue; set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value, true); } }
         public bool wholeNumbers { get => m_WholeNumbers; set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value, true); } }
         public virtual float value { get => m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; set => Set(value, true); }
-        public float normalizedValue
-        {
-            get => Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value);
-            set => this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value);
-        }
         public virtual void SetValueWithoutNotify(float input) => Set(input, false);
 
         /// <summary>Clamps to the range, rounds for whole numbers, and tells the listeners only of a change.</summary>
@@ -219,19 +177,14 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
     {
-        [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content;
-        public RectTransform viewport;
         public bool horizontal = true;
         public bool vertical = true;
-        public float scrollSensitivity = 1f;
-        public Vector2 velocity { get; set; }
-        public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         bool dragging;
 
-        RectTransform View => viewport != null ? viewport : transform as RectTransform;
+        RectTransform View => transform as RectTransform;
 
         Rect ContentInView()
         {
@@ -262,11 +215,6 @@ namespace UnityEngine.UI
 
         public float horizontalNormalizedPosition { get => Normalized(0); set => SetNormalized(value, 0); }
         public float verticalNormalizedPosition { get => Normalized(1); set => SetNormalized(value, 1); }
-        public Vector2 normalizedPosition
-        {
-            get => new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition);
-            set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
-        }
 
         /// <summary>Moves the content on the enabled axes, kept so that it covers the view.</summary>
         void Move(Vector2 delta)
@@ -274,8 +222,7 @@ namespace UnityEngine.UI
             if (content == null) return;
             if (!horizontal) delta.x = 0;
             if (!vertical) delta.y = 0;
-            var before = content.anchoredPosition;
-            content.anchoredPosition = before + delta;
+            content.anchoredPosition += delta;
             for (int axis = 0; axis < 2; axis++)
             {
                 float n = Normalized(axis);
@@ -285,10 +232,8 @@ namespace UnityEngine.UI
                 float fix = (n - Mathf.Clamp01(n)) * hidden;
                 content.anchoredPosition += axis == 0 ? new Vector2(fix, 0) : new Vector2(0, fix);
             }
-            if (content.anchoredPosition != before) onValueChanged.Invoke(normalizedPosition);
         }
 
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData) => velocity = Vector2.zero;
         public virtual void OnBeginDrag(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left && IsActive()) dragging = true; }
         public virtual void OnDrag(PointerEventData eventData) { if (dragging && IsActive()) Move(eventData.delta); }
         public virtual void OnEndDrag(PointerEventData eventData) => dragging = false;
@@ -297,8 +242,7 @@ namespace UnityEngine.UI
         {
             if (!IsActive()) return;
             var d = data.scrollDelta;
-            Move(new Vector2(d.x, -d.y) * scrollSensitivity);
+            Move(new Vector2(d.x, -d.y));
         }
-        public void StopMovement() => velocity = Vector2.zero;
     }
 }

@@ -7,6 +7,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         /// <summary>The first enabled camera tagged MainCamera.</summary>
-        public static Camera main => World.Find<Camera>(false).FirstOrDefault(c => c.CompareTag("MainCamera"));
+        public static Camera main => World.Find<Camera>(false).FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
     }
 }

@@ -28,16 +28,12 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => TryGet(key, JsonValueKind.String, out var e) ? e.GetString() : defaultValue;
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => TryGet(key, JsonValueKind.Number, out var e) && e.TryGetInt32(out var v) ? v : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => TryGet(key, JsonValueKind.Number, out var e) ? e.GetSingle() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key ?? "");
         public static void DeleteKey(string key) { if (Values.Remove(key ?? "")) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -55,7 +51,6 @@ namespace UnityEngine
             var obj = type.IsValueType ? Activator.CreateInstance(type) : Activator.CreateInstance(type, true);
             return Fill(obj, JsonNode.Parse(json) as JsonObject ?? throw new ArgumentException("JSON must represent an object type."));
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) => Fill(objectToOverwrite, (JsonObject)JsonNode.Parse(json));
         public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) =>
             obj == null ? "" : Write(obj).ToJsonString(new JsonSerializerOptions { WriteIndented = prettyPrint });

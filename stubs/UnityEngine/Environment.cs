@@ -50,7 +50,6 @@ namespace UnityEngine
     {
         public static void Log(object message) => Player.Write(Text(message));
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Player.Write("Warning: " + Text(message));
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Player.Write("Error: " + Text(message));
@@ -98,8 +97,6 @@ namespace UnityEngine
         static bool Portrait => current == ScreenOrientation.Portrait || current == ScreenOrientation.PortraitUpsideDown;
         public static int width => Portrait ? shortSide : longSide;
         public static int height => Portrait ? longSide : shortSide;
-        public static float dpi => 160f;
-        public static bool fullScreen { get; set; } = true;
         public static bool autorotateToPortrait { get; set; } = true;
         public static bool autorotateToPortraitUpsideDown { get; set; } = true;
         public static bool autorotateToLandscapeLeft { get; set; } = true;
@@ -109,7 +106,6 @@ namespace UnityEngine
             longSide = Math.Max(width, height);
             shortSide = Math.Min(width, height);
             current = width >= height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
-            fullScreen = fullscreen;
         }
         internal static void Reset() { longSide = 1920; shortSide = 1080; current = ScreenOrientation.LandscapeLeft; }
     }
@@ -126,6 +122,5 @@ namespace UnityEngine
             }
         }
         public static int systemMemorySize => 24 * 1024;
-        public static string deviceModel => "StandIn";
     }
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => World.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => World.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => World.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => World.KeepOnLoad(target);
 
         public static T Instantiate<T>(T original) where T : Object => (T)World.Clone(original, null, false, null, null);
@@ -41,18 +40,13 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => World.Clone(original, null, false, null, null);
 
         public static T FindObjectOfType<T>() where T : Object => World.Find<T>(false).FirstOrDefault();
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => World.Find<T>(includeInactive).FirstOrDefault();
         public static T FindFirstObjectByType<T>() where T : Object => World.Find<T>(false).FirstOrDefault();
-        public static T FindAnyObjectByType<T>() where T : Object => World.Find<T>(false).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => World.Find<T>(false).ToArray();
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => World.Find<T>(includeInactive).ToArray();
-        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object => World.Find<T>(false).ToArray();
         public static T[] FindObjectsByType<T>(FindObjectsInactive inactive, FindObjectsSortMode sortMode) where T : Object => World.Find<T>(inactive == FindObjectsInactive.Include).ToArray();
     }
 
     public enum FindObjectsSortMode { None, InstanceID }
     public enum FindObjectsInactive { Exclude, Include }
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 
     public sealed class GameObject : Object
     {
@@ -103,12 +97,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => transform.GetComponentInParent<T>(includeInactive);
 
-        public void SendMessage(string methodName, object value = null) => World.Send(this, methodName, value, false);
-
         public static GameObject Find(string name) => World.FindByName(name);
-        public static GameObject FindWithTag(string tag) => World.Objects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => World.Objects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -136,7 +125,6 @@ namespace UnityEngine
                 }
             return default;
         }
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

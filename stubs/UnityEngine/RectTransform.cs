@@ -7,7 +7,6 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
 
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
@@ -103,24 +102,11 @@ namespace UnityEngine
             localPoint = new Vector2(p.x, p.y);
             return true;
         }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-        {
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, null, out var p);
-            return rect.rect.Contains(p);
-        }
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
-        public int sortingOrder;
-        public float scaleFactor = 1f;
-        public Camera worldCamera;
-        public bool isRootCanvas => !(transform.parent != null && transform.parent.GetComponentInParent<Canvas>() != null);
         internal override void Attach(GameObject owner)
         {
             base.Attach(owner);
@@ -132,7 +118,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
         public bool ignoreParentGroups;
     }
 }

@@ -13,9 +13,6 @@ namespace UnityEngine.SceneManagement
         readonly string sceneName;
         internal Scene(string name) { sceneName = name; }
         public string name => sceneName ?? "";
-        public bool isLoaded => sceneName != null;
-        public int buildIndex => Player.Scenes.Keys.ToList().IndexOf(sceneName);
-        public bool IsValid() => sceneName != null;
     }
 
     public static class SceneManager
@@ -25,7 +22,6 @@ namespace UnityEngine.SceneManagement
         static AsyncOperation pendingOperation;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCount => active == null ? 0 : 1;
         public static Scene GetActiveScene() => new Scene(active ?? "");
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
