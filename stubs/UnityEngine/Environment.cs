@@ -1,6 +1,7 @@
 // Stand-in of Unity's Time, Debug, Application, Screen and SystemInfo, for running this project without Unity.
 using System;
 using System.IO;
+using System.Linq;
 using StandIn;
 
 namespace UnityEngine
@@ -54,7 +55,13 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Player.Write("Error: " + Text(message));
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogException(Exception exception) => Player.Write("Exception: " + exception);
+        /// <summary>The exception's type and message, then the frames of the scripts' own code, as Unity's console shows them.</summary>
+        public static void LogException(Exception exception)
+        {
+            var frames = (exception.StackTrace ?? "").Split('\n').Select(l => l.TrimEnd())
+                .Where(l => l.Length > 0 && !l.Contains(" System.") && !l.Contains(" StandIn.") && !l.Contains(" UnityEngine."));
+            Player.Write(exception.GetType().Name + ": " + exception.Message + string.Concat(frames.Select(f => "\n" + f)));
+        }
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
