@@ -12,6 +12,8 @@ namespace Game.Tests
     public class TextJobsTests
     {
         static string Text(string name) => Go(name).GetComponent<TMP_Text>().text;
+        static readonly System.Collections.Generic.List<(string, string)> Changes = new System.Collections.Generic.List<(string, string)>();
+        static TextJobsTests() => Player.TextChanged += (go, text) => Changes.Add((go.name, text));
 
         [Fact] // J-B2b-26
         public void DropdownSampleReportsThePicksOrAsksForOne()
@@ -99,6 +101,23 @@ namespace Game.Tests
             Assert.Equal(new Vector3(2, 2, 2), second.localScale);
         }
 
+        [Fact] // J-E-46
+        public void SectionScaleControllerWithoutPopOnEnableWaitsForAPopByIndex()
+        {
+            Transform only = null;
+            Start("SectionScaleController", () =>
+            {
+                only = new GameObject("only").transform;
+                Set(Find<SectionScaleController>(), "m_Transforms", new System.Collections.Generic.List<Transform> { only });
+                Set(Find<SectionScaleController>(), "m_PopTransformsOnEnable", false);
+            });
+            Player.Run(1f);
+            Assert.Equal(Vector3.zero, only.localScale);
+            Find<SectionScaleController>().PopTransformByIndex(0);
+            Player.Run(0.7f);
+            Assert.Equal(Vector3.one, only.localScale);
+        }
+
         [Fact] // J-E-57
         public void ResponsiveLayoutSwitcherShowsTheLayoutForTheAspectAndFadesItIn()
         {
@@ -139,6 +158,21 @@ namespace Game.Tests
             Assert.Equal("one", Text("TMPDynamicTextViewing"));
             Player.Run(0.5f);
             Assert.Equal("one two", Text("TMPDynamicTextViewing"));
+        }
+
+        [Fact] // J-E-58
+        public void TMPDynamicTextViewingShowsAllAtOnceAndLoopsAfterAPause()
+        {
+            Start("TMPDynamicTextViewing", () =>
+            {
+                Go("TMPDynamicTextViewing").GetComponent<TextMeshProUGUI>().text = "Hi";
+                Find<TMPDynamicTextViewing>().typingMode = TMPDynamicTextViewing.TypingMode.Instant;
+                Find<TMPDynamicTextViewing>().loop = true;
+            });
+            Assert.Equal("Hi", Text("TMPDynamicTextViewing"));
+            Changes.Clear();
+            Player.Run(1.05f);
+            Assert.Equal(new[] { ("TMPDynamicTextViewing", ""), ("TMPDynamicTextViewing", "Hi") }, Changes);
         }
     }
 }

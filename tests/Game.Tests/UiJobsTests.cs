@@ -253,10 +253,32 @@ namespace Game.Tests
                 c.flashColor = Color.red;
             });
             var renderer = Find<OfferButtonAnimator>().targetRenderer;
+            Assert.Equal(Color.white, renderer.color);
             float least = 1f;
             for (int i = 0; i < 90; i++) { Player.Step(); least = Mathf.Min(least, renderer.color.g); }
             Assert.Equal(Color.white, renderer.color);
             Assert.InRange(least, 0f, 0.1f);
+        }
+
+        [Fact] // J-E-56
+        public void OfferButtonAnimatorSpinsContinuouslyAndShakesBackToItsPlace()
+        {
+            Start("OfferButtonAnimator", () => Find<OfferButtonAnimator>().animationType = OfferButtonAnimator.AnimationMode.Rotate);
+            Player.Run(1f);
+            Assert.Equal(50f * 61 / 60f, Go("OfferButtonAnimator").transform.eulerAngles.z, 2);
+
+            Start("OfferButtonAnimator", () =>
+            {
+                var c = Find<OfferButtonAnimator>();
+                c.animationType = OfferButtonAnimator.AnimationMode.Shake;
+                c.interval = 0.5f;
+                c.transform.localPosition = new Vector3(3, 4, 0);
+            });
+            var t = Go("OfferButtonAnimator").transform;
+            bool moved = false;
+            for (int i = 0; i < 52; i++) { Player.Step(); moved |= t.localPosition != new Vector3(3, 4, 0); }
+            Assert.True(moved);
+            Assert.True(t.localPosition == new Vector3(3, 4, 0));
         }
     }
 }
