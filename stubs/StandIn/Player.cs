@@ -87,7 +87,7 @@ namespace StandIn
             World.Broadcast("LateUpdate");
             LateUpdating?.Invoke();
             Coroutines.RunEndOfFrame();
-            World.DestroyDue(false);
+            World.DestroyDue();
             SceneManager.Flush();
         }
 
@@ -157,7 +157,7 @@ namespace StandIn
                     default: y = nextFrame; break;
                 }
                 c.waitingFor = y;
-                c.resumeAt = y is WaitForSeconds ? c.resumeAt : Time.frameCount;
+                c.yieldedFrame = Time.frameCount;
                 if (!waiting.Contains(c)) waiting.Add(c);
                 return;
             }
@@ -174,7 +174,7 @@ namespace StandIn
                 case WaitForSeconds _: return !fixedPhase && Time.time >= c.resumeAt;
                 case Coroutine other: return !fixedPhase && other.done;
                 case AsyncOperation op: return !fixedPhase && op.isDone;
-                default: return !fixedPhase && Time.frameCount > c.resumeAt;
+                default: return !fixedPhase && Time.frameCount > c.yieldedFrame;
             }
         }
 

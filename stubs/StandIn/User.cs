@@ -31,15 +31,7 @@ namespace StandIn
         /// <summary>The object named so, or ending in that path (a/b/c); an active one before an inactive one.</summary>
         public static GameObject Find(string name)
         {
-            var parts = name.Split('/');
-            bool Matches(GameObject g)
-            {
-                var t = g.transform;
-                for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
-                    if (t == null || t.gameObject.name != parts[i]) return false;
-                return true;
-            }
-            var all = World.Objects().Where(Matches).ToList();
+            var all = World.Named(name).ToList();
             return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault()
                 ?? throw new ArgumentException("no object named " + name);
         }

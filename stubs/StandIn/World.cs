@@ -33,21 +33,18 @@ namespace StandIn
                 .SelectMany(g => g.components).Where(c => !c.destroyed).OfType<T>();
         }
 
-        internal static GameObject FindByName(string name)
+        /// <summary>The objects named so, or whose path ends so (a/b/c), active or not.</summary>
+        internal static IEnumerable<GameObject> Named(string path)
         {
-            var parts = name.TrimStart('/').Split('/');
-            foreach (var g in Objects().Where(g => g.activeInHierarchy && g.name == parts[parts.Length - 1]))
+            var parts = path.TrimStart('/').Split('/');
+            bool Matches(GameObject g)
             {
                 var t = g.transform;
-                bool match = true;
-                for (int i = parts.Length - 2; i >= 0 && match; i--)
-                {
-                    t = t.parent;
-                    match = t != null && t.gameObject.name == parts[i];
-                }
-                if (match) return g;
+                for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+                    if (t == null || t.gameObject.name != parts[i]) return false;
+                return true;
             }
-            return null;
+            return Objects().Where(Matches);
         }
 
         internal static void KeepOnLoad(Object target)
@@ -203,10 +200,10 @@ namespace StandIn
             doomed.Add((obj, Time.time + delay));
         }
 
-        internal static void DestroyDue(bool all)
+        internal static void DestroyDue()
         {
             foreach (var d in doomed.ToList())
-                if (all || d.at <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
+                if (d.at <= Time.time) { doomed.Remove(d); DestroyNow(d.obj); }
         }
 
         internal static void DestroyNow(Object obj)
@@ -269,18 +266,17 @@ namespace StandIn
             }
             var source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
-            var wasBuilding = building;
-            var made = new List<GameObject>();
-            building = made;
-            var clone = CloneTree(source, map);
-            clone.name = source.name + "(Clone)";
-            foreach (var pair in map.ToList())
-                if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
-            if (parent != null) clone.transform.SetParent(parent, worldSpace);
-            if (position.HasValue) clone.transform.position = position.Value;
-            if (rotation.HasValue) clone.transform.rotation = rotation.Value;
-            building = wasBuilding;
-            if (wasBuilding != null) wasBuilding.AddRange(made); else WakeBuilt(made);
+            GameObject clone = null;
+            Player.Build(() =>
+            {
+                clone = CloneTree(source, map);
+                clone.name = source.name + "(Clone)";
+                foreach (var pair in map.ToList())
+                    if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
+                if (parent != null) clone.transform.SetParent(parent, worldSpace);
+                if (position.HasValue) clone.transform.position = position.Value;
+                if (rotation.HasValue) clone.transform.rotation = rotation.Value;
+            });
             return original is GameObject ? clone : (Object)map[original];
         }
 

@@ -61,6 +61,7 @@ namespace UnityEngine
         internal readonly string methodName;
         internal object waitingFor;
         internal float resumeAt;
+        internal int yieldedFrame;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)

@@ -97,7 +97,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => transform.GetComponentInParent<T>(includeInactive);
 
-        public static GameObject Find(string name) => World.FindByName(name);
+        public static GameObject Find(string name) => World.Named(name).FirstOrDefault(g => g.activeInHierarchy);
     }
 
     public class Component : Object
