@@ -50,7 +50,9 @@ namespace StandIn
         internal static void KeepOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+            if (go == null) return;
+            if (go.transform.parent != null) Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            else go.keepOnLoad = true;
         }
 
         // ---- components and the lifecycle ----
