@@ -76,12 +76,6 @@ namespace Host
         }
 
         /// <summary>The object that holds a one-component scene's script: on the canvas when the script is UI.</summary>
-        static GameObject Holder(Type type, Transform canvas)
-        {
-            if (!Wiring.IsUi(type)) return new GameObject(type.Name);
-            var go = new GameObject(type.Name, typeof(RectTransform));
-            go.transform.SetParent(canvas, false);
-            return go;
-        }
+        static GameObject Holder(Type type, Transform canvas) => Wiring.IsUi(type) ? Ui(type.Name, canvas) : new GameObject(type.Name);
     }
 }

@@ -18,13 +18,11 @@ namespace StandIn
         public static readonly List<string> Log = new List<string>();
         /// <summary>Raised for every text a script sets on a text component (the component's GameObject, the text).</summary>
         public static event Action<GameObject, string> TextChanged;
-        /// <summary>Raised for every line the scripts log.</summary>
-        public static event Action<string> Logged;
         public static bool QuitRequested { get; internal set; }
         /// <summary>Whether the machine is online, as Application.internetReachability reports it.</summary>
         public static bool Online { get; set; } = true;
 
-        internal static event Action FrameStarting, Updating, LateUpdating, FixedUpdating;
+        internal static event Action FrameStarting, Updating;
         static readonly MainThreadContext context = new MainThreadContext();
 
         /// <summary>Clears the world, the time and the preferences' cache; the next PlayerPrefs use reads the given folder.</summary>
@@ -74,7 +72,6 @@ namespace StandIn
             {
                 Time.FixedStep();
                 World.Broadcast("FixedUpdate");
-                FixedUpdating?.Invoke();
                 Coroutines.Run(fixedPhase: true);
             }
             Time.EndFixed();
@@ -85,7 +82,6 @@ namespace StandIn
             Coroutines.Run(fixedPhase: false);
             Invokes.Run();
             World.Broadcast("LateUpdate");
-            LateUpdating?.Invoke();
             Coroutines.RunEndOfFrame();
             World.DestroyDue();
             SceneManager.Flush();
@@ -102,7 +98,6 @@ namespace StandIn
         {
             Log.Add(line);
             Console.WriteLine(line);
-            Logged?.Invoke(line);
         }
 
         internal static void Text(Component c, string text) => TextChanged?.Invoke(c.gameObject, text);
