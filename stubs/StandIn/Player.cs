@@ -31,6 +31,7 @@ namespace StandIn
             World.Clear();
             Coroutines.Clear();
             Invokes.Clear();
+            UnityEngine.Networking.UnityWebRequest.Clear();
             context.Clear();
             SceneManager.Clear();
             Time.Reset();
@@ -66,6 +67,7 @@ namespace StandIn
         public static void Step(float deltaTime = 1f / 60f)
         {
             SynchronizationContext.SetSynchronizationContext(context);
+            UnityEngine.Networking.UnityWebRequest.Settle();
             Time.Advance(deltaTime);
             World.RunStarts();
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)

@@ -1,4 +1,4 @@
-// Stand-in of Unity's legacy Input (mouse buttons, pointer position, keys), for running this project without Unity.
+// Stand-in of Unity's legacy Input (mouse buttons, pointer position, keys) and on-screen keyboard, for running this project without Unity.
 // StandIn.User presses and releases; a press or release shows in the next frame, as a real one would.
 using System.Collections.Generic;
 using StandIn;
@@ -41,5 +41,25 @@ namespace UnityEngine
                 else { held.Remove(key); up.Add(key); }
             }
         }
+    }
+
+    public enum TouchScreenKeyboardType { Default = 0 }
+
+    /// <summary>A device's on-screen keyboard: open until the user presses Return (done) or Escape (back).</summary>
+    public class TouchScreenKeyboard
+    {
+        bool open = true;
+        TouchScreenKeyboard(string text) { this.text = text; }
+        public string text { get; set; }
+        public bool active
+        {
+            get
+            {
+                if (open && (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.Escape))) open = false;
+                return open;
+            }
+            set => open = value;
+        }
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) => new TouchScreenKeyboard(text);
     }
 }

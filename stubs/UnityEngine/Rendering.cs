@@ -19,6 +19,8 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
+    public class Texture2D : Texture { }
+
     /// <summary>Art is a blank placeholder.</summary>
     public sealed class Sprite : Object
     {

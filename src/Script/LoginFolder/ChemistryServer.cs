@@ -9,7 +9,7 @@ using UnityEngine.Serialization;
 
 namespace Script.LoginFolder
 {
-    public class ChemistryServer : MonoBehaviour
+    public class ChemistryServer : Server
     {
         [SerializeField]
         private TMP_InputField username;
@@ -89,17 +89,28 @@ namespace Script.LoginFolder
             {
                 Debug.LogError("Login error: " + webRequest.error);
                 errorMessage.text = "Error: " + webRequest.error;
+                RaiseError();
             }
             else
             {
                 TokenResponse tokenResponse = JsonUtility.FromJson<TokenResponse>(webRequest.downloadHandler.text);
-                if (tokenResponse != null && tokenResponse.access_token != null)
+                var device = tokenResponse?.access_token == null ? null : DeviceRestriction.Instance.RegisterDeviceAsync(tokenResponse.access_token);
+                if (device != null)
+                    yield return new WaitUntil(() => device.IsCompleted);
+
+                if (device != null && !device.Result.success)
+                {
+                    errorMessage.text = device.Result.message;
+                    RaiseError();
+                }
+                else if (tokenResponse != null && tokenResponse.access_token != null)
                 {
                     _authToken = tokenResponse.access_token;
                     _tokenExpiry = Mathf.FloorToInt(Time.time) + tokenResponse.expires_in;
 
                     PlayerPrefs.SetString("SavedAuthToken", _authToken);
                     PlayerPrefs.SetInt("TokenExpiry", _tokenExpiry);
+                    PlayerPrefs.SetString("LoggedInUsername", username.text);
                     PlayerPrefs.Save();
 
                     Debug.Log("Login successful. Expiry: " + _tokenExpiry);
@@ -120,6 +131,7 @@ namespace Script.LoginFolder
                 {
                     Debug.LogError("Invalid username or password");
                     errorMessage.text = "Invalid username or password";
+                    RaiseError();
                 }
             }
 

@@ -1,0 +1,207 @@
+// Stand-in of the app's backend (a game's server): an HttpListener on 127.0.0.1 answering the login, the user view and the device registration from the users, tokens and devices it keeps, for running this project without it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+namespace StandIn
+{
+    /// <summary>The app's backend on 127.0.0.1: users, their tokens and their devices, answered over HTTP.</summary>
+    public sealed class Backend : IDisposable
+    {
+        sealed class Account
+        {
+            public string Password, NickName;
+            public readonly List<string> Devices = new List<string>();
+        }
+
+        delegate (int status, object body) Handler(HttpListenerRequest request, string body);
+
+        static readonly JsonSerializerOptions json = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+        readonly object gate = new object();
+        readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
+        readonly Dictionary<string, (string user, DateTime expiry)> tokens = new Dictionary<string, (string, DateTime)>();
+        readonly Dictionary<(string method, string path), Handler> routes;
+        readonly HttpListener listener;
+
+        /// <summary>The base address, "http://127.0.0.1:PORT" (no trailing slash).</summary>
+        public string Url { get; }
+        /// <summary>How long an issued token stays valid.</summary>
+        public int TokenLifetimeSeconds { get; set; } = 3600;
+        /// <summary>How many devices one user may register.</summary>
+        public int DevicesPerUser { get; set; } = 1;
+
+        /// <summary>Starts listening on a free port of 127.0.0.1.</summary>
+        public Backend()
+        {
+            routes = new Dictionary<(string, string), Handler>
+            {
+                [("POST", "/oauth/token")] = Token,
+                [("GET", "/user/view")] = UserView,
+                [("POST", "/device-restrictions/register")] = RegisterDevice,
+            };
+            for (int attempt = 1; ; attempt++)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                var candidate = new HttpListener();
+                candidate.Prefixes.Add($"http://127.0.0.1:{port}/");
+                try { candidate.Start(); }
+                catch (HttpListenerException) when (attempt < 5) { candidate.Close(); continue; }
+                listener = candidate;
+                Url = $"http://127.0.0.1:{port}";
+                break;
+            }
+            _ = AcceptLoop();
+        }
+
+        /// <summary>Adds a user, or replaces the password and nickname of one that exists.</summary>
+        public void AddUser(string userName, string password, string nickName = "")
+        {
+            lock (gate)
+            {
+                if (!users.TryGetValue(userName, out var account)) users[userName] = account = new Account();
+                account.Password = password;
+                account.NickName = nickName ?? "";
+            }
+        }
+
+        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser and users, each optional.</summary>
+        public void Load(string settingsFile)
+        {
+            using var doc = JsonDocument.Parse(File.ReadAllText(settingsFile));
+            var root = doc.RootElement;
+            if (root.TryGetProperty("tokenLifetimeSeconds", out var lifetime)) TokenLifetimeSeconds = lifetime.GetInt32();
+            if (root.TryGetProperty("devicesPerUser", out var devices)) DevicesPerUser = devices.GetInt32();
+            if (!root.TryGetProperty("users", out var list)) return;
+            foreach (var user in list.EnumerateArray())
+                AddUser(Text(user, "userName"), Text(user, "password"), Text(user, "nickName"));
+        }
+
+        /// <summary>Records a device the user has already registered elsewhere.</summary>
+        public void AddDevice(string userName, string deviceId)
+        {
+            lock (gate)
+            {
+                if (!users.TryGetValue(userName, out var account)) throw new ArgumentException("No such user: " + userName, nameof(userName));
+                if (!account.Devices.Contains(deviceId)) account.Devices.Add(deviceId);
+            }
+        }
+
+        /// <summary>Makes every token issued so far expired.</summary>
+        public void ExpireTokens()
+        {
+            lock (gate)
+                foreach (var token in tokens.Keys.ToList()) tokens[token] = (tokens[token].user, DateTime.MinValue);
+        }
+
+        /// <summary>Stops listening.</summary>
+        public void Dispose() => listener.Close();
+
+        async Task AcceptLoop()
+        {
+            while (true)
+            {
+                HttpListenerContext context;
+                try { context = await listener.GetContextAsync().ConfigureAwait(false); }
+                catch (Exception) { return; }
+                _ = Task.Run(() => Serve(context));
+            }
+        }
+
+        void Serve(HttpListenerContext context)
+        {
+            var request = context.Request;
+            (int status, object body) answer;
+            try
+            {
+                string body;
+                using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8)) body = reader.ReadToEnd();
+                string path = request.Url.AbsolutePath;
+                if (routes.TryGetValue((request.HttpMethod, path), out var handler)) lock (gate) answer = handler(request, body);
+                else if (routes.Keys.Any(route => route.path == path)) answer = Message(405, "Method not allowed");
+                else answer = Message(404, "Not found");
+            }
+            catch (Exception e) { answer = Message(500, e.Message); }
+            try
+            {
+                byte[] bytes = JsonSerializer.SerializeToUtf8Bytes(answer.body, json);
+                context.Response.StatusCode = answer.status;
+                context.Response.ContentType = "application/json; charset=utf-8";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+            catch (Exception) { }
+        }
+
+        (int, object) Token(HttpListenerRequest request, string body)
+        {
+            if (!(request.Headers["Authorization"] ?? "").StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
+                return (401, new { error = "invalid_client", error_description = "Client authentication is required" });
+            var form = body.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(pair => pair.Split('=', 2))
+                .GroupBy(kv => WebUtility.UrlDecode(kv[0])).ToDictionary(g => g.Key, g => WebUtility.UrlDecode(g.First().ElementAtOrDefault(1) ?? ""));
+            string Field(string name) => form.TryGetValue(name, out var value) ? value : "";
+            if (Field("grant_type") != "password")
+                return (400, new { error = "unsupported_grant_type", error_description = "Unsupported grant type: " + Field("grant_type") });
+            if (!users.TryGetValue(Field("username"), out var account) || account.Password != Field("password"))
+                return (400, new { error = "invalid_grant", error_description = "Bad credentials" });
+            string token = Convert.ToHexString(RandomNumberGenerator.GetBytes(32)).ToLowerInvariant();
+            tokens[token] = (Field("username"), DateTime.UtcNow.AddSeconds(TokenLifetimeSeconds));
+            return (200, new { access_token = token, token_type = "bearer", expires_in = TokenLifetimeSeconds });
+        }
+
+        (int, object) UserView(HttpListenerRequest request, string body)
+        {
+            string userName = Authorize(request);
+            if (userName == null) return Message(401, "Unauthorized");
+            string mobileNo = userName.Length > 0 && userName.All(char.IsAsciiDigit) ? userName : "";
+            return (200, new { message = "Success", messageType = 1, responseCode = 200,
+                item = new { userName, nickName = users[userName].NickName, mobileNo, userType = 1, userStatus = 1 } });
+        }
+
+        (int, object) RegisterDevice(HttpListenerRequest request, string body)
+        {
+            string userName = Authorize(request);
+            if (userName == null) return Message(401, "Unauthorized");
+            string deviceId = "";
+            try
+            {
+                using var doc = JsonDocument.Parse(body);
+                if (doc.RootElement.ValueKind == JsonValueKind.Object)
+                    deviceId = Text(doc.RootElement, "windowsId") is { Length: > 0 } windows ? windows : Text(doc.RootElement, "androidId");
+            }
+            catch (JsonException) { }
+            if (deviceId.Length == 0) return Message(400, "A device id is required");
+            var devices = users[userName].Devices;
+            if (devices.Contains(deviceId)) return Message(200, "Device already registered");
+            if (devices.Count >= DevicesPerUser) return Message(403, "This account is already registered on another device");
+            devices.Add(deviceId);
+            return Message(200, "Device registered");
+        }
+
+        /// <summary>The user of the request's live bearer token, or null.</summary>
+        string Authorize(HttpListenerRequest request)
+        {
+            string header = request.Headers["Authorization"] ?? "";
+            if (!header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase)) return null;
+            return tokens.TryGetValue(header.Substring(7).Trim(), out var entry) && entry.expiry > DateTime.UtcNow && users.ContainsKey(entry.user)
+                ? entry.user : null;
+        }
+
+        static (int, object) Message(int code, string text) =>
+            (code, new { message = text, messageType = code == 200 ? 1 : 0, responseCode = code });
+
+        static string Text(JsonElement element, string name) =>
+            element.TryGetProperty(name, out var value) && value.ValueKind == JsonValueKind.String ? value.GetString() : "";
+    }
+}
