@@ -17,6 +17,7 @@ namespace Host
         {
             Player.Scenes.Clear();
             order.Clear();
+            AddApp();
             AddControls();
         }
 

@@ -12,13 +12,50 @@ namespace Game.Tests
     public static class Play
     {
         public static string DataPath { get; private set; }
+        /// <summary>The backend's stand-in, one for all tests; each test makes its own users.</summary>
+        public static readonly Backend Server = new Backend();
+        static readonly System.Random random = new System.Random();
 
         public static void Fresh()
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Player.Reset(DataPath);
+            Scenes.Backend = Server.Url;
             Scenes.Fill();
+        }
+
+        /// <summary>Starts the app again at a scene, with the preferences the last run left.</summary>
+        public static void Restart(string scene, bool online = true)
+        {
+            Player.Reset(DataPath);
+            Player.Online = online;
+            Scenes.Fill();
+            Scenes.Start(scene);
+            Player.Step();
+        }
+
+        /// <summary>A new user of the backend, with an 11-digit phone number as the name.</summary>
+        public static string NewUser(string password = "secret")
+        {
+            string name = "017" + random.Next(10000000, 99999999);
+            Server.AddUser(name, password);
+            return name;
+        }
+
+        /// <summary>Starts the app as a new user and logs in on the login screen it leads to.</summary>
+        public static void LogIn(string user, string password = "secret", string scene = "LoadingScene")
+        {
+            Start(scene);
+            LogInAgain(user, password);
+        }
+
+        public static void LogInAgain(string user, string password = "secret")
+        {
+            User.Type("username", user);
+            User.Type("password", password);
+            User.Click("loginButton");
+            Player.Run(0.1f);
         }
 
         /// <summary>Starts a scene of the table or a one-component scene; setUp runs as the scene's saved values would, before anything wakes.</summary>
