@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Host
 {
     /// <summary>
-    /// The start: does Unity's part. Starts the backend's stand-in with the users of backend.json, fills the scene table, starts the first scene (or a named scene, or a scene that
+    /// The start: does Unity's part. Starts the backend's stand-in with the users of backend.json (its tokens and devices kept beside the preferences), fills the scene table, starts the first scene (or a named scene, or a scene that
     /// holds one component), then runs one frame per typed command and prints what the scripts log and the texts
     /// they change.
     /// </summary>
@@ -20,9 +20,11 @@ namespace Host
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-            Player.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "standin-game"));
+            string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "standin-game");
+            Player.Reset(data);
             using var backend = new Backend();
             backend.Load(Path.Combine(AppContext.BaseDirectory, "backend.json"));
+            backend.Keep(Path.Combine(data, "backend-state.json"));
             Scenes.Backend = backend.Url;
             Player.TextChanged += (go, text) => Console.WriteLine(Commands.PathOf(go) + ": " + text);
             Scenes.Fill();

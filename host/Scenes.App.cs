@@ -103,7 +103,7 @@ namespace Host
             Wiring.Set(courses, "inactiveColor", Color.gray);
             var panel = Panel(courses, "purchasePanner", canvas);
             var content = Panel(courses, "purchaseGameObject", panel);
-            Part<Button>(courses, "purchaseButton", content);
+            Part<TextMeshProUGUI>(null, "Text", Part<Button>(courses, "purchaseButton", content).transform).text = "Buy";
             Part<Button>(courses, "purchasePannerHideButton", content);
             panel.gameObject.SetActive(false);
             Wiring.Set(courses.gameObject.AddComponent<SubjectManager>(), "subjectController", courses);

@@ -30,6 +30,7 @@ namespace StandIn
         readonly Dictionary<string, (string user, DateTime expiry)> tokens = new Dictionary<string, (string, DateTime)>();
         readonly Dictionary<(string method, string path), Handler> routes;
         readonly HttpListener listener;
+        string stateFile;
 
         /// <summary>The base address, "http://127.0.0.1:PORT" (no trailing slash).</summary>
         public string Url { get; }
@@ -87,6 +88,34 @@ namespace StandIn
                 AddUser(Text(user, "userName"), Text(user, "password"), Text(user, "nickName"));
         }
 
+        /// <summary>Keeps the issued tokens and the registered devices in the file, taking up those it already holds, so that a
+        /// session outlives a restart.</summary>
+        public void Keep(string file)
+        {
+            stateFile = file;
+            if (!File.Exists(file)) return;
+            using var doc = JsonDocument.Parse(File.ReadAllText(file));
+            lock (gate)
+            {
+                foreach (var token in doc.RootElement.GetProperty("tokens").EnumerateObject())
+                    tokens[token.Name] = (Text(token.Value, "user"), token.Value.GetProperty("expiry").GetDateTime());
+                foreach (var user in doc.RootElement.GetProperty("devices").EnumerateObject())
+                    foreach (var device in user.Value.EnumerateArray())
+                        if (users.ContainsKey(user.Name)) AddDevice(user.Name, device.GetString());
+            }
+        }
+
+        void Save()
+        {
+            if (stateFile == null) return;
+            var state = new
+            {
+                tokens = tokens.ToDictionary(t => t.Key, t => new { t.Value.user, t.Value.expiry }),
+                devices = users.ToDictionary(u => u.Key, u => u.Value.Devices),
+            };
+            File.WriteAllText(stateFile, JsonSerializer.Serialize(state, json));
+        }
+
         /// <summary>Records a device the user has already registered elsewhere.</summary>
         public void AddDevice(string userName, string deviceId)
         {
@@ -127,7 +156,12 @@ namespace StandIn
                 string body;
                 using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8)) body = reader.ReadToEnd();
                 string path = request.Url.AbsolutePath;
-                if (routes.TryGetValue((request.HttpMethod, path), out var handler)) lock (gate) answer = handler(request, body);
+                if (routes.TryGetValue((request.HttpMethod, path), out var handler))
+                    lock (gate)
+                    {
+                        answer = handler(request, body);
+                        Save();
+                    }
                 else if (routes.Keys.Any(route => route.path == path)) answer = Message(405, "Method not allowed");
                 else answer = Message(404, "Not found");
             }
