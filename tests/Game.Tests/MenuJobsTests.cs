@@ -2,7 +2,6 @@ using Script.Audio;
 using StandIn;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Play;
@@ -13,7 +12,6 @@ namespace Game.Tests
     /// quit popup, and the subjects' scenes' way back.</summary>
     public class MenuJobsTests
     {
-        static string Active => SceneManager.GetActiveScene().name;
         static GameObject Hidden(object owner, string field) => (GameObject)Get(owner, field);
 
         [Fact] // J-A-8, J-A-9

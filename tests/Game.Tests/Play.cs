@@ -66,6 +66,9 @@ namespace Game.Tests
             Player.Step();
         }
 
+        /// <summary>The name of the scene now loaded.</summary>
+        public static string Active => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
         public static T Find<T>() where T : Object => Object.FindFirstObjectByType<T>();
         public static GameObject Go(string name) => GameObject.Find(name);
 

@@ -2,7 +2,6 @@ using Android;
 using StandIn;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Play;
@@ -13,7 +12,6 @@ namespace Game.Tests
     /// screen's fields, run from the app's first scene against the backend's stand-in.</summary>
     public class StartUpJobsTests
     {
-        static string Active => SceneManager.GetActiveScene().name;
         static string Error => Go("errorMessage").GetComponent<TextMeshProUGUI>().text;
 
         [Fact] // J-A-1, J-A-3, J-A-4
