@@ -49,12 +49,12 @@ public class PaningController : MonoBehaviour
             if (touch1.phase == TouchPhase.Began || touch2.phase == TouchPhase.Began)
             {
                 lastTouchPos = touchMidPoint;
-                isPanning = false;
+                isPanning = true;
                 return;
             }
 
-            // Touch panning needs isPanning true, which is set by an earlier end or cancel or by
-            // the mouse code, both sharing this flag.
+            // Touch panning needs isPanning true, which the two fingers' start sets; the mouse code
+            // shares this flag.
             if ((touch1.phase == TouchPhase.Moved || touch2.phase == TouchPhase.Moved) && isPanning)
             {
                 Vector2 delta = touchMidPoint - lastTouchPos;
@@ -66,7 +66,7 @@ public class PaningController : MonoBehaviour
             if (touch1.phase == TouchPhase.Ended || touch2.phase == TouchPhase.Ended ||
                 touch1.phase == TouchPhase.Canceled || touch2.phase == TouchPhase.Canceled)
             {
-                isPanning = true;
+                isPanning = false;
             }
         }
     }
@@ -89,7 +89,7 @@ public class PaningController : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(2))
         {
-            isPanning = true;
+            isPanning = false;
         }
     }
 

@@ -34,7 +34,7 @@ public class UpdateCameraController : MonoBehaviour
             delta = Input.GetTouch(0).deltaPosition;
 
         }
-        else if (Input.GetMouseButtonDown(0))
+        else if (Input.GetMouseButton(0))
         {
             delta = new Vector2(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"));
         }
@@ -45,9 +45,9 @@ public class UpdateCameraController : MonoBehaviour
 
     void RotateCamera(Quaternion rotation)
     {
-        // The camera sits at +distance along the rotated forward axis and faces along that same
-        // axis.
-        Vector3 position = rotation * new Vector3(0, 0, distance); 
+        // The camera sits at distance behind the target along the rotated forward axis and faces
+        // along that axis, toward the target.
+        Vector3 position = rotation * new Vector3(0, 0, -distance); 
         transform.position = target.position + position;        
         transform.rotation = rotation;
     }
