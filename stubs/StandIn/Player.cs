@@ -35,6 +35,7 @@ namespace StandIn
             context.Clear();
             SceneManager.Clear();
             Time.Reset();
+            UnityEngine.Physics.Clear();
             Log.Clear();
             QuitRequested = false;
             Online = true;
@@ -74,10 +75,12 @@ namespace StandIn
             {
                 Time.FixedStep();
                 World.Broadcast("FixedUpdate");
+                UnityEngine.Physics.FixedStep(Time.fixedDeltaTime);
                 Coroutines.Run(fixedPhase: true);
             }
             Time.EndFixed();
             FrameStarting?.Invoke();
+            UnityEngine.Physics.SendMouseEvents();
             World.Broadcast("Update");
             Updating?.Invoke();
             context.Run();

@@ -1,5 +1,6 @@
-// The user's hands for the stand-in: what a person does to the app, through the app's own controls and the
-// EventSystem's handlers. StandIn.Player and StandIn.User are the only stand-in API that Unity does not have.
+// The user's hands for the stand-in: what a person does to the app, through the app's own controls, the
+// EventSystem's handlers and UnityEngine.Input (mouse, wheel, keys, touch screen).
+// StandIn.Player and StandIn.User are the only stand-in API that Unity does not have.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,19 +46,23 @@ namespace StandIn
 
         static bool IsUi(GameObject go) => go.transform is RectTransform;
 
-        static Vector2 ScreenPoint(GameObject go) => go.transform is RectTransform rt ? rt.ScreenCenter() : ProjectToScreen(go);
-        static Func<GameObject, Vector2> projector = go => Vector2.zero;
-        /// <summary>Where a 3D object shows on the screen; the camera stand-in sets how.</summary>
-        internal static Func<GameObject, Vector2> ProjectToScreen { get => projector; set => projector = value; }
-        /// <summary>What a press over a 3D object does beyond the pointer (mouse messages); the physics stand-in sets it.</summary>
-        internal static Action<GameObject, string> PointerMessage = (go, message) => { };
+        /// <summary>Where the object shows on the screen: a UI element's centre, else (through Camera.main) the centre of
+        /// its collider or its position; the screen's origin when there is no camera.</summary>
+        static Vector2 ScreenPoint(GameObject go)
+        {
+            if (go.transform is RectTransform rt) return rt.ScreenCenter();
+            var cam = Camera.main;
+            if (cam == null) return Vector2.zero;
+            var collider = go.GetComponentInChildren<Collider>();
+            return cam.WorldToScreenPoint(collider != null ? collider.WorldBounds().center : go.transform.position);
+        }
 
-        static PointerEventData Point(GameObject go, Vector2 at)
+        static PointerEventData Point(GameObject go, Vector2 at, int button = 0)
         {
             var es = EventSystem.current;
-            var data = new PointerEventData(es) { position = at, pressPosition = at, button = PointerEventData.InputButton.Left };
+            var data = new PointerEventData(es) { position = at, pressPosition = at, button = (PointerEventData.InputButton)button };
             data.pointerCurrentRaycast = new RaycastResult { gameObject = IsUi(go) ? go : null, screenPosition = at };
-            Input.MoveTo(at);
+            Input.WarpTo(at);
             if (es != null) es.pointerOver = IsUi(go) ? go : null;
             foreach (var old in entered.Where(o => o != null && (!IsUi(go) || !go.transform.IsChildOf(o.transform))).ToList())
             {
@@ -71,9 +76,11 @@ namespace StandIn
             return data;
         }
 
-        static PointerEventData Press(GameObject go)
+        /// <summary>Puts the pointer over the object and presses the button; the next frame sees the press, and a collider
+        /// under the pointer gets OnMouseDown then (left button).</summary>
+        static PointerEventData Press(GameObject go, int button = 0)
         {
-            var data = Point(go, ScreenPoint(go));
+            var data = Point(go, ScreenPoint(go), button);
             var es = EventSystem.current;
             if (IsUi(go))
             {
@@ -84,12 +91,8 @@ namespace StandIn
                 data.pointerPressRaycast = data.pointerCurrentRaycast;
                 data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
             }
-            else
-            {
-                if (es != null) es.SetSelectedGameObject(null, data);
-                PointerMessage(go, "OnMouseDown");
-            }
-            Input.Queue(KeyCode.Mouse0, true);
+            else if (es != null) es.SetSelectedGameObject(null, data);
+            Input.Queue(KeyCode.Mouse0 + button, true);
             return data;
         }
 
@@ -105,11 +108,10 @@ namespace StandIn
                 data.pointerPress = null;
                 data.dragging = false;
             }
-            else PointerMessage(go, "OnMouseUp");
-            Input.Queue(KeyCode.Mouse0, false);
+            Input.Queue(KeyCode.Mouse0 + (int)data.button, false);
         }
 
-        /// <summary>Presses and releases the pointer over the object, a frame apart.</summary>
+        /// <summary>Presses and releases the left button over the object, a frame apart (the release shows in the next frame).</summary>
         public static void Click(string name)
         {
             var go = Active(name);
@@ -118,11 +120,15 @@ namespace StandIn
             Release(go, data);
         }
 
-        /// <summary>Presses on the object, moves the pointer by (dx, dy) screen pixels over some frames, and releases.</summary>
-        public static void Drag(string name, float dx, float dy)
+        /// <summary>Presses a mouse button (0 left, 1 right, 2 middle) on the object, moves the pointer by (dx, dy) screen
+        /// pixels in even steps over the following frames, and releases it (the release shows in the next frame). Each
+        /// frame's movement shows on the "Mouse X"/"Mouse Y" axes; a UI object gets the drag handlers, a collider under
+        /// the pointer OnMouseDown, OnMouseDrag and OnMouseUp (left button).</summary>
+        public static void Drag(string name, float dx, float dy, int button = 0)
         {
+            if (button < 0 || button > 2) throw new ArgumentOutOfRangeException(nameof(button), "0 left, 1 right, 2 middle");
             var go = Active(name);
-            var data = Press(go);
+            var data = Press(go, button);
             var step = new Vector2(dx, dy) / DragSteps;
             for (int i = 0; i < DragSteps; i++)
             {
@@ -130,8 +136,7 @@ namespace StandIn
                 data.delta = step;
                 data.position += step;
                 Input.MoveTo(data.position);
-                if (!IsUi(go)) { PointerMessage(go, "OnMouseDrag"); continue; }
-                if (data.pointerDrag == null) continue;
+                if (!IsUi(go) || data.pointerDrag == null) continue;
                 if (!data.dragging && (data.position - data.pressPosition).magnitude >= (EventSystem.current?.pixelDragThreshold ?? 10))
                 {
                     ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
@@ -145,13 +150,61 @@ namespace StandIn
             Release(go, data);
         }
 
-        /// <summary>Turns the mouse wheel over the object.</summary>
+        /// <summary>Turns the mouse wheel by (dx, dy) notches over the object (positive y away from the user) and runs a
+        /// frame: a UI object gets the scroll handler at once, and the frame's "Mouse ScrollWheel" axis is dy x 0.1.</summary>
         public static void Scroll(string name, float dx, float dy)
         {
             var go = Active(name);
             var data = Point(go, ScreenPoint(go));
             data.scrollDelta = new Vector2(dx, dy);
-            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.scrollHandler);
+            if (IsUi(go)) ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.scrollHandler);
+            Input.QueueWheel(new Vector2(dx, dy));
+            Player.Step();
+        }
+
+        /// <summary>Touches the object with one finger, or two side by side (100 px apart), moves them together by (dx, dy)
+        /// pixels in even steps over the following frames, and lifts them (Ended shows in the next frame). Touches are
+        /// read through Input.touches only: they press no mouse button and run no UI handler.</summary>
+        public static void Swipe(string name, float dx, float dy, int fingers = 1)
+        {
+            if (fingers < 1 || fingers > 2) throw new ArgumentOutOfRangeException(nameof(fingers), "one or two fingers");
+            var at = TouchPoint(Active(name));
+            var start = fingers == 1 ? new[] { at } : new[] { at, at + new Vector2(100f, 0f) };
+            var step = new Vector2(dx, dy) / DragSteps;
+            Gesture(start, Enumerable.Repeat(step, start.Length).ToArray());
+        }
+
+        /// <summary>Puts two fingers on the screen either side of the object, 200 px apart, and spreads them by pixels
+        /// (closes them if negative) in even steps over the following frames, then lifts them.</summary>
+        public static void Pinch(string name, float pixels)
+        {
+            var at = TouchPoint(Active(name));
+            var half = new Vector2(pixels / 2f / DragSteps, 0f);
+            Gesture(new[] { at - new Vector2(100f, 0f), at + new Vector2(100f, 0f) }, new[] { Vector2.zero - half, half });
+        }
+
+        static Vector2 TouchPoint(GameObject go)
+        {
+            var es = EventSystem.current;
+            if (es != null) es.pointerOver = IsUi(go) ? go : null;
+            return ScreenPoint(go);
+        }
+
+        /// <summary>Fingers down at start (Began), then DragSteps frames moving each by its step (Moved), then lifted.</summary>
+        static void Gesture(Vector2[] start, Vector2[] step)
+        {
+            var at = (Vector2[])start.Clone();
+            Touch[] Frame(TouchPhase phase, bool moving) => at.Select((p, i) => new Touch
+                { fingerId = i, position = p, deltaPosition = moving ? step[i] : Vector2.zero, phase = phase }).ToArray();
+            Input.QueueTouches(Frame(TouchPhase.Began, false));
+            for (int n = 0; n < DragSteps; n++)
+            {
+                Player.Step();
+                for (int i = 0; i < at.Length; i++) at[i] += step[i];
+                Input.QueueTouches(Frame(TouchPhase.Moved, true));
+            }
+            Player.Step();
+            Input.QueueTouches(Frame(TouchPhase.Ended, false));
         }
 
         /// <summary>Clicks an input field and types the text into it, character by character.</summary>

@@ -23,10 +23,37 @@ namespace UnityEngine
             && point.y >= Math.Min(y, y + height) && point.y < Math.Max(y, y + height);
     }
 
-    // An axis-aligned box; the code only keeps one in a field.
+    /// <summary>An axis-aligned box. The code only keeps one in a field; the physics stand-in tests overlaps with it.</summary>
     [Serializable]
     public struct Bounds
     {
+        internal Vector3 min, max;
+        internal Bounds(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
+        internal Vector3 center => (min + max) * 0.5f;
+
+        /// <summary>Whether the boxes overlap or lie within slack of each other.</summary>
+        internal bool Touches(Bounds o, float slack) =>
+            min.x <= o.max.x + slack && max.x >= o.min.x - slack && min.y <= o.max.y + slack && max.y >= o.min.y - slack
+            && min.z <= o.max.z + slack && max.z >= o.min.z - slack;
+
+        /// <summary>Whether the boxes overlap; then the axis direction that takes this one out of o soonest, and how far.</summary>
+        internal bool Penetration(Bounds o, out Vector3 normal, out float depth)
+        {
+            normal = Vector3.zero;
+            depth = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                float overlap = Math.Min(Axis(max, i), Axis(o.max, i)) - Math.Max(Axis(min, i), Axis(o.min, i));
+                if (overlap <= 0f) return false;
+                if (overlap >= depth) continue;
+                depth = overlap;
+                float sign = Axis(center, i) >= Axis(o.center, i) ? 1f : -1f;
+                normal = new Vector3(i == 0 ? sign : 0f, i == 1 ? sign : 0f, i == 2 ? sign : 0f);
+            }
+            return true;
+        }
+
+        static float Axis(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
     }
 
     // A half-line from origin along direction, which is always kept normalized.
