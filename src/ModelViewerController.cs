@@ -1,4 +1,5 @@
 using System.Linq;
+using Script.InputSystem;
 using Script.NewInputSystem;
 using Unity.Cinemachine;
 using UnityEngine;

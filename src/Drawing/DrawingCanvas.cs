@@ -2,6 +2,7 @@ namespace Drawing
 {
     using UnityEngine;
     using UnityEngine.InputSystem;
+    using Script.InputSystem;
     using UnityEngine.UI;
 
     public class ColorManager : MonoBehaviour

@@ -79,6 +79,10 @@ namespace UnityEngine
             return fingers[index];
         }
 
+        /// <summary>The pointer's movement this frame in pixels, and the wheel's notches, for the Input System's devices.</summary>
+        internal static Vector2 PointerDelta => pointerDelta;
+        internal static Vector2 WheelNotches => wheel;
+
         /// <summary>Puts the pointer there at once, as if it had got there in frames before: no movement is counted.</summary>
         internal static void WarpTo(Vector2 position) => pointer = pointerAtFrame = new Vector3(position.x, position.y, 0f);
         /// <summary>Moves the pointer; the next frame counts the movement on the mouse axes.</summary>
