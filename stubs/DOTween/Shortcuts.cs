@@ -11,6 +11,10 @@ namespace DG.Tweening
             DOScale(target, new Vector3(endValue, endValue, endValue), duration);
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
             Tweener.Of(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, Vector3.LerpUnclamped);
+        /// <summary>Tweens the material's colour ("_Color"), all four channels.</summary>
+        public static Tweener DOColor(this Material target, Color endValue, float duration) =>
+            Tweener.Of(target, () => target.color, c => target.color = c, endValue, duration,
+                (a, b, t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t));
         /// <summary>Kills the tweens whose target is this component.</summary>
         public static int DOKill(this Component target) => DOTween.Kill(target);
     }

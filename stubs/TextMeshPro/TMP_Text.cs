@@ -21,6 +21,8 @@ namespace TMPro
     /// <summary>The geometry of one material's characters (one material here: index 0).</summary>
     public struct TMP_MeshInfo
     {
+        /// <summary>The mesh the text shows: layout puts the arrays into it; edited arrays reach it when assigned back.</summary>
+        public Mesh mesh;
         public Vector3[] vertices;
         public Color32[] colors32;
     }
@@ -40,6 +42,7 @@ namespace TMPro
         [SerializeField] TextWrappingModes m_TextWrappingMode = TextWrappingModes.Normal;
         [NonSerialized] TMP_TextInfo info;
         [NonSerialized] bool dirty = true;
+        [NonSerialized] Mesh mesh;
 
         public virtual string text
         {
@@ -88,8 +91,14 @@ namespace TMPro
             }
             info.characterCount = s.Length;
             info.characterInfo = chars;
-            info.meshInfo = new[] { new TMP_MeshInfo { vertices = verts, colors32 = cols } };
+            mesh ??= new Mesh();
+            mesh.vertices = verts;
+            mesh.colors32 = cols;
+            info.meshInfo = new[] { new TMP_MeshInfo { mesh = mesh, vertices = verts, colors32 = cols } };
         }
+
+        /// <summary>Shows the given mesh as the geometry of that material index; nothing is drawn, the mesh keeps the data.</summary>
+        public void UpdateGeometry(Mesh mesh, int index) { }
 
         static byte Byte(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
 
