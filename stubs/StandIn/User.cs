@@ -26,7 +26,7 @@ namespace StandIn
         /// <summary>The texts now visible: active text components with their GameObject.</summary>
         public static IEnumerable<(GameObject go, string text)> VisibleTexts() =>
             World.Find<Component>(false).OfType<IVisibleText>().Where(t => t.Visible)
-                .Select(t => (((Component)t).gameObject, t.Shown)).ToList();
+                .Select(t => (((Component)t).gameObject, t.Shown)).Concat(ElementTexts()).ToList();
 
         /// <summary>The object named so, or ending in that path (a/b/c); an active one before an inactive one.</summary>
         public static GameObject Find(string name)
@@ -112,6 +112,7 @@ namespace StandIn
         /// <summary>Presses and releases the pointer over the object, a frame apart.</summary>
         public static void Click(string name)
         {
+            if (ClickElement(name)) return;
             var go = Active(name);
             var data = Press(go);
             Player.Step();
@@ -157,6 +158,7 @@ namespace StandIn
         /// <summary>Clicks an input field and types the text into it, character by character.</summary>
         public static void Type(string name, string text)
         {
+            if (TypeElement(name, text)) return;
             Click(name);
             var field = Find(name).GetComponents<Component>().OfType<ITypable>().FirstOrDefault()
                 ?? throw new InvalidOperationException(name + " takes no typing");
@@ -167,6 +169,7 @@ namespace StandIn
         /// <summary>Moves a slider's handle to the value.</summary>
         public static void Slide(string name, float value)
         {
+            if (SlideElement(name, value)) return;
             var slider = Active(name).GetComponent<Slider>() ?? throw new InvalidOperationException(name + " is no slider");
             var data = Press(slider.gameObject);
             if (slider.IsActive() && slider.IsInteractable()) AsHandler(() => slider.value = value);
@@ -177,6 +180,7 @@ namespace StandIn
         /// <summary>Flips a toggle by clicking it.</summary>
         public static void Toggle(string name)
         {
+            if (ToggleElement(name)) return;
             if (Active(name).GetComponent<Toggle>() == null) throw new InvalidOperationException(name + " is no toggle");
             Click(name);
         }
