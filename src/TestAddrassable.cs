@@ -8,6 +8,7 @@ using UnityEngine.ResourceManagement.ResourceProviders;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using TMPro;
+using Debug = UnityEngine.Debug;
 
 
 [RequireComponent(typeof(TestAddrassable))]
