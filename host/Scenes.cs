@@ -19,7 +19,14 @@ namespace Host
             order.Clear();
             AddApp();
             AddControls();
+            AddCameras();
+            AddLines();
+            AddMotion();
         }
+
+        static partial void AddCameras();
+        static partial void AddLines();
+        static partial void AddMotion();
 
         /// <summary>Adds a scene to the table; its objects are wired by the generic rule once the entry has made them.</summary>
         static void Add(string name, Action entry)
