@@ -99,7 +99,7 @@ public class ArrowIndicator : MonoBehaviour
     /// <summary>
     /// Width grows with camera distance so the arrow keeps roughly the same on-screen size. For
     /// example, at 60 degrees fov and 10 units away with multiplier 0.1, scale is 10 × 0.577 × 0.1
-    /// ≈ 0.58, and the line width is 5.8 with width 0.1.
+    /// ≈ 0.58, and the line width is 0.058 with width 0.1.
     /// </summary>
     void UpdateSizeBasedOnDistance()
     {
@@ -110,8 +110,8 @@ public class ArrowIndicator : MonoBehaviour
 
         float scale = Vector3.Distance(activeCamera.transform.position, startPoint.position)  * orthographicSize * sizeMultiplier;
         
-        lineRenderer.startWidth = scale / width;
-        lineRenderer.endWidth = scale / width;
+        lineRenderer.startWidth = scale * width;
+        lineRenderer.endWidth = scale * width;
 
         if (arrowHead)
         {

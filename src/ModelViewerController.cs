@@ -123,7 +123,7 @@ public class ModelViewerController : MonoBehaviour
                         Quaternion rotation = Quaternion.LookRotation(-direction.normalized);
                         Vector3 euler = rotation.eulerAngles;
 
-                        _targetAngleY = _angleY = euler.y;
+                        _targetAngleY = _angleY = euler.y > 180 ? euler.y - 360 : euler.y;
                         _targetAngleX = _angleX = euler.x > 180 ? euler.x - 360 : euler.x;
                     }
 
