@@ -8,9 +8,10 @@ using UnityEngine;
 namespace Host
 {
     /// <summary>
-    /// The start: does Unity's part. Starts the backend's stand-in with the users of backend.json (its tokens and devices kept beside the preferences), fills the scene table, starts the first scene (or a named scene, or a scene that
-    /// holds one component), then runs one frame per typed command and prints what the scripts log and the texts
-    /// they change.
+    /// The start: does Unity's part. Starts the backend's stand-in with the users of backend.json (its tokens and devices
+    /// kept beside the preferences), fills the scene table, starts the first scene (or a named scene, or a scene that holds
+    /// one component, or for a deep link the desktop viewer, which reads it from the command line), then runs one frame
+    /// per typed command and prints what the scripts log and the texts they change.
     /// </summary>
     public static class Program
     {
@@ -28,7 +29,7 @@ namespace Host
             Scenes.Backend = backend.Url;
             Player.TextChanged += (go, text) => Console.WriteLine(Commands.PathOf(go) + ": " + text);
             Scenes.Fill();
-            string start = args.Length > 0 ? args[0] : Scenes.First;
+            string start = args.Length == 0 ? Scenes.First : args[0].StartsWith(Scenes.DeepLink) ? "AddressableSceneManager3DViewer" : args[0];
             if (!Scenes.Start(start))
             {
                 Console.Error.WriteLine("No scene or component named " + start + ". Scenes: " + string.Join(", ", Player.Scenes.Keys));

@@ -83,8 +83,10 @@ namespace Host
             foreach (var subject in subjects)
                 Add(subject, () =>
                 {
-                    Wiring.Set(Ui("SceneManage", Basics()).AddComponent<SceneManage>(), "menuSceneName", "menuScene");
+                    var canvas = Basics();
+                    Wiring.Set(Ui("SceneManage", canvas).AddComponent<SceneManage>(), "menuSceneName", "menuScene");
                     Wiring.Set(new GameObject("MenuManager").AddComponent<MenuManager>(), "menuScene", "menuScene");
+                    if (subject == "PhysicsScene") ChapterLists<AddressableSceneManage>(canvas);
                 });
         }
 

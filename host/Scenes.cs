@@ -18,6 +18,7 @@ namespace Host
             Player.Scenes.Clear();
             order.Clear();
             AddApp();
+            AddChapters();
             AddControls();
             AddCameras();
             AddLines();

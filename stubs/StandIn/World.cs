@@ -61,7 +61,7 @@ namespace StandIn
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && !t.IsAbstract && go.GetComponent(t) == null) AddComponent(go, t);
+                    if (t != null && !t.IsAbstract && !t.IsAssignableFrom(type) && go.GetComponent(t) == null) AddComponent(go, t);
             Component c;
             if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null)
                 c = (Component)Activator.CreateInstance(type, true);
