@@ -167,10 +167,9 @@ namespace Drawing
                         // 10-texel move at spacing 0.1 draws 101 stamps.
                         int steps = Mathf.CeilToInt(dist / spacing);
 
-                        // When steps is 0 (same point), i/steps is NaN; NaN rounds down to an int
-                        // stamp position, and points outside the texture are skipped by the bounds
-                        // check.
-                        for (int i = 0; i <= steps; i++)
+                        // When steps is 0 (same point) nothing is stamped: i/steps would be NaN, which
+                        // some platforms turn into pixel (0, 0).
+                        for (int i = 0; steps > 0 && i <= steps; i++)
                         {
                             Vector2 interpolated = Vector2.Lerp(_lastDrawPoint.Value, drawPoint, (float)i / steps);
                             DrawBrush(interpolated);
