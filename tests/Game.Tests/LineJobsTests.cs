@@ -260,5 +260,18 @@ namespace Game.Tests
             Player.Step();
             Assert.Equal(new Vector2(3f, 6f), material.mainTextureScale);
         }
+
+        [Fact] // J-E-49
+        public void GetGlobalMatrixLiteGivesTheShadersTheObjectsRotation()
+        {
+            Start("GetGlobalMatrixLite");
+            var turned = Quaternion.Euler(30f, 45f, 0f);
+            Go("GetGlobalMatrixLite").transform.rotation = turned;
+            Player.Step();
+            // The shaders' globals are the stand-in's only record of what the script hands them.
+            var globals = (System.Collections.Generic.Dictionary<string, Matrix4x4>)typeof(Shader)
+                .GetField("globalMatrices", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Assert.Equal(Matrix4x4.Rotate(turned), globals["_LightMatrix"]);
+        }
     }
 }
