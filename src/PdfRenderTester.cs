@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PdfRenderTester : MonoBehaviour
 {
-    public string apiEndPoint = "https://api.example/chaptertopics/list/withindex/by/chapterId?chapterId=";
+    public string apiEndPoint = "https://api.example/chaptertopics/list/withindex/by/chapterId?chapterId";
     public string authToken = "YOUR_AUTH_TOKEN";
     public bool endPointFrom3DViewer = true;
     public GameObject chapterDownloaderGO;

@@ -1,4 +1,5 @@
-// Stand-in of the app's backend (a game's server): an HttpListener on 127.0.0.1 answering the login, the user view and the device registration from the users, tokens and devices it keeps, for running this project without it.
+// Stand-in of the app's backend (a game's server): an HttpListener on 127.0.0.1 answering the login, the user view, the device
+// registration and the chapters (data and PDF) from the users, tokens, devices and chapters it keeps, for running this project without it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,14 @@ namespace StandIn
     /// <summary>The app's backend on 127.0.0.1: users, their tokens and their devices, answered over HTTP.</summary>
     public sealed class Backend : IDisposable
     {
+        sealed class Chapter
+        {
+            public int Version;
+            public string YoutubeLink;
+            public List<(int startPage, int pageCount, string youtubeLink)> Sections = new List<(int, int, string)>();
+            public int Pages => Sections.Count == 0 ? 1 : Sections.Max(s => s.startPage + s.pageCount - 1);
+        }
+
         sealed class Account
         {
             public string Password, NickName;
@@ -28,6 +37,7 @@ namespace StandIn
         readonly object gate = new object();
         readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
         readonly Dictionary<string, (string user, DateTime expiry)> tokens = new Dictionary<string, (string, DateTime)>();
+        readonly Dictionary<int, Chapter> chapters = new Dictionary<int, Chapter>();
         readonly Dictionary<(string method, string path), Handler> routes;
         readonly HttpListener listener;
         string stateFile;
@@ -47,6 +57,8 @@ namespace StandIn
                 [("POST", "/oauth/token")] = Token,
                 [("GET", "/user/view")] = UserView,
                 [("POST", "/device-restrictions/register")] = RegisterDevice,
+                [("GET", "/chaptertopics/list/withindex/by/chapterId")] = ChapterData,
+                [("GET", "/pdf")] = ChapterPdf,
             };
             for (int attempt = 1; ; attempt++)
             {
@@ -76,16 +88,29 @@ namespace StandIn
             }
         }
 
-        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser and users, each optional.</summary>
+        /// <summary>Adds a chapter, or replaces one: its PDF's version, video link and sections (1-based start page, page count,
+        /// video link). Its PDF, served at /pdf/{id}.pdf, has as many blank pages as the sections reach.</summary>
+        public void AddChapter(int chapterId, int version, string youtubeLink, params (int startPage, int pageCount, string youtubeLink)[] sections)
+        {
+            lock (gate) chapters[chapterId] = new Chapter { Version = version, YoutubeLink = youtubeLink ?? "", Sections = sections.ToList() };
+        }
+
+        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser, users and chapters, each optional.</summary>
         public void Load(string settingsFile)
         {
             using var doc = JsonDocument.Parse(File.ReadAllText(settingsFile));
             var root = doc.RootElement;
             if (root.TryGetProperty("tokenLifetimeSeconds", out var lifetime)) TokenLifetimeSeconds = lifetime.GetInt32();
             if (root.TryGetProperty("devicesPerUser", out var devices)) DevicesPerUser = devices.GetInt32();
-            if (!root.TryGetProperty("users", out var list)) return;
-            foreach (var user in list.EnumerateArray())
-                AddUser(Text(user, "userName"), Text(user, "password"), Text(user, "nickName"));
+            if (root.TryGetProperty("users", out var list))
+                foreach (var user in list.EnumerateArray())
+                    AddUser(Text(user, "userName"), Text(user, "password"), Text(user, "nickName"));
+            if (root.TryGetProperty("chapters", out var chapterList))
+                foreach (var chapter in chapterList.EnumerateArray())
+                    AddChapter(chapter.GetProperty("id").GetInt32(), chapter.GetProperty("version").GetInt32(), Text(chapter, "youtubeLink"),
+                        chapter.GetProperty("sections").EnumerateArray()
+                            .Select(section => (section.GetProperty("startPage").GetInt32(), section.GetProperty("pageCount").GetInt32(), Text(section, "youtubeLink")))
+                            .ToArray());
         }
 
         /// <summary>Keeps the issued tokens and the registered devices in the file, taking up those it already holds, so that a
@@ -156,6 +181,7 @@ namespace StandIn
                 string body;
                 using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8)) body = reader.ReadToEnd();
                 string path = request.Url.AbsolutePath;
+                if (path.StartsWith("/pdf/")) path = "/pdf";
                 if (routes.TryGetValue((request.HttpMethod, path), out var handler))
                     lock (gate)
                     {
@@ -168,9 +194,9 @@ namespace StandIn
             catch (Exception e) { answer = Message(500, e.Message); }
             try
             {
-                byte[] bytes = JsonSerializer.SerializeToUtf8Bytes(answer.body, json);
+                byte[] bytes = answer.body as byte[] ?? JsonSerializer.SerializeToUtf8Bytes(answer.body, json);
                 context.Response.StatusCode = answer.status;
-                context.Response.ContentType = "application/json; charset=utf-8";
+                context.Response.ContentType = answer.body is byte[] ? "application/pdf" : "application/json; charset=utf-8";
                 context.Response.ContentLength64 = bytes.Length;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
@@ -221,6 +247,53 @@ namespace StandIn
             if (devices.Count >= DevicesPerUser) return Message(403, "This account is already registered on another device");
             devices.Add(deviceId);
             return Message(200, "Device registered");
+        }
+
+        /// <summary>The chapter's data as the chapter API lists it: an item with its PDF's address and version, its video link
+        /// and its sections; an unknown chapter lists no item.</summary>
+        (int, object) ChapterData(HttpListenerRequest request, string body)
+        {
+            if (Authorize(request) == null) return Message(401, "Unauthorized");
+            if (!int.TryParse(request.QueryString["chapterId"], out int id) || !chapters.TryGetValue(id, out var chapter))
+                return (200, new { message = "No data found", messageType = 0, responseCode = 200, item = Array.Empty<object>() });
+            var item = new
+            {
+                pdfUrl = $"{Url}/pdf/{id}.pdf",
+                youtubeLink = chapter.YoutubeLink,
+                version = chapter.Version,
+                pdfIndexResponses = chapter.Sections.Select(s => new { s.startPage, s.pageCount, s.youtubeLink }),
+            };
+            return (200, new { message = "Success", messageType = 1, responseCode = 200, item = new[] { item } });
+        }
+
+        /// <summary>The chapter's PDF: a minimal document of blank A4 pages.</summary>
+        (int, object) ChapterPdf(HttpListenerRequest request, string body)
+        {
+            string name = Path.GetFileNameWithoutExtension(request.Url.AbsolutePath);
+            if (!int.TryParse(name, out int id) || !chapters.TryGetValue(id, out var chapter)) return Message(404, "Not found");
+            return (200, BlankPdf(chapter.Pages));
+        }
+
+        static byte[] BlankPdf(int pages)
+        {
+            var objects = new List<string>
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                $"<< /Type /Pages /Kids [{string.Join(" ", Enumerable.Range(0, pages).Select(i => $"{i + 3} 0 R"))}] /Count {pages} >>",
+            };
+            for (int i = 0; i < pages; i++) objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] >>");
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var offsets = new List<int>();
+            for (int i = 0; i < objects.Count; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append($"{i + 1} 0 obj\n{objects[i]}\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append($"xref\n0 {objects.Count + 1}\n0000000000 65535 f \n");
+            foreach (int offset in offsets) pdf.Append($"{offset:D10} 00000 n \n");
+            pdf.Append($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
+            return Encoding.ASCII.GetBytes(pdf.ToString());
         }
 
         /// <summary>The user of the request's live bearer token, or null.</summary>
