@@ -162,4 +162,32 @@ namespace UnityEngine.EventSystems
                     raycastResults.Add(new RaycastResult { gameObject = t.gameObject, index = i++, screenPosition = eventData.position });
         }
     }
+
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4 }
+
+    /// <summary>Calls the listeners of its entries for the pointer events its object receives.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        [Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers { get; set; } = new List<Entry>();
+
+        void Run(EventTriggerType id, BaseEventData data)
+        {
+            foreach (var entry in triggers.Where(e => e.eventID == id).ToList()) entry.callback.Invoke(data);
+        }
+
+        public void OnPointerEnter(PointerEventData eventData) => Run(EventTriggerType.PointerEnter, eventData);
+        public void OnPointerExit(PointerEventData eventData) => Run(EventTriggerType.PointerExit, eventData);
+        public void OnPointerDown(PointerEventData eventData) => Run(EventTriggerType.PointerDown, eventData);
+        public void OnPointerUp(PointerEventData eventData) => Run(EventTriggerType.PointerUp, eventData);
+        public void OnPointerClick(PointerEventData eventData) => Run(EventTriggerType.PointerClick, eventData);
+    }
 }
