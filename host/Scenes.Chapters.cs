@@ -30,7 +30,7 @@ namespace Host
         static void AddChapters()
         {
             Add("AddressableAndroidSceneManager", () => ChapterLists<AddressableAndroidSceneManager>(Basics()));
-            Add("PhysHscPart1Ch8", () => MenuBar(Basics()));
+            Add("PhysHscPart1Ch8", () => Frame(108, 15));
             Add("AddressableSceneManager3DViewer", () =>
             {
                 var viewer = Viewer<AddressableSceneManager3DViewer>();
@@ -63,21 +63,6 @@ namespace Host
                 Part<TextMeshProUGUI>(list, "loadingText", loading);
                 loading.gameObject.SetActive(false);
             }
-        }
-
-        /// <summary>The chapter scenes' menu bar: a UI Toolkit document whose Menu button goes back to the menu, and whose
-        /// book button slides the small PDF panels in.</summary>
-        static void MenuBar(Transform canvas)
-        {
-            var bar = new GameObject("MenuBar");
-            bar.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("MenuBar");
-            Wiring.Set(bar.AddComponent<PhysicMenuManager>(), "menuScene", "menuScene");
-            var book = bar.AddComponent<BookButtonController>();
-            book._uiDocument = bar.GetComponent<UIDocument>();
-            Wiring.Set(book, "_smallPdfViewerScreen", new[] { Ui("SmallPdfViewer", canvas) });
-            Wiring.Set(book, "bigPdfViewerScreen", Ui("BigPdfViewer", canvas));
-            Wiring.Set(book, "activeColor", Color.green);
-            Wiring.Set(book, "deActiveColor", Color.white);
         }
 
         /// <summary>The desktop viewer, kept across loads with its own canvas and loading screen. It ends every other process of

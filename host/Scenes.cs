@@ -23,11 +23,15 @@ namespace Host
             AddCameras();
             AddLines();
             AddMotion();
+            AddPanels();
+            AddVideo();
         }
 
         static partial void AddCameras();
         static partial void AddLines();
         static partial void AddMotion();
+        static partial void AddPanels();
+        static partial void AddVideo();
 
         /// <summary>Adds a scene to the table; its objects are wired by the generic rule once the entry has made them.</summary>
         static void Add(string name, Action entry)

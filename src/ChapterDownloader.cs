@@ -41,7 +41,7 @@ public class ChapterDownloader : MonoBehaviour
         // settings.
         pdfViewerGO.SetActive(false);
 
-        pdfViewer = pdfViewerGO.GetComponentInChildren<PDFViewer>();
+        pdfViewer = pdfViewerGO.GetComponentInChildren<PDFViewer>(true);
 
         if (!pdfViewer)
         {

@@ -29,13 +29,18 @@ namespace StandIn
             World.Find<Component>(false).OfType<IVisibleText>().Where(t => t.Visible)
                 .Select(t => (((Component)t).gameObject, t.Shown)).Concat(ElementTexts()).ToList();
 
-        /// <summary>The object named so, or ending in that path (a/b/c); an active one before an inactive one.</summary>
+        /// <summary>The object named so, or ending in that path (a/b/c); an active one before an inactive one. A control that
+        /// has no name of its own (one of several made from a prefab) is found by the text it shows.</summary>
         public static GameObject Find(string name)
         {
             var all = World.Named(name).ToList();
-            return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault()
+            return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault() ?? Labelled(name)
                 ?? throw new ArgumentException("no object named " + name);
         }
+
+        static GameObject Labelled(string text) =>
+            World.Find<Component>(false).OfType<IVisibleText>().Where(t => t.Visible && t.Shown == text)
+                .Select(t => ((Component)t).GetComponentInParent<Selectable>()).FirstOrDefault(s => s != null)?.gameObject;
 
         static GameObject Active(string name)
         {

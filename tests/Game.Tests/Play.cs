@@ -13,8 +13,16 @@ namespace Game.Tests
     {
         public static string DataPath { get; private set; }
         /// <summary>The backend's stand-in, one for all tests; each test makes its own users.</summary>
-        public static readonly Backend Server = new Backend();
+        public static readonly Backend Server = Started();
         static readonly System.Random random = new System.Random();
+
+        /// <summary>The backend with the host's settings: its users and its chapters.</summary>
+        static Backend Started()
+        {
+            var backend = new Backend();
+            backend.Load(Path.Combine(AppContext.BaseDirectory, "backend.json"));
+            return backend;
+        }
 
         public static void Fresh()
         {
@@ -48,6 +56,16 @@ namespace Game.Tests
         {
             Start(scene);
             LogInAgain(user, password);
+        }
+
+        /// <summary>Logs a new user in and opens the chapter from the physics chapter list, as the user would.</summary>
+        public static void OpenChapter(string chapter = "PhysHscPart1Ch8")
+        {
+            LogIn(NewUser());
+            Scenes.Start("PhysicsScene");
+            Player.Step();
+            User.Click(chapter);
+            Player.Run(5f);
         }
 
         public static void LogInAgain(string user, string password = "secret")
