@@ -26,6 +26,8 @@ namespace Host
             AddPanels();
             AddVideo();
             AddLessons();
+            AddBiology();
+            AddElectricity();
         }
 
         static partial void AddCameras();
@@ -34,6 +36,8 @@ namespace Host
         static partial void AddPanels();
         static partial void AddVideo();
         static partial void AddLessons();
+        static partial void AddBiology();
+        static partial void AddElectricity();
 
         /// <summary>Adds a scene to the table; its objects are wired by the generic rule once the entry has made them.</summary>
         static void Add(string name, Action entry)
