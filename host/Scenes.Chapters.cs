@@ -30,7 +30,6 @@ namespace Host
         static void AddChapters()
         {
             Add("AddressableAndroidSceneManager", () => ChapterLists<AddressableAndroidSceneManager>(Basics()));
-            Add("PhysHscPart1Ch8", () => Frame(108, 15));
             Add("AddressableSceneManager3DViewer", () =>
             {
                 var viewer = Viewer<AddressableSceneManager3DViewer>();

@@ -19,6 +19,7 @@ namespace Host
             order.Clear();
             AddApp();
             AddChapters();
+            AddChapter8();
             AddControls();
             AddCameras();
             AddLines();
@@ -30,6 +31,7 @@ namespace Host
             AddElectricity();
         }
 
+        static partial void AddChapter8();
         static partial void AddCameras();
         static partial void AddLines();
         static partial void AddMotion();
