@@ -126,7 +126,7 @@ public class MenuBarController : MonoBehaviour
     {
         string mcqURL = $"{BASE_URL}{subjectId}/exams/quick-mcq?chapterId={chapterId}";
         // The URL is never empty once built, so the actual guard is whether an auth token exists.
-        if (!string.IsNullOrEmpty(mcqURL) && _authToken != null)
+        if (!string.IsNullOrEmpty(mcqURL) && !string.IsNullOrEmpty(_authToken))
         {
             Application.OpenURL(mcqURL + "&token=" + _authToken);
         }

@@ -34,9 +34,9 @@ namespace UI
             // ".../my-courses/3/exams/quick-mcq?chapterId=7".
             string url = $"{BaseURL}{_subjectId}/exams/quick-mcq?chapterId={_chapterId}";
 
-            // The interpolated URL is never empty, so in practice only a null token leads to the
+            // The interpolated URL is never empty, so in practice only a missing token leads to the
             // warning branch.
-            if (!string.IsNullOrEmpty(url) && _authToken != null)
+            if (!string.IsNullOrEmpty(url) && !string.IsNullOrEmpty(_authToken))
             {
                 var finalUrl = url+"&token="+_authToken;
                 print(url);
