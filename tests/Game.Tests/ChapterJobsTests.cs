@@ -85,11 +85,11 @@ namespace Game.Tests
             var panel = (RectTransform)((GameObject[])Get(Find<BookButtonController>(), "_smallPdfViewerScreen"))[0].transform;
             Player.Run(0.6f);
             Assert.False(panel.gameObject.activeSelf);
-            User.Click("bookBtn");
+            User.Click("MenuBar/bookBtn");
             Assert.True(panel.gameObject.activeSelf);
             Player.Run(0.6f);
             Assert.Equal(0f, panel.anchoredPosition.x);
-            User.Click("bookBtn");
+            User.Click("MenuBar/bookBtn");
             Player.Run(0.6f);
             Assert.Equal(Screen.width, panel.anchoredPosition.x);
             Assert.False(panel.gameObject.activeSelf);
