@@ -19,8 +19,7 @@ namespace Host
             Add("CachVideoPlayer", () =>
             {
                 Basics();
-                // The backend serves no video; its one served file stands for the video to cache.
-                new GameObject("CachVideoPlayer").AddComponent<CachVideoPlayer>().videoURL = Backend + "/pdf/108.pdf";
+                new GameObject("CachVideoPlayer").AddComponent<CachVideoPlayer>().videoURL = Backend + "/video/lesson.mp4";
             });
             foreach (var name in new[] { "VideoPlayerController", "VideoPlayerUI" }) Add(name, BiologyVideo);
             Add("VideoSliderController", () =>

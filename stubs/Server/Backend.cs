@@ -59,6 +59,7 @@ namespace StandIn
                 [("POST", "/device-restrictions/register")] = RegisterDevice,
                 [("GET", "/chaptertopics/list/withindex/by/chapterId")] = ChapterData,
                 [("GET", "/pdf")] = ChapterPdf,
+                [("GET", "/video")] = Video,
             };
             for (int attempt = 1; ; attempt++)
             {
@@ -182,6 +183,7 @@ namespace StandIn
                 using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8)) body = reader.ReadToEnd();
                 string path = request.Url.AbsolutePath;
                 if (path.StartsWith("/pdf/")) path = "/pdf";
+                if (path.StartsWith("/video/")) path = "/video";
                 if (routes.TryGetValue((request.HttpMethod, path), out var handler))
                     lock (gate)
                     {
@@ -196,7 +198,7 @@ namespace StandIn
             {
                 byte[] bytes = answer.body as byte[] ?? JsonSerializer.SerializeToUtf8Bytes(answer.body, json);
                 context.Response.StatusCode = answer.status;
-                context.Response.ContentType = answer.body is byte[] ? "application/pdf" : "application/json; charset=utf-8";
+                context.Response.ContentType = answer.body is byte[] ? (request.Url.AbsolutePath.StartsWith("/video/") ? "video/mp4" : "application/pdf") : "application/json; charset=utf-8";
                 context.Response.ContentLength64 = bytes.Length;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
@@ -273,6 +275,10 @@ namespace StandIn
             if (!int.TryParse(name, out int id) || !chapters.TryGetValue(id, out var chapter)) return Message(404, "Not found");
             return (200, BlankPdf(chapter.Pages));
         }
+
+        /// <summary>A lesson video: a blank placeholder, the file-type box of an MP4 and no frames.</summary>
+        (int, object) Video(HttpListenerRequest request, string body) =>
+            (200, new byte[] { 0, 0, 0, 16, (byte)'f', (byte)'t', (byte)'y', (byte)'p', (byte)'i', (byte)'s', (byte)'o', (byte)'m', 0, 0, 2, 0 });
 
         static byte[] BlankPdf(int pages)
         {

@@ -115,7 +115,7 @@ namespace UnityEngine.Networking
                 var body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 return ((long)response.StatusCode, body, null);
             }
-            catch (HttpRequestException)
+            catch (Exception e) when (e is HttpRequestException || e is NotSupportedException)
             {
                 return (0L, null, "Cannot connect to destination host");
             }

@@ -49,9 +49,9 @@ namespace Game.Tests
         {
             Start("CachVideoPlayer");
             Player.Step();
-            string file = Path.Combine(DataPath, "108.pdf");
+            string file = Path.Combine(DataPath, "lesson.mp4");
             Assert.Contains("Video cached: " + file, Player.Log);
-            Assert.Equal(new System.Net.Http.HttpClient().GetByteArrayAsync(Server.Url + "/pdf/108.pdf").Result, File.ReadAllBytes(file));
+            Assert.Equal(new System.Net.Http.HttpClient().GetByteArrayAsync(Server.Url + "/video/lesson.mp4").Result, File.ReadAllBytes(file));
             Player.Run(1f);
             var player = Find<CachVideoPlayer>().videoPlayer;
             Assert.True(player.isPlaying);
@@ -66,7 +66,7 @@ namespace Game.Tests
         [Fact] // J-A-27
         public void AFailedDownloadIsLoggedAndNothingIsCachedOrPlayed()
         {
-            Start("CachVideoPlayer", () => Find<CachVideoPlayer>().videoURL = Server.Url + "/video/missing.mp4");
+            Start("CachVideoPlayer", () => Find<CachVideoPlayer>().videoURL = Server.Url + "/videos/missing.mp4");
             Player.Run(0.5f);
             Assert.Contains("Error: Download failed: HTTP/1.1 404 Not Found", Player.Log);
             Assert.False(File.Exists(Path.Combine(DataPath, "missing.mp4")));
