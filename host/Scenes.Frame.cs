@@ -53,6 +53,7 @@ namespace Host
             var size = small.AddComponent<ScreenSizeController>();
             Wiring.Set(size, "button", new[] { Part<Button>(null, "SmallScreenButton", canvas), Part<Button>(null, "BigScreenButton", small.transform) });
             Wiring.Set(size, "pdfViewerScreen", new[] { small, big });
+            big.SetActive(false); // saved closed: only the big-screen button opens it
 
             var video = Ui("VideoManager", canvas).AddComponent<VideoManager>();
             video.youtubePlayer = Ui("YoutubePlayer", video.transform).AddComponent<YoutubePlayer>();

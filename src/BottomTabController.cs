@@ -108,7 +108,9 @@ public class BottomTabController : MonoBehaviour
         
         foreach (var item in m_ButtonList)
         {
-            item.SetActiveState(state, color);
+            // Locked tabs (BottomTabWithLock) keep their locked colour and their click.
+            if (!item.GetComponent<LockedButtonHandler>())
+                item.SetActiveState(state, color);
         }
     }
 

@@ -23,11 +23,11 @@ public class BottomTabWithLock : BottomTabController
             if (i < freeButtonCount)
             {
                 bottomPanelButton.OnButtonClicked += UpdateButtonStates;
-                // Locked buttons stay interactable so their click can reach the lock handler.
                 bottomPanelButton.SetActiveState(true, m_InteractableColor);
             }
             else
             {
+                // Locked buttons stay interactable so their click can reach the lock handler.
                 var locked = bottomPanelButton.gameObject.AddComponent<LockedButtonHandler>();
                 locked.Init(bottomPanelButton, lockedColor);
             }

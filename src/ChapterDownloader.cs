@@ -74,9 +74,10 @@ public class ChapterDownloader : MonoBehaviour
 
     IEnumerator LoadPdfDoc()
     {
-        // The request must finish first: chapterUrl and chapterVersion are only set by it, and a
-        // failed request leaves them at their defaults.
+        // The request must finish first: chapterUrl and chapterVersion are only set by it. A failed
+        // request sets neither, so the stored version is kept and a cached copy opens from its file.
         yield return StartCoroutine(MakeGetRequest());
+        if (chapterUrl == null) chapterVersion = PdfPreferences.GetChapterVersion(chapterId);
 
         if (PdfPreferences.HasChapter(chapterId))
         {

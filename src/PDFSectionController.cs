@@ -6,7 +6,9 @@ public class PDFSectionController : MonoBehaviour
     public SectionNoteRenderer from;
     private void OnEnable()
     {
-        // Copies the page state of one renderer onto another; the +1 offsets SetPageInfo's -1.
-        to.SetPageInfo((from.currentPageIndex + 1), from.pageCount);
+        // Copies the page state of one renderer onto another: the section (its 1-based first page and
+        // count), then the page shown in it.
+        to.SetPageInfo(from.defaultPageIndex, from.pageCount);
+        to.currentPageIndex = from.currentPageIndex;
     }
 }

@@ -49,11 +49,13 @@ public class SectionNoteRenderer: MonoBehaviour
     private void OnEnable()
     {
         pageNavButtons.SetActive(false);
-        // The navigation buttons show only when a section has more than one page.
+        // The navigation buttons show only when a section has more than one page, each enabled
+        // while its way stays in the section (a section set while hidden left them as they were).
         if (pageCount > 1)
         {
             pageNavButtons.SetActive(true);
         }
+        UpdateNavButtons();
         StartCoroutine(LoadSectionPage());
     }
 

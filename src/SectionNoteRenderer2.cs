@@ -30,8 +30,9 @@ public class SectionNoteRenderer2 : MonoBehaviour
 
     public void SetPageInfo(int pageIndex, int totalPages)
     {
-        // Only stores the page; it takes effect on the next enable.
-        currentPage = pageIndex;
+        // Only stores the page; it takes effect on the next enable. pageIndex is 1-based, as in
+        // SectionNoteRenderer, and the viewer's page index 0-based.
+        currentPage = pageIndex - 1;
     }
 
     private void OnDisable()
