@@ -91,6 +91,8 @@ public class PhysicsCar : MonoBehaviour
                         rotating = true;
                         selectedToRotate = false;
                         OnDirectionChange?.Invoke();
+                        // Rotators turn as the car does: about up (1) for a right turn, down (4) for a left.
+                        OnCarDirectionChanged?.Invoke(Vector3.Cross(transform.forward, targetPosition - transform.position).y < 0f ? 4 : 1);
                     }
                 }
             }
