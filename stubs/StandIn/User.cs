@@ -129,10 +129,11 @@ namespace StandIn
         /// <summary>Presses a mouse button (0 left, 1 right, 2 middle) on the object, moves the pointer by (dx, dy) screen
         /// pixels in even steps over the following frames, and releases it (the release shows in the next frame). Each
         /// frame's movement shows on the "Mouse X"/"Mouse Y" axes; a UI object gets the drag handlers, a collider under
-        /// the pointer OnMouseDown, OnMouseDrag and OnMouseUp (left button).</summary>
+        /// the pointer OnMouseDown, OnMouseDrag and OnMouseUp (left button), a UI Toolkit element its pointer events.</summary>
         public static void Drag(string name, float dx, float dy, int button = 0)
         {
             if (button < 0 || button > 2) throw new ArgumentOutOfRangeException(nameof(button), "0 left, 1 right, 2 middle");
+            if (DragElement(name, dx, dy, button)) return;
             var go = Active(name);
             var data = Press(go, button);
             var step = new Vector2(dx, dy) / DragSteps;

@@ -1,6 +1,7 @@
 // Stand-in of Unity's UI Toolkit events (UnityEngine.UIElements): callbacks, dispatch and pointer capture, for running this project
 // without Unity. An event goes down from the panel's root to its target (TrickleDown callbacks), is handled at the target, and
-// bubbles back up (NoTrickleDown callbacks); a callback that throws is logged and the others still run.
+// bubbles back up (NoTrickleDown callbacks), a press no further than a button; a callback that throws is logged and the others
+// still run.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,8 @@ namespace UnityEngine.UIElements
     public abstract class EventBase
     {
         internal virtual bool Propagates => true;
+        /// <summary>Whether the element handles the event so that it bubbles no further up.</summary>
+        internal virtual bool StopsAt(VisualElement element) => false;
     }
 
     public abstract class EventBase<T> : EventBase where T : EventBase<T>, new() { }
@@ -39,7 +42,11 @@ namespace UnityEngine.UIElements
         public int button => pressed;
     }
 
-    public sealed class PointerDownEvent : PointerEventBase<PointerDownEvent> { }
+    /// <summary>A button takes the press for its click: the press bubbles no further up than the button.</summary>
+    public sealed class PointerDownEvent : PointerEventBase<PointerDownEvent>
+    {
+        internal override bool StopsAt(VisualElement element) => element is Button;
+    }
     public sealed class PointerUpEvent : PointerEventBase<PointerUpEvent> { }
     public sealed class PointerMoveEvent : PointerEventBase<PointerMoveEvent> { }
     public sealed class ClickEvent : PointerEventBase<ClickEvent> { }
@@ -116,8 +123,12 @@ namespace UnityEngine.UIElements
                 for (int i = path.Count - 1; i >= 0; i--) path[i].Invoke(evt, TrickleDown.TrickleDown);
             target.Invoke(evt, TrickleDown.TrickleDown);
             target.Invoke(evt, TrickleDown.NoTrickleDown);
-            if (evt.Propagates)
-                foreach (var p in path) p.Invoke(evt, TrickleDown.NoTrickleDown);
+            if (!evt.Propagates || evt.StopsAt(target)) return;
+            foreach (var p in path)
+            {
+                p.Invoke(evt, TrickleDown.NoTrickleDown);
+                if (evt.StopsAt(p)) return;
+            }
         }
     }
 }

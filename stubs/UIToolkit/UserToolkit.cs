@@ -24,18 +24,21 @@ namespace StandIn
         /// The first shown element named so (or whose named ancestors and document's GameObjects end in the path a/b/c) when no
         /// GameObject has the name; null when there is a GameObject or no such element. An element that exists only hidden, on a
         /// disabled document or under display None, gets nothing: that is an error, as clicking an inactive object is.
+        /// When nothing has the name, an unnamed element that shows the text is found (as an unnamed uGUI control is, which
+        /// comes first).
         /// </summary>
         static VisualElement Element(string path)
         {
             if (World.Named(path).Any()) return null;
             var parts = path.TrimStart('/').Split('/');
             var found = new List<VisualElement>();
-            foreach (var doc in World.Find<UIDocument>(true))
-            {
-                var root = doc.isActiveAndEnabled ? doc.rootVisualElement : doc.BuiltRoot;
-                if (root == null) continue;
+            var roots = World.Find<UIDocument>(true).Select(doc => (doc, root: doc.isActiveAndEnabled ? doc.rootVisualElement : doc.BuiltRoot))
+                .Where(d => d.root != null).ToList();
+            foreach (var (doc, root) in roots)
                 found.AddRange(root.Tree().Where(e => e.name == parts[parts.Length - 1] && Ends(e, doc, parts)));
-            }
+            if (found.Count == 0 && Labelled(path) == null)
+                foreach (var (_, root) in roots)
+                    found.AddRange(root.Tree().OfType<TextElement>().Where(t => string.IsNullOrEmpty(t.name) && t.text == path));
             if (found.Count == 0) return null;
             return found.FirstOrDefault(e => e.Shown) ?? throw new InvalidOperationException(path + " is not shown");
         }
@@ -116,6 +119,28 @@ namespace StandIn
             AsHandler(() => slider.value = value);
             Player.Step();
             ReleaseElement(target, click: false);
+            return true;
+        }
+
+        /// <summary>Presses the element at its centre, moves the pointer by (dx, dy) in even steps over the following frames and
+        /// releases it in the next; the pointer's captor, if any, gets the moves and the release. A drag clicks nothing.</summary>
+        static bool DragElement(string name, float dx, float dy, int button)
+        {
+            var e = Element(name);
+            if (e == null) return false;
+            var target = Picked(e) ?? e;
+            var from = target.worldBound.center;
+            Input.WarpTo(from);
+            EnterOnly(target);
+            Dispatch.Send(PointerCaptureHelper.Captor(MousePointer) ?? target, Pointer<PointerDownEvent>(button));
+            for (int i = 1; i <= DragSteps; i++)
+            {
+                Player.Step();
+                Input.MoveTo(from + new Vector2(dx, dy) * i / DragSteps);
+                Dispatch.Send(PointerCaptureHelper.Captor(MousePointer) ?? target, Pointer<PointerMoveEvent>(-1));
+            }
+            Player.Step();
+            Dispatch.Send(PointerCaptureHelper.Captor(MousePointer) ?? target, Pointer<PointerUpEvent>(button));
             return true;
         }
 

@@ -50,7 +50,8 @@ namespace UnityEngine.UIElements
         public IVisualElementScheduler schedule => new Scheduler.Of(this);
         public Rect contentRect => new Rect();
         public Rect localBound => new Rect();
-        public Rect worldBound => new Rect();
+        /// <summary>There is no layout: an element on a shown panel is taken to cover the screen, any other has no area.</summary>
+        public Rect worldBound => InPanel ? new Rect(0f, 0f, Screen.width, Screen.height) : new Rect();
 
         public void MarkDirtyRepaint() { }
         public void AddToClassList(string className) { if (!string.IsNullOrEmpty(className) && !classes.Contains(className)) classes.Add(className); }
