@@ -70,7 +70,8 @@ public class ChapterUIDocManagerParent : MonoBehaviour
     {
         SetPdfDynamicSetup(setup);
 
-        InitAChapter();
+        // Built only if Start has not built it yet: building it again drops the open section's nav highlight.
+        if (navButtons.Count == 0) InitAChapter();
     }
 
     /// <summary>
