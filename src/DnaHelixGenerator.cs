@@ -41,15 +41,15 @@ public class DnaHelixGenerator : MonoBehaviour
 
     void Update()
     {
-        currentRotationAngle += Time.deltaTime * rotationSpeed;
+        currentRotationAngle += Time.deltaTime * rotationSpeed * Mathf.Deg2Rad;
         
         for (int i = 0; i < pointsCount; i++)
         {
             // Height grows by pitch per point, not per coil. For example, 100 points at 0.5 give a
             // strand 49.5 units tall.
             float heightOffset = i * pitch;
-            // Each strand spans exactly one turn whatever pointsCount is. rotationSpeed is added
-            // as radians, so 50 is about 8 turns per second.
+            // Each strand spans exactly one turn whatever pointsCount is; it turns rotationSpeed
+            // degrees per second.
             float angle = currentRotationAngle + ((float)i / pointsCount) * Mathf.PI * 2f;
 
             float x1 = Mathf.Cos(angle) * radius;
