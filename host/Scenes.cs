@@ -25,6 +25,7 @@ namespace Host
             AddMotion();
             AddPanels();
             AddVideo();
+            AddChemistry();
         }
 
         static partial void AddCameras();
@@ -32,6 +33,7 @@ namespace Host
         static partial void AddMotion();
         static partial void AddPanels();
         static partial void AddVideo();
+        static partial void AddChemistry();
 
         /// <summary>Adds a scene to the table; its objects are wired by the generic rule once the entry has made them.</summary>
         static void Add(string name, Action entry)

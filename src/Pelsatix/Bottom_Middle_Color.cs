@@ -35,7 +35,7 @@ namespace Pelsatix
         {
             if (LiquidFillController_3.fillLevel > threshold)
             {
-                // Lerp factor is about 0.2 per second (0.02 at 10 ms frames), so colours approach
+                // Lerp factor is about 0.2 per second (0.002 at 10 ms frames), so colours approach
                 // the end colour asymptotically; unscaled time keeps it running when timeScale is
                 // 0.
                 LiquidFillController_3.middleColor = Color.Lerp(LiquidFillController_3.middleColor, MIddle_endColor, Time.unscaledDeltaTime * 0.2f);
@@ -44,10 +44,9 @@ namespace Pelsatix
             }
             else
             {
-                // At or below threshold both layers snap straight to their end colours rather than
-                // the start colours.
-                LiquidFillController_3.middleColor = MIddle_endColor;
-                LiquidFillController_3.bottomColor = Bottom_endColor;
+                // At or below threshold both layers are held at the colours cached in Start.
+                LiquidFillController_3.middleColor = Middle_startColor;
+                LiquidFillController_3.bottomColor = Bottom_startColor;
             }
         }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using test;
 
 namespace Pelsatix
 {

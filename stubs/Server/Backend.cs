@@ -1,5 +1,6 @@
 // Stand-in of the app's backend (a game's server): an HttpListener on 127.0.0.1 answering the login, the user view, the device
-// registration and the chapters (data and PDF) from the users, tokens, devices and chapters it keeps, for running this project without it.
+// registration, the chapters (data and PDF) and the periodic table's element CSV from the users, tokens, devices, chapters and table it
+// keeps, for running this project without it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,7 @@ namespace StandIn
         readonly Dictionary<(string method, string path), Handler> routes;
         readonly HttpListener listener;
         string stateFile;
+        string elementTable;
 
         /// <summary>The base address, "http://127.0.0.1:PORT" (no trailing slash).</summary>
         public string Url { get; }
@@ -59,6 +61,7 @@ namespace StandIn
                 [("POST", "/device-restrictions/register")] = RegisterDevice,
                 [("GET", "/chaptertopics/list/withindex/by/chapterId")] = ChapterData,
                 [("GET", "/pdf")] = ChapterPdf,
+                [("GET", "/elements.csv")] = ElementTable,
             };
             for (int attempt = 1; ; attempt++)
             {
@@ -95,7 +98,14 @@ namespace StandIn
             lock (gate) chapters[chapterId] = new Chapter { Version = version, YoutubeLink = youtubeLink ?? "", Sections = sections.ToList() };
         }
 
-        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser, users and chapters, each optional.</summary>
+        /// <summary>Sets the element table served at /elements.csv: a header row, then one element a row.</summary>
+        public void AddElementTable(string csv)
+        {
+            lock (gate) elementTable = csv;
+        }
+
+        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser, users, chapters and elementTable (a CSV
+        /// file's path, from the settings file's folder), each optional.</summary>
         public void Load(string settingsFile)
         {
             using var doc = JsonDocument.Parse(File.ReadAllText(settingsFile));
@@ -111,6 +121,8 @@ namespace StandIn
                         chapter.GetProperty("sections").EnumerateArray()
                             .Select(section => (section.GetProperty("startPage").GetInt32(), section.GetProperty("pageCount").GetInt32(), Text(section, "youtubeLink")))
                             .ToArray());
+            if (root.TryGetProperty("elementTable", out var table))
+                AddElementTable(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(settingsFile)), table.GetString())));
         }
 
         /// <summary>Keeps the issued tokens and the registered devices in the file, taking up those it already holds, so that a
@@ -194,9 +206,9 @@ namespace StandIn
             catch (Exception e) { answer = Message(500, e.Message); }
             try
             {
-                byte[] bytes = answer.body as byte[] ?? JsonSerializer.SerializeToUtf8Bytes(answer.body, json);
+                byte[] bytes = answer.body as byte[] ?? (answer.body is string text ? Encoding.UTF8.GetBytes(text) : JsonSerializer.SerializeToUtf8Bytes(answer.body, json));
                 context.Response.StatusCode = answer.status;
-                context.Response.ContentType = answer.body is byte[] ? "application/pdf" : "application/json; charset=utf-8";
+                context.Response.ContentType = answer.body is byte[] ? "application/pdf" : answer.body is string ? "text/csv; charset=utf-8" : "application/json; charset=utf-8";
                 context.Response.ContentLength64 = bytes.Length;
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                 context.Response.Close();
@@ -273,6 +285,9 @@ namespace StandIn
             if (!int.TryParse(name, out int id) || !chapters.TryGetValue(id, out var chapter)) return Message(404, "Not found");
             return (200, BlankPdf(chapter.Pages));
         }
+
+        /// <summary>The element table as CSV text; none set is not found.</summary>
+        (int, object) ElementTable(HttpListenerRequest request, string body) => elementTable == null ? Message(404, "Not found") : (200, elementTable);
 
         static byte[] BlankPdf(int pages)
         {

@@ -90,6 +90,8 @@ namespace UnityEngine
         public static void Quit() { Player.Write("Application.Quit"); Player.QuitRequested = true; }
     }
 
+    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
+
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
 
     public static class Screen
@@ -114,6 +116,9 @@ namespace UnityEngine
             shortSide = Math.Min(width, height);
             current = width >= height ? ScreenOrientation.LandscapeLeft : ScreenOrientation.Portrait;
         }
+        /// <summary>The mode only affects the desktop window, which the stand-in does not have.</summary>
+        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode) =>
+            SetResolution(width, height, fullscreenMode != FullScreenMode.Windowed);
         internal static void Reset() { longSide = 1920; shortSide = 1080; current = ScreenOrientation.LandscapeLeft; }
     }
 
