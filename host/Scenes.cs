@@ -29,6 +29,7 @@ namespace Host
             AddLessons();
             AddBiology();
             AddElectricity();
+            AddChemistry();
         }
 
         static partial void AddChapter8();
@@ -40,6 +41,7 @@ namespace Host
         static partial void AddLessons();
         static partial void AddBiology();
         static partial void AddElectricity();
+        static partial void AddChemistry();
 
         /// <summary>Adds a scene to the table; its objects are wired by the generic rule once the entry has made them.</summary>
         static void Add(string name, Action entry)
