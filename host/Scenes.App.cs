@@ -86,7 +86,8 @@ namespace Host
                     var canvas = Basics();
                     Wiring.Set(Ui("SceneManage", canvas).AddComponent<SceneManage>(), "menuSceneName", "menuScene");
                     Wiring.Set(new GameObject("MenuManager").AddComponent<MenuManager>(), "menuScene", "menuScene");
-                    if (subject == "PhysicsScene") ChapterLists<AddressableSceneManage>(canvas);
+                    if (subject == "PhysicsScene") ChapterLists<AddressableSceneManage>(canvas, "Physics", physicsBooks);
+                    if (subject == "BiologyScene") ChapterLists<AddressableSceneManage>(canvas, "Biology", biologyBooks);
                 });
         }
 

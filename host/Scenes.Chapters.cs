@@ -27,9 +27,15 @@ namespace Host
             (2, new[] { (201, "PhysHscPart2Ch1"), (202, "PhysHSCPart2Ch2"), (203, "PhysHSCPart2Ch3") }),
         };
 
+        /// <summary>The biology book: its id, then its chapter's id and scene.</summary>
+        static readonly (int book, (int id, string scene)[] chapters)[] biologyBooks =
+        {
+            (BiologyBookId, new[] { (BiologyChapterId, BiologyChapter) }),
+        };
+
         static void AddChapters()
         {
-            Add("AddressableAndroidSceneManager", () => ChapterLists<AddressableAndroidSceneManager>(Basics()));
+            Add("AddressableAndroidSceneManager", () => ChapterLists<AddressableAndroidSceneManager>(Basics(), "Physics", physicsBooks));
             Add("AddressableSceneManager3DViewer", () =>
             {
                 var viewer = Viewer<AddressableSceneManager3DViewer>();
@@ -46,13 +52,13 @@ namespace Host
             });
         }
 
-        /// <summary>One chapter list a physics book: a button a chapter, loading its Addressables scene, and the loading screen.</summary>
-        static void ChapterLists<T>(Transform canvas) where T : MonoBehaviour
+        /// <summary>One chapter list a book of the subject: a button a chapter, loading its Addressables scene, and the loading screen.</summary>
+        static void ChapterLists<T>(Transform canvas, string subject, (int book, (int id, string scene)[] chapters)[] books) where T : MonoBehaviour
         {
-            foreach (var (book, chapters) in physicsBooks)
+            foreach (var (book, chapters) in books)
             {
                 var list = Ui("Book" + book, canvas).AddComponent<T>();
-                Wiring.Set(list, "sceneList", chapters.Select(c => new AssetReference("Assets/Scenes/Physics/" + c.scene + ".unity")).ToList());
+                Wiring.Set(list, "sceneList", chapters.Select(c => new AssetReference("Assets/Scenes/" + subject + "/" + c.scene + ".unity")).ToList());
                 Wiring.Set(list, "buttonList", chapters.Select(c => Part<Button>(null, c.scene, list.transform)).ToList());
                 Wiring.Set(list, "chapterIds", chapters.Select(c => c.id).ToList());
                 Wiring.Set(list, "bookId", book);
