@@ -20,6 +20,9 @@ namespace Host
             AddApp();
             AddChapters();
             AddChapter8();
+            AddChapter10();
+            AddPart2Chapter1();
+            AddVectors();
             AddControls();
             AddCameras();
             AddLines();
@@ -33,6 +36,9 @@ namespace Host
         }
 
         static partial void AddChapter8();
+        static partial void AddChapter10();
+        static partial void AddPart2Chapter1();
+        static partial void AddVectors();
         static partial void AddCameras();
         static partial void AddLines();
         static partial void AddMotion();
