@@ -28,9 +28,9 @@ public class ParallelSeriesCombinationCapacitorController : MonoBehaviour
     /// A positive count adds capacitors and a negative count removes them. The result is clamped to
     /// the list size and the new visible count is returned, or 0 when the list is empty.
     /// </summary>
-    public int AddDiscardCapacitors(int numberOfCapacitors, bool isSeries)
+    public int AddDiscardCapacitors(int numberOfCapacitors, bool series)
     {
-        if (isSeries)
+        if (series)
         {
             if (capacitorsSeries == null || capacitorsSeries.Count == 0) return 0;
             SeriesCapacitors(numberOfCapacitors);

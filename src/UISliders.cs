@@ -20,10 +20,10 @@ public class UISliders : MonoBehaviour
     /// Unity's Slider re-clamps its current value whenever the range changes. wholeNumbers also
     /// rounds it to integers.
     /// </summary>
-    public void SetSliderMinMaxValueNumType(float sliderMin, float sliderMax, bool isWholeNumber)
+    public void SetSliderMinMaxValueNumType(float sliderMin, float sliderMax, bool isInteger = false)
     {
         slider.minValue = sliderMin;
         slider.maxValue = sliderMax;
-        slider.wholeNumbers = isWholeNumber;
+        slider.wholeNumbers = isInteger;
     }
 }

@@ -40,7 +40,7 @@ namespace Utilities
             listOfObjectsToRenderFrom[listOfObjectsToRenderFrom.Count - 1] = newPoint;
         }
 
-        public void AddPoints(Transform newPoint, bool isUniqe)
+        public void AddPoints(Transform newPoint, bool isUniqe = false)
         {
             // The non-short-circuit & still evaluates Contains. Duplicates are rejected only when
             // isUniqe is true.
