@@ -102,10 +102,9 @@ public class PhysHSCChapterManager : MonoBehaviour
     {
         if (!string.IsNullOrEmpty(definition))
         {
+            // A new definition shows the panel; calling twice with the same text hides it again.
+            definitionTextField.transform.parent.gameObject.SetActive(definitionTextField.text != definition || !definitionTextField.transform.parent.gameObject.activeSelf);
             definitionTextField.text = definition;
-            // A non-empty definition toggles the panel, so calling twice with the same text hides
-            // it again.
-            definitionTextField.transform.parent.gameObject.SetActive(!definitionTextField.transform.parent.gameObject.activeSelf);
         }
         else
         {

@@ -38,6 +38,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
 
     [SerializeField] List<decimal> capacitorValues = new List<decimal>();
+    [SerializeField] List<decimal> parallelCapacitorValues = new List<decimal>();
 
 
     //Section 9
@@ -381,7 +382,6 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
         subButtons[0].onClick.AddListener(() =>
         {
-            SetPanelsOff();
             SetDefinition(sec13ElectricFieldIntensity.definition);
 
         });
@@ -652,8 +652,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 // An empty field counts as 0. Text that is not a valid number makes
                 // Convert.ToDecimal throw, and the capacitor has already been added by this point.
                 decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
-                // capacitorValues is a single serialized list shared by the series and parallel
-                // sub-sections. Whatever one panel added is still present when the other opens.
+                // The series panel keeps its values in capacitorValues and the parallel panel in
+                // parallelCapacitorValues, each in step with its own controller.
                 capacitorValues.Add(currentTextInputField);
 
 
@@ -748,6 +748,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             SetDefinition(sec7ConductorCapacitanceController.defParallelCombination);
             subPanels[2].gameObject.SetActive(true);
             float numberOfCapacitors = 0;
+            var capacitorValues = parallelCapacitorValues;
 
             var uIButtonList = GetCurrentSectionUIButtons(2);
             var sliderList = GetCurrentSectionSliders(0);
@@ -1481,8 +1482,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
         var info0 = uiInfoTextEles[0];
         var info1 = uiInfoTextEles[1];
 
-        info0.SetTexts($" Electric Field Intensity{sec6ElectricDipoleController.GetSensorReadings().Item1:F2} V");
-        info1.SetTexts($" Electric Potential {sec6ElectricDipoleController.GetSensorReadings().Item2:F2} N/C");
+        info0.SetTexts($" Electric Field Intensity {sec6ElectricDipoleController.GetSensorReadings().Item1:F2} N/C");
+        info1.SetTexts($" Electric Potential {sec6ElectricDipoleController.GetSensorReadings().Item2:F2} V");
 
     }
 

@@ -1,0 +1,300 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using StandIn;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Utilities;
+using Xunit;
+using static Game.Tests.Play;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>The uGUI chapter screen with the electrostatics (part 2 chapter 2) and current electricity (chapter 3) chapters:
+    /// tabs, sub-section buttons labelled "tab.n", and the pooled controls (Slider1.., Button1.., Text1.., InputField1, Dropdown1).</summary>
+    public class ElectricityJobsTests
+    {
+        const string Ch2 = "PhysHSCPart2Ch2", Ch3 = "PhysHSCPart2Ch3";
+
+        static void Near(float expected, float actual, float tolerance = 1e-3f) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
+
+        /// <summary>Every definition text of the sections holds its own field's name, as the scene's texts would be set.</summary>
+        static void Definitions()
+        {
+            foreach (var c in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None).Where(c => c.GetType().Name.StartsWith("Sec")))
+                foreach (var f in c.GetType().GetFields().Where(f => f.FieldType == typeof(string))) f.SetValue(c, f.Name);
+            Find<Sec15GaussLawController>().gaussLawUsage = Enumerable.Range(0, 6).Select(i => "usage" + i).ToList();
+        }
+
+        /// <summary>Starts the chapter's scene at a tab (1 for the first), with the definitions named.</summary>
+        static void At(string tab, string chapter = Ch2, Action setUp = null)
+        {
+            Start(chapter, () => { Definitions(); setUp?.Invoke(); });
+            Player.Run(0.1f);
+            if (tab != "1") Tap(tab);
+        }
+
+        static void Tap(string label)
+        {
+            User.Click(label);
+            Player.Step();
+        }
+
+        static void Slide(int slider, float value) => User.Slide("Slider" + slider, value);
+        static string Text(int i) => Go("Text" + i).GetComponent<TextMeshProUGUI>().text;
+        static string Label(int i) => Go("Button" + i).GetComponentInChildren<TextMeshProUGUI>().text;
+        static bool Shown(string name) => Go(name) != null && Go(name).activeInHierarchy;
+        static string Definition => Shown("DefinitionPanel") ? Go("definitionTextField").GetComponent<TextMeshProUGUI>().text : null;
+        static string[] SubButtons => User.VisibleTexts().Where(t => t.go.name == "Label").Select(t => t.text).ToArray();
+
+        static GameObject Any(string name) =>
+            Object.FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None).First(t => t.name == name).gameObject;
+        static string[] ShownSections => Find<PhysHSCChapterManager>().contentSections.Where(s => s.activeSelf).Select(s => s.name).ToArray();
+
+        [Fact] // J-B2a-1, J-B2b-10, J-B2b-13, J-B2b-30
+        public void OpenedFromTheListTheChapterShowsTheFirstSectionAndEachTabItsOwnSubSections()
+        {
+            OpenChapter(Ch2);
+            Assert.Equal(Ch2, Active);
+            Assert.Equal(new[] { "Sec1PointChargeController" }, ShownSections);
+            Assert.Equal(Enumerable.Range(1, 7).Select(n => "1." + n), SubButtons);
+            Assert.DoesNotContain(Enumerable.Range(1, 4), i => Shown("Slider" + i) || Shown("Button" + i) || Shown("Text" + i));
+            Find<Sec1PointChargeController>().definition = "definition";
+            Tap("1.1");
+            Assert.Equal("definition", Definition);
+
+            Camera.main.orthographic = true;
+            Tap("3");
+            Assert.Equal(new[] { "Sec3ElectricFieldController" }, ShownSections);
+            Assert.Equal(Enumerable.Range(1, 4).Select(n => "3." + n), SubButtons);
+            Assert.Null(Definition);
+            Assert.False(Camera.main.orthographic);
+        }
+
+        static string[] ActivePanels(string tab) => Find<PhysHSCChapterManager>().contentSections[int.Parse(tab) - 1].transform.Cast<Transform>()
+            .Where(t => t.name.StartsWith("Panel") && t.gameObject.activeSelf).Select(t => t.name).ToArray();
+
+        [Theory] // J-B2a-2, J-B2a-4, J-B2a-5, J-B2a-9
+        [InlineData("1", new[] { "definition", "pointChargeDefinition", "positiveDef", "negativeDef", "", "", "" }, new[] { 0, 0, 1, 2, 3, 4, 5 })]
+        [InlineData("3", new[] { "definition", "", "positiveDef", "negativeDef" }, new[] { 0, 1, 2, 3 })]
+        [InlineData("4", new[] { "definition", "", "", "", "", "" }, new[] { 0, 1, 2, 3, 4, 5 })]
+        [InlineData("8", new[] { "definition", "defCapacitor", "defCapacitance" }, new[] { 0, 0, 0 })]
+        public void EachSubButtonShowsItsDefinitionAndOnlyItsPanel(string tab, string[] definitions, int[] panels)
+        {
+            At(tab);
+            for (int n = 1; n <= definitions.Length; n++)
+            {
+                Tap($"{tab}.{n}");
+                if (definitions[n - 1] != "") Assert.Equal(definitions[n - 1], Definition);
+                Assert.Equal(panels[n - 1] == 0 ? new string[0] : new[] { $"Panel{tab}.{panels[n - 1]}" }, ActivePanels(tab));
+            }
+        }
+
+        [Fact] // J-B2b-12
+        public void TheSameDefinitionAgainHidesThePanelAndANewTabHidesIt()
+        {
+            At("1");
+            Tap("1.1");
+            Tap("1.1");
+            Assert.Null(Definition);
+            Tap("1.2");
+            Assert.Equal("pointChargeDefinition", Definition);
+            Tap("2");
+            Assert.Null(Definition);
+        }
+
+        [Fact] // J-B2a-3
+        public void CoulombSubButtonsPickTheirForceDemonstration()
+        {
+            At("2");
+            Tap("2.2");
+            Assert.Equal(new[] { "Panel2.1" }, ActivePanels("2"));
+            Assert.True(Shown("ForceDemo1"));
+            Tap("2.4");
+            Assert.Equal("negativeDef", Definition);
+            Assert.Equal(new[] { false, false, true }, Enumerable.Range(1, 3).Select(i => Any("ForceDemo" + i).activeSelf));
+        }
+
+        [Fact] // J-B2a-6
+        public void TheEquipotentialButtonHighlightsOneSurfaceAfterAnother()
+        {
+            At("5");
+            Tap("5.2");
+            Assert.Equal("equiPotentialSurfaceDef", Definition);
+            Assert.Equal(new[] { "No Work Done", "ΔV = 0" }, new[] { Text(1), Text(2) });
+            Tap("Switch Surface");
+            Tap("Switch Surface");
+            Assert.Equal(new[] { Color.white, Color.yellow, Color.white },
+                Enumerable.Range(1, 3).Select(i => Any("Equipotential" + i).GetComponent<MeshRenderer>().material.color));
+        }
+
+        [Fact] // J-B2a-7
+        public void ResetPositionPutsTheDraggedTestChargeBackAfterTheDefinitionToo()
+        {
+            At("6");
+            var charge = Go("TestCharge").transform;
+            User.Drag("TestCharge", 200f, 100f);
+            Player.Step();
+            Assert.True(Vector3.Distance(new Vector3(1f, 0f, 5f), charge.position) > 0.5f);
+            Tap("6.1");
+            Assert.Equal("definition", Definition);
+            Tap("Reset Position");
+            Assert.Equal(new Vector3(1f, 0f, 5f), charge.position);
+        }
+
+        /// <summary>The dipole's field (N/C) and potential (V) at the point, from its ±1 nC charges.</summary>
+        static (float field, float potential) Dipole(Vector3 at)
+        {
+            Vector3 p = at - Go("PositiveCharge").transform.position, n = at - Go("NegativeCharge").transform.position;
+            const float kq = 8.9875f;
+            return ((kq * (p / Mathf.Pow(p.magnitude, 3) - n / Mathf.Pow(n.magnitude, 3))).magnitude, kq * (1 / p.magnitude - 1 / n.magnitude));
+        }
+
+        [Fact] // J-B2a-8
+        public void TheDipoleSensorReadsTheFieldAndPotentialWhereItIsDragged()
+        {
+            At("7");
+            Tap("7.2");
+            Assert.False(Shown("VoltageSensor"));
+            User.Drag("ElectricFieldSensor", 150f, -80f);
+            Player.Step();
+            var (field, potential) = Dipole(Go("ElectricFieldSensor").transform.position);
+            Assert.NotEqual(0f, potential, 2);
+            Assert.Equal($" Electric Field Intensity {field:F2} N/C", Text(1));
+            Assert.Equal($" Electric Potential {potential:F2} V", Text(2));
+
+            Tap("7.3");
+            Assert.False(Shown("ElectricFieldSensor"));
+            Assert.Equal($" Electric Potential {Dipole(new Vector3(0f, -1f, 5f)).potential:F2} V", Text(2));
+        }
+
+        static Transform[] Arrows => Any("Panel8.1").transform.Cast<Transform>().Where(t => t.name.StartsWith("Arrow(")).ToArray();
+        static List<Transform> Wire(string name) => Any(name).GetComponent<MultiplePointsLineRenderar>().GetCurrentList();
+        static void Capacitor(string value, params string[] buttons)
+        {
+            User.Type("InputField1", value);
+            foreach (var b in buttons) Tap(b);
+        }
+
+        [Fact] // J-B2a-10, J-B2b-11, J-B2b-14
+        public void ThePlateSlidersGiveCapacitanceAndEnergyAndTheSwitchUnlocksDischarge()
+        {
+            At("8");
+            Tap("8.4");
+            Slide(1, 1f);
+            Assert.Equal("C = 8.85 nF", Text(2));
+            Slide(3, 2f);
+            Assert.Equal("Energy Stored,\nE = 1/2 CV² = 17.71 nJ", Text(3));
+            Assert.Equal(new[] { 0.5f, 1f }, new[] { Go("Slider1").GetComponent<Slider>().minValue, Go("Slider2").GetComponent<Slider>().minValue });
+            Assert.False(Go("Button2").GetComponent<Button>().interactable);
+            Tap("Swtich On");
+            Assert.Equal("Swtich Off", Label(1));
+            Tap("Swtich Off");
+            Assert.True(Go("Button2").GetComponent<Button>().interactable);
+
+            Tap("8.7");
+            Tap("Add Series");
+            Assert.False((bool)Get(Any("Panel8.1").GetComponent<ParallelPlateCapacitorController>(), "isSwitchOn"));
+            Assert.False(Shown("Slider1"));
+        }
+
+        [Fact] // J-C-4
+        public void ThePlatesFollowTheSlidersAndTheArrowsFillFromTheCentreAndEmptyFromTheEdge()
+        {
+            At("8");
+            Tap("8.4");
+            Slide(1, 0.75f);
+            Slide(1, 0.5f);
+            Slide(2, 5f);
+            Slide(3, 5f);
+            Slide(4, 10f);
+            Near(0.03f, Go("TopPlate").transform.position.y);
+            Near(-0.03f, Go("BottomPlate").transform.position.y);
+            Near(0.8f, Go("TopPlate").transform.localScale.z);
+            Assert.Equal(new[] { "Voltage: 5.0 V", "Resistor: 10.0 Ω" }, new[] { "voltageText", "resistorText" }.Select(n => Go(n).GetComponent<TextMeshPro>().text));
+
+            Tap("Swtich On");
+            Assert.Equal(Go("SwitchConnector").transform.position, Go("SwitchCable").transform.position);
+            Player.Run(2f);
+            Assert.InRange(Arrows.Count(a => a.gameObject.activeSelf), 30, 70);
+            Player.Run(3f); // 5τ = 5 · 10 Ω · 88.5 nF, shown a million times slower: 4.4 s
+            Assert.Equal(100, Arrows.Count(a => a.gameObject.activeSelf));
+
+            Tap("Swtich Off");
+            Tap("Discharge");
+            Player.Run(2f);
+            var centre = (Go("TopPlate").transform.position + Go("BottomPlate").transform.position) / 2;
+            var lit = Arrows.Where(a => a.gameObject.activeSelf).Select(a => Vector3.Distance(a.position, centre)).ToList();
+            var dark = Arrows.Where(a => !a.gameObject.activeSelf).Select(a => Vector3.Distance(a.position, centre)).ToList();
+            Assert.InRange(lit.Count, 30, 70);
+            Assert.True(lit.Max() <= dark.Min());
+            Player.Run(3f);
+            Assert.DoesNotContain(Arrows, a => a.gameObject.activeSelf);
+        }
+
+        [Fact] // J-B2a-11
+        public void SeriesCapacitorsOfTwoAndTwoGiveOne()
+        {
+            At("8");
+            Tap("8.5");
+            Capacitor("2", "Add", "Add");
+            Assert.Equal("1/C = 1/C1 + 1/C2", Text(1));
+            Assert.Equal("\n\n1/C = 1/2 + 1/2\n\nCeq = 1.0000 uF", Text(2));
+            Tap("Remove");
+            Tap("Remove");
+            Assert.Equal("No capacitors connected.", Text(1));
+        }
+
+        [Fact] // J-C-5, J-E-22
+        public void TheSeriesCircuitShowsEachAddedCapacitorAndWiresIt()
+        {
+            At("8");
+            Tap("8.5");
+            Tap("Add");
+            Tap("Add");
+            Tap("Add");
+            Player.Step();
+            Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(1, 4).Select(i => Any("SeriesCapacitor" + i).activeSelf));
+            Assert.Equal(new[] { "SeriesPoint4", "SeriesPoint3", "SeriesPoint5", "SeriesPoint6" }, Enumerable.Range(1, 4).Select(i => Wire("SeriesLine" + i).Last().name));
+            var line = Go("SeriesLine3").GetComponent<LineRenderer>();
+            Assert.Equal(new[] { Go("SeriesLine3").transform.position, Go("SeriesPoint5").transform.position }, new[] { line.GetPosition(0), line.GetPosition(1) });
+        }
+
+        [Fact] // J-B2a-12
+        public void ParallelCapacitorsOfTwoAndTwoGiveFourAfterTheSeriesPanel()
+        {
+            At("8");
+            Tap("8.5");
+            Capacitor("2", "Add", "Add");
+            Tap("8.6");
+            Capacitor("2", "Add", "Add");
+            Assert.Equal("C = C1 + C2", Text(1));
+            Assert.Equal("\n\nC = 2 + 2\n\nCeq = 4.0000 uF", Text(2));
+            Assert.Equal(new[] { true, true, false }, Enumerable.Range(1, 3).Select(i => Any("ParallelCapacitor" + i).activeSelf));
+            Assert.Equal(new[] { "ParallelPoint3", "ParallelPoint4" }, new[] { Wire("ParallelRail1").Last().name, Wire("ParallelRail2").Last().name });
+        }
+
+        [Fact] // J-B2a-13, J-C-6
+        public void TheCombinationPutsTheParallelSumInSeriesAndReroutesItsWires()
+        {
+            At("8");
+            Tap("8.7");
+            Capacitor("2", "Add Series", "Add Parallel", "Add Parallel");
+            Assert.Equal("2 + 2 = 4.0000 µF\n\n\nFinal Ceq = 1.3333 µF", Text(2));
+            Assert.EndsWith("Ceq_total = 1 / (0.750000) = 1.3333 µF", Text(1));
+            var series = Any("ComboSeriesCapacitor1").GetComponent<CapacitorsController>();
+            var second = Any("ComboParallelCapacitor2").GetComponent<CapacitorsController>();
+            Assert.Equal(series.capacitorLeftLeg.transform, Wire("ComboLine1").Last());
+            Assert.Equal(new[] { Any("ComboPoint2").transform, second.capacitorRightLeg.transform }, Wire("ComboLine2").Skip(4));
+            Assert.Equal(second.capacitorLeftLeg.transform, Wire("ComboLine4").Last());
+
+            Tap("Remove Series");
+            Tap("Remove Parallel");
+            Assert.Equal("Final Ceq = 2.0000 µF", Text(2).Split('\n').Last());
+            Assert.Equal(new[] { "ComboLine3", "ComboPoint1" }, new[] { Wire("ComboLine1").Last().name, Wire("ComboLine3").Last().name });
+            Assert.Equal(4, Wire("ComboLine2").Count);
+        }
+    }
+}
