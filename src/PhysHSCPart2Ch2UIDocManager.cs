@@ -106,6 +106,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
         // The ConfigSection methods that follow then add a fresh set without doubling earlier
         // ones.
         AssignSubSectionFunctions(CurrentSectionIndex());
+        ObjectDragController.OnDragging -= UpdateUIValues;
         SetCameraPerspective(false);
         // Case index n configures ConfigSection(n+1). Only case 0 also calls SetSectionContents.
         switch (sectionIndex)
@@ -417,6 +418,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             sec6ElectricDipoleController.electricFieldSensor.gameObject.SetActive(true);
             sec6ElectricDipoleController.voltageSensor.gameObject.SetActive(false);
             UpdateUIValues();
+            ObjectDragController.OnDragging -= UpdateUIValues;
             ObjectDragController.OnDragging += UpdateUIValues;
 
         });
@@ -429,6 +431,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             sec6ElectricDipoleController.electricFieldSensor.gameObject.SetActive(false);
             sec6ElectricDipoleController.voltageSensor.gameObject.SetActive(true);
             UpdateUIValues();
+            ObjectDragController.OnDragging -= UpdateUIValues;
             ObjectDragController.OnDragging += UpdateUIValues;
 
         });
@@ -1473,8 +1476,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
     /// <summary>
     /// The dipole readings are read on every drag event once a sensor sub-button is chosen. Both
-    /// sub-buttons add this handler, and it is removed only when the section is configured again,
-    /// so repeated clicks stack subscriptions.
+    /// sub-buttons add this handler once, and it is removed whenever a section is configured.
     /// </summary>
     void UpdateUIValues()
     {

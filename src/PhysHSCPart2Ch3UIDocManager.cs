@@ -81,6 +81,8 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
         // Listeners are cleared before any section adds its own, because every section reuses the
         // same sub buttons.
         AssignSubSectionFunctions(CurrentSectionIndex());
+        // The pooled controls and their listeners are cleared too, so a tab gets only its own.
+        SetPanelsOff();
         SetCameraPerspective(false);
 
         switch (sectionIndex)

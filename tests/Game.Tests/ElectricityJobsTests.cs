@@ -29,9 +29,9 @@ namespace Game.Tests
         }
 
         /// <summary>Starts the chapter's scene at a tab (1 for the first), with the definitions named.</summary>
-        static void At(string tab, string chapter = Ch2, Action setUp = null)
+        static void At(string tab, Action setUp = null)
         {
-            Start(chapter, () => { Definitions(); setUp?.Invoke(); });
+            Start(Ch2, () => { Definitions(); setUp?.Invoke(); });
             Player.Run(0.1f);
             if (tab != "1") Tap(tab);
         }
@@ -44,14 +44,31 @@ namespace Game.Tests
 
         static void Slide(int slider, float value) => User.Slide("Slider" + slider, value);
         static string Text(int i) => Go("Text" + i).GetComponent<TextMeshProUGUI>().text;
+        static string[] Texts(params int[] i) => i.Select(Text).ToArray();
         static string Label(int i) => Go("Button" + i).GetComponentInChildren<TextMeshProUGUI>().text;
         static bool Shown(string name) => Go(name) != null && Go(name).activeInHierarchy;
         static string Definition => Shown("DefinitionPanel") ? Go("definitionTextField").GetComponent<TextMeshProUGUI>().text : null;
         static string[] SubButtons => User.VisibleTexts().Where(t => t.go.name == "Label").Select(t => t.text).ToArray();
-
         static GameObject Any(string name) =>
             Object.FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None).First(t => t.name == name).gameObject;
         static string[] ShownSections => Find<PhysHSCChapterManager>().contentSections.Where(s => s.activeSelf).Select(s => s.name).ToArray();
+        static string[] ActivePanels(string tab) => Find<PhysHSCChapterManager>().contentSections[int.Parse(tab) - 1].transform.Cast<Transform>()
+            .Where(t => t.name.StartsWith("Panel") && t.gameObject.activeSelf).Select(t => t.name).ToArray();
+
+        /// <summary>The dipole's field (N/C) and potential (V) at the point, from its ±1 nC charges.</summary>
+        static (float field, float potential) Dipole(Vector3 at)
+        {
+            Vector3 p = at - Go("PositiveCharge").transform.position, n = at - Go("NegativeCharge").transform.position;
+            const float kq = 8.9875f;
+            return ((kq * (p / Mathf.Pow(p.magnitude, 3) - n / Mathf.Pow(n.magnitude, 3))).magnitude, kq * (1 / p.magnitude - 1 / n.magnitude));
+        }
+        static Transform[] Arrows => Any("Panel8.1").transform.Cast<Transform>().Where(t => t.name.StartsWith("Arrow(")).ToArray();
+        static List<Transform> Wire(string name) => Any(name).GetComponent<MultiplePointsLineRenderar>().GetCurrentList();
+        static void Capacitor(string value, params string[] buttons)
+        {
+            User.Type("InputField1", value);
+            foreach (var b in buttons) Tap(b);
+        }
 
         [Fact] // J-B2a-1, J-B2b-10, J-B2b-13, J-B2b-30
         public void OpenedFromTheListTheChapterShowsTheFirstSectionAndEachTabItsOwnSubSections()
@@ -72,9 +89,6 @@ namespace Game.Tests
             Assert.Null(Definition);
             Assert.False(Camera.main.orthographic);
         }
-
-        static string[] ActivePanels(string tab) => Find<PhysHSCChapterManager>().contentSections[int.Parse(tab) - 1].transform.Cast<Transform>()
-            .Where(t => t.name.StartsWith("Panel") && t.gameObject.activeSelf).Select(t => t.name).ToArray();
 
         [Theory] // J-B2a-2, J-B2a-4, J-B2a-5, J-B2a-9
         [InlineData("1", new[] { "definition", "pointChargeDefinition", "positiveDef", "negativeDef", "", "", "" }, new[] { 0, 0, 1, 2, 3, 4, 5 })]
@@ -123,7 +137,7 @@ namespace Game.Tests
             At("5");
             Tap("5.2");
             Assert.Equal("equiPotentialSurfaceDef", Definition);
-            Assert.Equal(new[] { "No Work Done", "ΔV = 0" }, new[] { Text(1), Text(2) });
+            Assert.Equal(new[] { "No Work Done", "ΔV = 0" }, Texts(1, 2));
             Tap("Switch Surface");
             Tap("Switch Surface");
             Assert.Equal(new[] { Color.white, Color.yellow, Color.white },
@@ -144,14 +158,6 @@ namespace Game.Tests
             Assert.Equal(new Vector3(1f, 0f, 5f), charge.position);
         }
 
-        /// <summary>The dipole's field (N/C) and potential (V) at the point, from its ±1 nC charges.</summary>
-        static (float field, float potential) Dipole(Vector3 at)
-        {
-            Vector3 p = at - Go("PositiveCharge").transform.position, n = at - Go("NegativeCharge").transform.position;
-            const float kq = 8.9875f;
-            return ((kq * (p / Mathf.Pow(p.magnitude, 3) - n / Mathf.Pow(n.magnitude, 3))).magnitude, kq * (1 / p.magnitude - 1 / n.magnitude));
-        }
-
         [Fact] // J-B2a-8
         public void TheDipoleSensorReadsTheFieldAndPotentialWhereItIsDragged()
         {
@@ -168,14 +174,6 @@ namespace Game.Tests
             Tap("7.3");
             Assert.False(Shown("ElectricFieldSensor"));
             Assert.Equal($" Electric Potential {Dipole(new Vector3(0f, -1f, 5f)).potential:F2} V", Text(2));
-        }
-
-        static Transform[] Arrows => Any("Panel8.1").transform.Cast<Transform>().Where(t => t.name.StartsWith("Arrow(")).ToArray();
-        static List<Transform> Wire(string name) => Any(name).GetComponent<MultiplePointsLineRenderar>().GetCurrentList();
-        static void Capacitor(string value, params string[] buttons)
-        {
-            User.Type("InputField1", value);
-            foreach (var b in buttons) Tap(b);
         }
 
         [Fact] // J-B2a-10, J-B2b-11, J-B2b-14
@@ -295,6 +293,160 @@ namespace Game.Tests
             Assert.Equal("Final Ceq = 2.0000 µF", Text(2).Split('\n').Last());
             Assert.Equal(new[] { "ComboLine3", "ComboPoint1" }, new[] { Wire("ComboLine1").Last().name, Wire("ComboLine3").Last().name });
             Assert.Equal(4, Wire("ComboLine2").Count);
+        }
+
+        [Fact] // J-B2a-14
+        public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
+        {
+            At("9", () => Set(Find<ConductorInsulatorController>(), "positivelyCharged", true));
+            Tap("9.1");
+            Assert.True(Camera.main.orthographic);
+            Assert.Equal("conductorNInsulatorDefinition", Definition);
+            Tap("(-) Charged");
+            Assert.Equal("(+) Charged", Label(1));
+        }
+
+        [Fact] // J-B2a-15
+        public void TheDielectricChargesWithTheSwitchAndDischargesOnlyOnceItIsOpen()
+        {
+            At("9");
+            Tap("9.2");
+            Assert.False(Camera.main.orthographic);
+            Assert.Equal("dielctricDefinition", Definition);
+            Tap("Swtich On");
+            Assert.True(Shown("PlateCharges"));
+            Assert.Equal(Quaternion.LookRotation(Vector3.down), Go("Dipole1").transform.rotation);
+            Assert.False(Go("Button2").GetComponent<Button>().interactable);
+            Tap("Swtich Off");
+            Tap("Discharge");
+            Assert.False(Shown("PlateCharges"));
+            Assert.Equal(Quaternion.identity, Go("Dipole1").transform.rotation);
+        }
+
+        [Fact] // J-B2a-16
+        public void TheFluxOrientationsFaceTurnAndEdgeTheSurface()
+        {
+            At("10");
+            var surface = Go("FluxSurface").transform;
+            Tap("10.2");
+            Assert.Equal("the electric flux is at its maximum value.", Text(1));
+            Near(0f, surface.localEulerAngles.y);
+            Tap("10.3");
+            Player.Run(1f);
+            Assert.Equal("the electric flux is changable", Text(1));
+            Near(30f, surface.localEulerAngles.y, 1f);
+            Tap("10.4");
+            Assert.Equal("the electric flux is zero", Text(1));
+            Near(90f, surface.localEulerAngles.y);
+        }
+
+        [Fact] // J-B2a-17
+        public void TheFluxCalculatorGivesEACosTheta()
+        {
+            At("10");
+            Tap("10.5");
+            Slide(1, 10f);
+            Slide(2, 5f);
+            Slide(3, 60f);
+            Assert.Equal(new[] { "Φ = EAcosθ", "  = 5.0 x 10.0 x cos 60", "  = 25.0 Vm" }, Texts(1, 2, 3));
+            Near(Mathf.Sqrt(10f), Go("FluxSurface").transform.localScale.x);
+            Near(60f, Go("FluxSurface").transform.localEulerAngles.y);
+            Assert.True(Enumerable.Range(1, 5).All(i => Shown("FieldLine" + i)));
+        }
+
+        [Fact] // J-B2a-18
+        public void TheGaussFluxIsQOverEpsilonWhileTheChargeIsInsideAfterTheDipoleToo()
+        {
+            At("7");
+            Tap("7.2");
+            Tap("7.2");
+            Player.Run(2.1f);
+            Tap("11");
+            Tap("11.1");
+            Tap("Sphere");
+            Slide(1, 0.75f);
+            Assert.Equal("Φ = 5.647e+011 N·m²/C", Text(2));
+            Player.Step();
+            User.Drag("GaussCharge", 600f, 0f);
+            Player.Step();
+            Assert.True(Vector3.Distance(Go("GaussCharge").transform.position, Go("SphereGauss").transform.position) > 1f);
+            Assert.Equal(new[] { "Φ = EAcosθ", "Φ = 0.000e+000 N·m²/C" }, Texts(1, 2));
+        }
+
+        [Fact] // J-B2a-19
+        public void TheUsesOfGaussLawGiveEachScenariosIntensityAndFlux()
+        {
+            At("11");
+            Tap("11.2");
+            Assert.Equal(Enum.GetNames(typeof(GaussSimulator.Scenario)), Go("Dropdown1").GetComponent<TMP_Dropdown>().options.Select(o => o.text));
+            User.Pick("Dropdown1", 1);
+            Assert.Equal("E = q/(4πεr²)", Text(1));
+            Assert.Equal("usage1", Definition);
+            Slide(1, 0.6f);
+            Assert.Equal(new[] { "Intensity > E = 3.6e^11 N/C", "Flux > E = 1.13e^12 N·m²/C" }, Texts(2, 3));
+            User.Pick("Dropdown1", 4);
+            Slide(3, 1f);
+            Assert.Equal("E = σ/(2ε)", Text(1));
+            Assert.Equal(new[] { "Intensity > E = 5.65e^11 N/C", "Flux > E = 8.87e^11 N·m²/C" }, Texts(2, 3));
+        }
+
+        [Fact] // J-B2a-20, J-B2b-16
+        public void TheResistanceChapterReadsRhoLOverAFromItsSliders()
+        {
+            OpenChapter(Ch3);
+            Assert.Equal(Ch3, Active);
+            Assert.Equal(new[] { "1.1", "1.2", "1.3" }, SubButtons);
+            Slide(1, 4f);
+            Slide(2, 0.5f);
+            Assert.Equal(new[] { "R = 4.00 (0.50/0.20)", "R= 10.00 Ω(ohms)" }, Texts(2, 3));
+            Slide(3, 0.4f);
+            Assert.Equal("R= 5.00 Ω(ohms)", Text(3));
+            Assert.Equal(new Vector3(0.5f, 0.4f, 0.4f), Go("ResistiveCable").transform.localScale);
+            Assert.Equal(new Vector2(4f, 8f), Go("CableSurface").GetComponent<MeshRenderer>().material.mainTextureScale);
+
+            Assert.False(Shown("HeatSource"));
+            Assert.False(Go("Slider4").GetComponent<Slider>().interactable);
+            Tap("1.3");
+            Assert.True(Shown("HeatSource"));
+            Assert.True(Go("Slider4").GetComponent<Slider>().interactable);
+            Find<Sec1EffectofTemperatureonResistanceController>().resistanceDef = "resistanceDef";
+            Tap("1.1");
+            Assert.Equal("resistanceDef", Definition);
+
+            Tap("2");
+            Assert.Equal(new[] { "Sec2JoulesHeatingEffectController" }, ShownSections);
+            Assert.Empty(SubButtons);
+            Assert.False(Shown("Slider1"));
+        }
+
+        [Fact] // J-B2b-31
+        public void SyncingTheSubSectionsOrdersThemLikeTheTabsAndDropsOthers()
+        {
+            At("1");
+            var handler = Find<UIManagerSubSectionHandler>();
+            var infos = (List<SubSectionInfo>)Get(handler, "subSectionInfos");
+            Set(handler, "subSectionInfos", new List<SubSectionInfo> { infos[2], new SubSectionInfo { sectionName = "gone" }, infos[0], new SubSectionInfo { sectionName = "1" } });
+            handler.RefreshManually();
+            var synced = (List<SubSectionInfo>)Get(handler, "subSectionInfos");
+            Assert.Equal(Enumerable.Range(1, 11).Select(i => i.ToString()), synced.Select(i => i.sectionName));
+            Assert.Same(infos[0], synced[0]);
+            Assert.Same(infos[2], synced[2]);
+            Assert.Empty(synced[1].subSectionNames);
+        }
+
+        [Fact] // J-B2b-29
+        public void TheTextAnimatorWavesEachCharacterBehindThePreviousOne()
+        {
+            Start("TMPTextAnimator", () =>
+            {
+                var animator = Find<TMPTextAnimator>();
+                animator.animationType = TMPTextAnimator.AnimationType.Wave;
+                animator.tmpText.text = "AB";
+            });
+            Player.Run(0.5f);
+            var vertices = Find<TMPTextAnimator>().tmpText.textInfo.meshInfo[0].mesh.vertices;
+            Near(5f * Mathf.Sin(Time.time * 2f), vertices[1].y);
+            Near(5f * Mathf.Sin((Time.time - 0.1f) * 2f), vertices[5].y);
         }
     }
 }
