@@ -232,7 +232,7 @@ namespace Game.Tests
             Assert.DoesNotContain(Arrows, a => a.gameObject.activeSelf);
         }
 
-        [Fact] // J-B2a-11
+        [Fact] // J-B2a-11, J-B2b-15
         public void SeriesCapacitorsOfTwoAndTwoGiveOne()
         {
             At("8");
