@@ -58,7 +58,6 @@ namespace Host
             public static GameObject[] Screen<T>(int chapterId, (Type section, int buttons, int panels)[] tabs) where T : PhysHSCChapterManager
             {
                 var frame = Frame(chapterId, tabs.Length);
-                Wiring.Set(frame.Tabs, "freeButtonCount", tabs.Length);
                 var manager = Ui(typeof(T).Name, frame.Canvas).AddComponent<T>();
                 var definitionPanel = Ui("DefinitionPanel", frame.Canvas);
                 Part<TextMeshProUGUI>(manager, "definitionTextField", definitionPanel.transform);

@@ -31,7 +31,8 @@ namespace Game.Tests
         /// <summary>Starts the chapter's scene at a tab (1 for the first), with the definitions named.</summary>
         static void At(string tab, Action setUp = null)
         {
-            Start(Ch2, () => { Definitions(); setUp?.Invoke(); });
+            // Tabs past the third are locked until bought: the test's own call unlocks them, as a purchase would.
+            Start(Ch2, () => { Definitions(); Set(Find<BottomTabWithLock>(), "freeButtonCount", 11); setUp?.Invoke(); });
             Player.Run(0.1f);
             if (tab != "1") Tap(tab);
         }
