@@ -80,6 +80,8 @@ namespace Utilities
                 // The loop variable is copied so each listener gets its own index instead of the
                 // final loop value.
                 int index = i; // capture value for closure
+                // A locked tab only asks for the purchase, so it keeps the shown sub-sections.
+                if (buttons[i].GetComponent<LockedButtonHandler>()) continue;
                 buttons[i].transform.GetComponent<Button>().onClick.AddListener(() =>
                 {
                     ShowSubSectionsFor(index);

@@ -89,6 +89,11 @@ namespace Game.Tests
             Assert.Equal(Enumerable.Range(1, 4).Select(n => "3." + n), SubButtons);
             Assert.Null(Definition);
             Assert.False(Camera.main.orthographic);
+
+            Tap("4");
+            Assert.Contains("Purchase this course", Player.Log);
+            Assert.Equal(new[] { "Sec3ElectricFieldController" }, ShownSections);
+            Assert.Equal(Enumerable.Range(1, 4).Select(n => "3." + n), SubButtons);
         }
 
         [Theory] // J-B2a-2, J-B2a-4, J-B2a-5, J-B2a-9
