@@ -341,7 +341,8 @@ public class PhysHscPart2Ch1UIDocManager : ChapterUIDocManagerParent
             };
             resetButton.clicked += () =>
             {
-                // Only the simulation is reset here. The pause caption is left as it is.
+                // The reset simulation runs again, so the caption goes back to "Pause", as in section 6.
+                pauseButton.text = "Pause";
                 relationAmongHeatInternalEnergyAndWork.ResetSimulation();
             };
         }
