@@ -559,12 +559,12 @@ public class PhysHscPart1Ch10UIDocManager : ChapterUIDocManagerParent
             if (pauseButton.text == "Pause")
             {
                 pauseButton.text = "Resume";
-                meanVelocity.PauseSimulation();
+                expressionForPerfectGas.PauseSimulation();
             }
             else if (pauseButton.text == "Resume")
             {
                 pauseButton.text = "Pause";
-                meanVelocity.ResumeSimulation();
+                expressionForPerfectGas.ResumeSimulation();
             }
    
         };
