@@ -45,12 +45,12 @@ namespace Game.Tests
         {
             SignedInAt("PhysicsScene");
             Player.Online = false;
-            User.Click("PhysHscPart1Ch10");
+            User.Click("PhysHSCPart2Ch3");
             Player.Run(1f);
             Assert.Equal("No Internet Connection.\nWaiting to reconnect...", LoadingText);
             Player.Online = true;
             Player.Run(1.5f);
-            Assert.Contains(Player.Log, l => l.StartsWith("InvalidKeyException: No Location found for Key=Assets/Scenes/Physics/PhysHscPart1Ch10.unity"));
+            Assert.Contains(Player.Log, l => l.StartsWith("InvalidKeyException: No Location found for Key=Assets/Scenes/Physics/PhysHSCPart2Ch3.unity"));
             Assert.Null(Go("loadingUI"));
             Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
             Assert.Equal("PhysicsScene", Active);
@@ -68,7 +68,7 @@ namespace Game.Tests
             Assert.Equal("PhysHscPart1Ch8", Active);
 
             SignedInAt("AddressableAndroidSceneManager");
-            User.Click("PhysHscPart1Ch10");
+            User.Click("PhysHSCPart2Ch3");
             Player.Run(0.5f);
             var text = Go("loadingText").GetComponent<TextMeshProUGUI>();
             Assert.Equal("Download Failed! Retrying (1/3)...", text.text);
