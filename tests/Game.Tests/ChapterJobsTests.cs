@@ -14,7 +14,13 @@ namespace Game.Tests
     public class ChapterJobsTests
     {
         const string Chapter = "Assets/Scenes/Physics/PhysHscPart1Ch8.unity";
+        const string Missing = "Assets/Scenes/Physics/PhysHscPart1Ch9.unity";
         static string LoadingText => Go("loadingText").GetComponent<TextMeshProUGUI>().text;
+
+        /// <summary>Points the first book's second chapter at a scene the catalog does not hold, as a list saved before its
+        /// chapter was published would.</summary>
+        static void NotInCatalog<T>(Func<T, System.Collections.Generic.List<UnityEngine.AddressableAssets.AssetReference>> scenes) where T : MonoBehaviour =>
+            scenes(Go("Book1").GetComponent<T>())[1] = new UnityEngine.AddressableAssets.AssetReference(Missing);
 
         static void SignedInAt(string scene)
         {
@@ -44,13 +50,14 @@ namespace Game.Tests
         public void OfflineTheListWaitsAndAChapterNotInTheCatalogFailsBackToPortrait()
         {
             SignedInAt("PhysicsScene");
+            NotInCatalog<Script.MenuSceneLoad.AddressableSceneManage>(l => l.sceneList);
             Player.Online = false;
-            User.Click("PhysHSCPart2Ch3");
+            User.Click("PhysHscPart1Ch10");
             Player.Run(1f);
             Assert.Equal("No Internet Connection.\nWaiting to reconnect...", LoadingText);
             Player.Online = true;
             Player.Run(1.5f);
-            Assert.Contains(Player.Log, l => l.StartsWith("InvalidKeyException: No Location found for Key=Assets/Scenes/Physics/PhysHSCPart2Ch3.unity"));
+            Assert.Contains(Player.Log, l => l.StartsWith("InvalidKeyException: No Location found for Key=" + Missing));
             Assert.Null(Go("loadingUI"));
             Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
             Assert.Equal("PhysicsScene", Active);
@@ -68,7 +75,8 @@ namespace Game.Tests
             Assert.Equal("PhysHscPart1Ch8", Active);
 
             SignedInAt("AddressableAndroidSceneManager");
-            User.Click("PhysHSCPart2Ch3");
+            NotInCatalog<AddressableAndroidSceneManager>(l => l.sceneList);
+            User.Click("PhysHscPart1Ch10");
             Player.Run(0.5f);
             var text = Go("loadingText").GetComponent<TextMeshProUGUI>();
             Assert.Equal("Download Failed! Retrying (1/3)...", text.text);
