@@ -89,6 +89,16 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type) => World.AddComponent(this, type);
 
+        /// <summary>A primitive named after its type, with its mesh and a renderer with the default material. The stand-in has
+        /// no capsule collider to give a cylinder, so it gets no collider.</summary>
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString(), typeof(MeshFilter), typeof(MeshRenderer));
+            go.GetComponent<MeshFilter>().mesh = new Mesh { name = type.ToString() };
+            go.GetComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
+            return go;
+        }
+
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null && !(component is Object o && o == null); }

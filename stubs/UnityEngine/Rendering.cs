@@ -44,6 +44,9 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    /// <summary>The shapes GameObject.CreatePrimitive makes.</summary>
+    public enum PrimitiveType { Cylinder = 2 }
+
     public sealed class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
