@@ -73,8 +73,8 @@ public class PhysCh2BoatEquationController : MonoBehaviour
     private void Boat_OntimeSpent(float time)
     {
         // InverseLerp clamps to 0..1, so the shown time never exceeds crossingTime; e.g.
-        // crossingTime 8 and time 9.3 displays "08.00".
-        var lerp = Mathf.Lerp(0, crossingTime, Mathf.InverseLerp(0, crossingTime, time));
+        // crossingTime 8 and time 9.3 displays "08.00". A run that never crosses shows its time.
+        var lerp = float.IsInfinity(crossingTime) ? time : Mathf.Lerp(0, crossingTime, Mathf.InverseLerp(0, crossingTime, time));
         timeLavel.text = lerp.ToString("00.00");
 
     }
@@ -198,11 +198,11 @@ public class PhysCh2BoatEquationController : MonoBehaviour
 
         Vector2 dir = netVelocity.normalized;
 
-        // riverWidth / (riverWidth / |vy|) equals |vy|, so the boat travels in the same direction
-        // at the cross-river speed.
+        // riverWidth / (riverWidth / |vy|) equals |vy|: the boat travels in the same direction
+        // with that cross-river component, so it lands when the time runs out.
         float visualSpeed = riverWidth / crossingTime;
 
-        netVelocity = dir * visualSpeed;
+        netVelocity = dir * (visualSpeed / Mathf.Abs(dir.y));
 
         if (boatRigidbody != null && !boatRigidbody.isKinematic)
         {
@@ -248,12 +248,12 @@ public class PhysCh2BoatEquationController : MonoBehaviour
                 break;
 
             case BoatMode.MinimumDistance:
-                // Cos of the heading equals current divided by boat speed; e.g. current 3 and boat
-                // 6 give cos 0.5, which is 60 degrees. Without enough boat speed the heading falls
-                // back to 90 degrees.
+                // Cos of the heading equals minus current divided by boat speed, so the boat's
+                // upstream component cancels the drift; e.g. current 3 and boat 6 give cos -0.5,
+                // which is 120 degrees. Without enough boat speed the heading falls back to 90 degrees.
                 if (boat.speed > Mathf.Abs(currentSpeed))
                 {
-                    float cosTheta = currentSpeed / boat.speed;
+                    float cosTheta = -currentSpeed / boat.speed;
                     currentAngle = Mathf.Acos(cosTheta) * Mathf.Rad2Deg;
                 }
                 else
@@ -264,7 +264,8 @@ public class PhysCh2BoatEquationController : MonoBehaviour
                 break;
 
             case BoatMode.MinimumTime:
-                currentAngle = 0f;
+                // Straight across: all of the boat's speed goes into crossing.
+                currentAngle = 90f;
                 break;
         }
     }

@@ -42,6 +42,11 @@ public class PhysCh2RainEquationController : MonoBehaviour
 
         // The rain controller takes a scale of slider value / 100; e.g. 50 gives 0.5.
         rainController.OnRainChanged(speed / 100);
+
+        if (automaticMode)
+        {
+            UpdateUmbrellaAngle();
+        }
     }
 
     public void SetWindIntensity(float speed)

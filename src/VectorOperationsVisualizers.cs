@@ -40,7 +40,7 @@ public class VectorOperationsVisualizers : MonoBehaviour
         // Create vectors A and B
         CreateVector(vectorA, vectorColors["vectorA"], "A");
         // B starts at A's tip; together with the result from the origin, this forms the triangle.
-        // The helper lines draw B from the origin and the remaining side from A to A + B,
+        // The helper lines draw B from the origin and the remaining side from B to A + B,
         // completing the parallelogram.
         CreateVector(vectorB, vectorColors["vectorB"], "B", vectorA);
         
@@ -50,7 +50,7 @@ public class VectorOperationsVisualizers : MonoBehaviour
 
         // Create guide lines to show triangle
         CreateHelperLine(Vector3.zero, vectorB, Color.grey);
-        CreateHelperLine(vectorA, result, Color.grey);
+        CreateHelperLine(vectorB, result, Color.grey);
     }
 
     public void CreateDotProduct(Vector3 vectorA, Vector3 vectorB)
@@ -177,8 +177,9 @@ public class VectorOperationsVisualizers : MonoBehaviour
         arrowhead.transform.position = startPosition + vector;
         if (vector != Vector3.zero)
         {
-            // LookRotation aims +Z at the vector, but the cone's tip points along +Y.
+            // LookRotation aims +Z at the vector; the extra 90° about X turns the cone's +Y tip there.
             arrowhead.transform.rotation = Quaternion.LookRotation(vector);
+            arrowhead.transform.Rotate(90, 0, 0);
         }
 
         currentOperation.lines.Add(line);

@@ -6,13 +6,14 @@ public class VectorVisualizer : MonoBehaviour
     private LineRenderer lineRenderer;
     private GameObject arrowHead;
     private int currentDimension = 2;
+    private Vector3 vector;
 
     /// <summary>
-    /// Each call adds another LineRenderer and creates another cylinder; the newest ones replace
-    /// the references held here.
+    /// The first call adds the LineRenderer and creates the cylinder; later lessons reuse them.
     /// </summary>
     public void InitializeForLesson(string lessonType)
     {
+        if (lineRenderer != null) return;
         SetupLineRenderer();
         SetupArrowhead();
     }
@@ -36,11 +37,12 @@ public class VectorVisualizer : MonoBehaviour
     public void UpdateDimension(int dimension)
     {
         currentDimension = dimension;
-        UpdateVectorVisual();
+        UpdateVector(vector);
     }
 
     public void UpdateVector(Vector3 vector)
     {
+        this.vector = vector;
         // The line always starts at the world origin; the endpoint is kept in full 3D here and
         // flattened afterwards by UpdateVectorVisual.
         lineRenderer.SetPosition(0, Vector3.zero);
@@ -61,8 +63,8 @@ public class VectorVisualizer : MonoBehaviour
 
     void UpdateVectorVisual()
     {
-        // The stored endpoint is the only source of the vector, so dropping to 1D or 2D overwrites
-        // y or z, and returning to 3D cannot restore them.
+        // The line's endpoint is flattened here; the typed vector is kept whole, so a change of
+        // dimension redraws it from there and returning to 3D restores y and z.
         Vector3 endpoint = lineRenderer.GetPosition(1);
 
         switch (currentDimension)
