@@ -23,7 +23,7 @@ namespace Host
         /// <summary>The physics books: the book id, then each chapter's id and scene.</summary>
         static readonly (int book, (int id, string scene)[] chapters)[] physicsBooks =
         {
-            (1, new[] { (108, "PhysHscPart1Ch8"), (110, "PhysHscPart1Ch10") }),
+            (1, new[] { (102, "PhysHscPart1Ch2"), (108, "PhysHscPart1Ch8"), (110, "PhysHscPart1Ch10") }),
             (2, new[] { (201, "PhysHscPart2Ch1"), (202, "PhysHSCPart2Ch2"), (203, "PhysHSCPart2Ch3") }),
         };
 

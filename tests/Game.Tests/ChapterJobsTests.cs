@@ -17,10 +17,10 @@ namespace Game.Tests
         const string Missing = "Assets/Scenes/Physics/PhysHscPart1Ch9.unity";
         static string LoadingText => Go("loadingText").GetComponent<TextMeshProUGUI>().text;
 
-        /// <summary>Points the first book's second chapter at a scene the catalog does not hold, as a list saved before its
-        /// chapter was published would.</summary>
+        /// <summary>Points the first book's third chapter (PhysHscPart1Ch10) at a scene the catalog does not hold, as a list
+        /// saved before its chapter was published would.</summary>
         static void NotInCatalog<T>(Func<T, System.Collections.Generic.List<UnityEngine.AddressableAssets.AssetReference>> scenes) where T : MonoBehaviour =>
-            scenes(Go("Book1").GetComponent<T>())[1] = new UnityEngine.AddressableAssets.AssetReference(Missing);
+            scenes(Go("Book1").GetComponent<T>())[2] = new UnityEngine.AddressableAssets.AssetReference(Missing);
 
         static void SignedInAt(string scene)
         {
