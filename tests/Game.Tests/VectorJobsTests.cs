@@ -29,18 +29,10 @@ namespace Game.Tests
         static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f) =>
             Assert.True((expected - actual).magnitude <= tolerance, $"expected {expected}, got {actual}");
 
-        /// <summary>Logs a new user in and opens the chapter as the physics chapter list does: landscape, the endpoint, the
-        /// token and the chapter's and book's ids saved, then its scene loaded; then picks a section in the nav bar.</summary>
+        /// <summary>Logs a new user in and opens the chapter from the physics chapter list; then picks a section in the nav bar.</summary>
         static void OpenChapter(string section = null)
         {
-            LogIn(NewUser());
-            Screen.orientation = ScreenOrientation.LandscapeLeft;
-            UserPreferences.SaveApiEndPoint(Server.Url + "/chaptertopics/list/withindex/by/chapterId?chapterId");
-            UserPreferences.SaveAuthToken(PlayerPrefs.GetString("SavedAuthToken"));
-            UserPreferences.SaveChapterId(Scenes.VectorsChapterId);
-            UserPreferences.SaveBookId(Scenes.VectorsBookId);
-            SceneManager.LoadScene(Scenes.VectorsChapter);
-            Player.Run(3f);
+            Play.OpenChapter(Scenes.VectorsChapter);
             if (section == null) return;
             User.Click(section);
             Player.Step();
