@@ -57,13 +57,7 @@ namespace Host
 
                 var screen = new GameObject("PhysHscPart1Ch10UIDocManager");
                 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("Physics/Part1/Ch10/PhysHscPart1Ch10");
-                var chapter = screen.AddComponent<PhysHscPart1Ch10UIDocManager>();
-                chapter.chapterAPIManager = frame.Api;
-                chapter.sectionNames = chapter10Sections.ToList();
-                chapter.contentSections = sections;
-                chapter.activeNavButtonColor = Color.green;
-                chapter.inactiveNavButtonColor = Color.gray;
-                chapter.selectedButtonColor = Color.white;
+                ChapterScreen<PhysHscPart1Ch10UIDocManager>(screen, frame, chapter10Sections, sections);
             });
         }
     }

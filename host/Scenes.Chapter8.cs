@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UIElements;
@@ -45,14 +46,22 @@ namespace Host
 
                 var screen = new GameObject("PhysHscPart1Ch8UIDocManager");
                 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("Physics/Part1/Ch8/PhysHscPart1Ch8");
-                var chapter = screen.AddComponent<PhysHscPart1Ch8UIDocManager>();
-                chapter.chapterAPIManager = frame.Api;
-                chapter.sectionNames = chapter8Sections.ToList();
-                chapter.contentSections = sections;
-                chapter.activeNavButtonColor = Color.green;
-                chapter.inactiveNavButtonColor = Color.gray;
-                chapter.selectedButtonColor = Color.white;
+                ChapterScreen<PhysHscPart1Ch8UIDocManager>(screen, frame, chapter8Sections, sections);
             });
+        }
+
+        /// <summary>A chapter's UI Toolkit screen on the frame's chapter data: its nav bar's sections, in the order the code
+        /// expects, and their content.</summary>
+        static T ChapterScreen<T>(GameObject screen, ChapterFrame frame, string[] sectionNames, List<GameObject> sections) where T : ChapterUIDocManagerParent
+        {
+            var chapter = screen.AddComponent<T>();
+            chapter.chapterAPIManager = frame.Api;
+            chapter.sectionNames = sectionNames.ToList();
+            chapter.contentSections = sections;
+            chapter.activeNavButtonColor = Color.green;
+            chapter.inactiveNavButtonColor = Color.gray;
+            chapter.selectedButtonColor = Color.white;
+            return chapter;
         }
 
         /// <summary>A section's child views, not shown until one is picked.</summary>

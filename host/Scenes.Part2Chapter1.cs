@@ -60,13 +60,7 @@ namespace Host
 
                 var screen = new GameObject("PhysHscPart2Ch1UIDocManager");
                 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("Physics/Part2/Ch1/PhysHscPart2Ch1");
-                var chapter = screen.AddComponent<PhysHscPart2Ch1UIDocManager>();
-                chapter.chapterAPIManager = frame.Api;
-                chapter.sectionNames = part2Chapter1Sections.ToList();
-                chapter.contentSections = sections;
-                chapter.activeNavButtonColor = Color.green;
-                chapter.inactiveNavButtonColor = Color.gray;
-                chapter.selectedButtonColor = Color.white;
+                ChapterScreen<PhysHscPart2Ch1UIDocManager>(screen, frame, part2Chapter1Sections, sections);
             });
         }
     }

@@ -53,13 +53,7 @@ namespace Host
                 for (int i = 0; i < sections.Count; i++) sections[i].name = i < sections.Count - 1 ? "ContentSection" + i : "ContentSectionNotes";
                 foreach (var section in sections.Skip(1)) section.SetActive(false); // saved hidden: the screen shows one
 
-                var chapter = screen.AddComponent<ChapterUIDocManager>();
-                chapter.chapterAPIManager = frame.Api;
-                chapter.sectionNames = vectorSections.ToList();
-                chapter.contentSections = sections;
-                chapter.activeNavButtonColor = Color.green;
-                chapter.inactiveNavButtonColor = Color.gray;
-                chapter.selectedButtonColor = Color.white;
+                ChapterScreen<ChapterUIDocManager>(screen, frame, vectorSections, sections);
             });
 
             Add("VectorCalculators", () => AlgebraGraph(VectorGraph(), ArrowPrefab(), false));
