@@ -5,6 +5,7 @@ using StandIn;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Xunit;
+using static Game.Tests.ChapterScreen;
 using static Game.Tests.Play;
 using Button = UnityEngine.UIElements.Button;
 
@@ -17,13 +18,6 @@ namespace Game.Tests
     {
         const string Scene = "PhysHscPart1Ch10";
         static PhysHscPart1Ch10UIDocManager Chapter => Find<PhysHscPart1Ch10UIDocManager>();
-        static VisualElement Root => Chapter.GetComponent<UIDocument>().rootVisualElement;
-        static T El<T>(string name) where T : VisualElement => Root.Q<T>(name);
-        static Button[] Nav => El<ScrollView>("navScrollView").Children().Cast<Button>().ToArray();
-        static T Sim<T>(int section) where T : Component => Chapter.contentSections[section].GetComponent<T>();
-        static int[] ActiveSections => Chapter.contentSections.Select((s, i) => (s, i)).Where(x => x.s.activeSelf).Select(x => x.i).ToArray();
-        static string View => ((VisualTreeAsset)Get(Chapter, "contentsAreaAsset")).name;
-        static Label Definition => El<Label>("definitionLabel");
         static float F(object c, string field) => (float)Get(c, field);
         static MoleculeBox Box(Component c) => (MoleculeBox)Get(c, "gas");
         static float Rms(Component c, float scale = 1f) => Mathf.Sqrt(Box(c).MeanSquareSpeed) / scale;

@@ -4,6 +4,7 @@ using StandIn;
 using UnityEngine;
 using UnityEngine.UIElements;
 using Xunit;
+using static Game.Tests.ChapterScreen;
 using static Game.Tests.Play;
 using Button = UnityEngine.UIElements.Button;
 
@@ -15,14 +16,6 @@ namespace Game.Tests
     {
         const float R = 8.314f;
         static PhysHscPart2Ch1UIDocManager Chapter => Find<PhysHscPart2Ch1UIDocManager>();
-        static VisualElement Root => Chapter.GetComponent<UIDocument>().rootVisualElement;
-        static T El<T>(string name) where T : VisualElement => Root.Q<T>(name);
-        static List<Button> Nav => El<ScrollView>("navScrollView").Children().Cast<Button>().ToList();
-        static T Sim<T>(int section) where T : Component => Chapter.contentSections[section].GetComponent<T>();
-        static int[] ActiveSections => Chapter.contentSections.Select((s, i) => (s, i)).Where(x => x.s.activeSelf).Select(x => x.i).ToArray();
-        static string View => ((VisualTreeAsset)Get(Chapter, "contentsAreaAsset")).name;
-        static Label Definition => El<Label>("definitionLabel");
-        static bool Shown(VisualElement e) => e.style.visibility == Visibility.Visible;
         static string Caption(string button) => El<Button>(button).text;
         static Vector3 Part(Component c, string field) => ((Transform)Get(c, field)).localPosition;
         static float Float(object c, string field) => (float)Get(c, field);

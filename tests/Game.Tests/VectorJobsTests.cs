@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UIElements;
 using Xunit;
+using static Game.Tests.ChapterScreen;
 using static Game.Tests.Play;
 using Button = UnityEngine.UIElements.Button;
 
@@ -20,8 +21,6 @@ namespace Game.Tests
     {
         const float Unit = 108f;
         static ChapterUIDocManager Chapter => Find<ChapterUIDocManager>();
-        static T El<T>(string name) where T : VisualElement => Chapter.GetComponent<UIDocument>().rootVisualElement.Q<T>(name);
-        static string View => ((VisualTreeAsset)Get(Chapter, "contentsAreaAsset")).name;
         static GameObject Section(int i) => Chapter.contentSections[i];
         static LineRendererControllerr Vec(string path) => Go(path).GetComponent<LineRendererControllerr>();
         static string Text(string path) => Go(path).GetComponent<TMP_Text>().text;
