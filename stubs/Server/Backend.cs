@@ -39,6 +39,7 @@ namespace StandIn
         readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
         readonly Dictionary<string, (string user, DateTime expiry)> tokens = new Dictionary<string, (string, DateTime)>();
         readonly Dictionary<int, Chapter> chapters = new Dictionary<int, Chapter>();
+        readonly HashSet<string> videos = new HashSet<string>();
         readonly Dictionary<(string method, string path), Handler> routes;
         readonly HttpListener listener;
         string stateFile;
@@ -105,8 +106,8 @@ namespace StandIn
             lock (gate) elementTable = csv;
         }
 
-        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser, users, chapters and elementTable (a CSV
-        /// file's path, from the settings file's folder), each optional.</summary>
+        /// <summary>Applies a JSON settings file: tokenLifetimeSeconds, devicesPerUser, users, chapters, videos (their names) and
+        /// elementTable (a CSV file's path, from the settings file's folder), each optional.</summary>
         public void Load(string settingsFile)
         {
             using var doc = JsonDocument.Parse(File.ReadAllText(settingsFile));
@@ -122,6 +123,8 @@ namespace StandIn
                         chapter.GetProperty("sections").EnumerateArray()
                             .Select(section => (section.GetProperty("startPage").GetInt32(), section.GetProperty("pageCount").GetInt32(), Text(section, "youtubeLink")))
                             .ToArray());
+            if (root.TryGetProperty("videos", out var videoList))
+                lock (gate) videos.UnionWith(videoList.EnumerateArray().Select(video => video.GetString()));
             if (root.TryGetProperty("elementTable", out var table))
                 AddElementTable(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(settingsFile)), table.GetString())));
         }
@@ -289,8 +292,8 @@ namespace StandIn
             return (200, BlankPdf(chapter.Pages));
         }
 
-        /// <summary>A lesson video: a blank placeholder, the file-type box of an MP4 and no frames.</summary>
-        (int, object) Video(HttpListenerRequest request, string body) =>
+        /// <summary>A lesson video it keeps: a blank placeholder, the file-type box of an MP4 and no frames; another is not found.</summary>
+        (int, object) Video(HttpListenerRequest request, string body) => !videos.Contains(Path.GetFileName(request.Url.AbsolutePath)) ? Message(404, "Not found") :
             (200, new byte[] { 0, 0, 0, 16, (byte)'f', (byte)'t', (byte)'y', (byte)'p', (byte)'i', (byte)'s', (byte)'o', (byte)'m', 0, 0, 2, 0 });
         /// <summary>The element table as CSV text; none set is not found.</summary>
         (int, object) ElementTable(HttpListenerRequest request, string body) => elementTable == null ? Message(404, "Not found") : (200, elementTable);

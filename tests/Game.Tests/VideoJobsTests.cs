@@ -66,7 +66,7 @@ namespace Game.Tests
         [Fact] // J-A-27
         public void AFailedDownloadIsLoggedAndNothingIsCachedOrPlayed()
         {
-            Start("CachVideoPlayer", () => Find<CachVideoPlayer>().videoURL = Server.Url + "/videos/missing.mp4");
+            Start("CachVideoPlayer", () => Find<CachVideoPlayer>().videoURL = Server.Url + "/video/missing.mp4");
             Player.Run(0.5f);
             Assert.Contains("Error: Download failed: HTTP/1.1 404 Not Found", Player.Log);
             Assert.False(File.Exists(Path.Combine(DataPath, "missing.mp4")));
