@@ -41,12 +41,12 @@ namespace StandIn
         readonly Dictionary<int, Chapter> chapters = new Dictionary<int, Chapter>();
         readonly HashSet<string> videos = new HashSet<string>();
         readonly Dictionary<(string method, string path), Handler> routes;
-        readonly HttpListener listener;
+        HttpListener listener;
         string stateFile;
         string elementTable;
 
         /// <summary>The base address, "http://127.0.0.1:PORT" (no trailing slash).</summary>
-        public string Url { get; }
+        public string Url { get; private set; }
         /// <summary>How long an issued token stays valid.</summary>
         public int TokenLifetimeSeconds { get; set; } = 3600;
         /// <summary>How many devices one user may register.</summary>
@@ -65,12 +65,21 @@ namespace StandIn
                 [("GET", "/video")] = Video,
                 [("GET", "/elements.csv")] = ElementTable,
             };
+            Listen(0);
+        }
+
+        /// <summary>Listens on the port, or on a free port of 127.0.0.1 if it is 0 or taken.</summary>
+        void Listen(int port)
+        {
             for (int attempt = 1; ; attempt++)
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                if (port == 0 || attempt > 1)
+                {
+                    var probe = new TcpListener(IPAddress.Loopback, 0);
+                    probe.Start();
+                    port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                    probe.Stop();
+                }
                 var candidate = new HttpListener();
                 candidate.Prefixes.Add($"http://127.0.0.1:{port}/");
                 try { candidate.Start(); }
@@ -79,7 +88,7 @@ namespace StandIn
                 Url = $"http://127.0.0.1:{port}";
                 break;
             }
-            _ = AcceptLoop();
+            _ = AcceptLoop(listener);
         }
 
         /// <summary>Adds a user, or replaces the password and nickname of one that exists.</summary>
@@ -129,13 +138,18 @@ namespace StandIn
                 AddElementTable(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(settingsFile)), table.GetString())));
         }
 
-        /// <summary>Keeps the issued tokens and the registered devices in the file, taking up those it already holds, so that a
-        /// session outlives a restart.</summary>
+        /// <summary>Keeps its port, the issued tokens and the registered devices in the file, taking up those it already holds,
+        /// so that a session and the addresses saved with it outlive a restart.</summary>
         public void Keep(string file)
         {
             stateFile = file;
             if (!File.Exists(file)) return;
             using var doc = JsonDocument.Parse(File.ReadAllText(file));
+            if (doc.RootElement.TryGetProperty("port", out var port) && port.GetInt32() != new Uri(Url).Port)
+            {
+                listener.Close();
+                Listen(port.GetInt32());
+            }
             lock (gate)
             {
                 foreach (var token in doc.RootElement.GetProperty("tokens").EnumerateObject())
@@ -151,6 +165,7 @@ namespace StandIn
             if (stateFile == null) return;
             var state = new
             {
+                port = new Uri(Url).Port,
                 tokens = tokens.ToDictionary(t => t.Key, t => new { t.Value.user, t.Value.expiry }),
                 devices = users.ToDictionary(u => u.Key, u => u.Value.Devices),
             };
@@ -177,7 +192,7 @@ namespace StandIn
         /// <summary>Stops listening.</summary>
         public void Dispose() => listener.Close();
 
-        async Task AcceptLoop()
+        async Task AcceptLoop(HttpListener listener)
         {
             while (true)
             {
