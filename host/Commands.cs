@@ -12,6 +12,7 @@ namespace Host
         {
             var parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = parts[0], name = parts.Length > 1 ? parts[1] : null, rest = parts.Length > 2 ? parts[2] : null;
+            var words = (rest ?? "").Split(' ');
             try
             {
                 switch (verb)
@@ -20,15 +21,15 @@ namespace Host
                     case "wait": Player.Run(Number(name), Program.Frame); return true;
                     case "scene": UnityEngine.SceneManagement.SceneManager.LoadScene(name); break;
                     case "show": foreach (var (go, text) in User.VisibleTexts()) Console.WriteLine(PathOf(go) + ": " + text); return true;
-                    case "click": User.Click(name); break;
+                    case "click": User.Click(line.Substring(verb.Length).Trim()); break;
                     case "type": User.Type(name, rest ?? ""); break;
                     case "slide": User.Slide(name, Number(rest)); break;
                     case "toggle": User.Toggle(name); break;
                     case "pick": User.Pick(name, int.Parse(rest, CultureInfo.InvariantCulture)); break;
-                    case "drag":
-                        var d = (rest ?? "").Split(' ');
-                        User.Drag(name, Number(d[0]), Number(d[1]));
-                        break;
+                    case "drag": User.Drag(name, Number(words[0]), Number(words[1]), words.Length > 2 ? Array.IndexOf(Buttons, words[2]) : 0); break;
+                    case "wheel": User.Scroll(name, 0, Number(rest)); break;
+                    case "swipe": User.Swipe(name, Number(words[0]), Number(words[1]), words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 1); break;
+                    case "pinch": User.Pinch(name, Number(rest)); break;
                     case "key": User.Key(Enum.Parse<KeyCode>(name, true)); break;
                     default: Console.WriteLine("Unknown command: " + line); return true;
                 }
@@ -40,6 +41,8 @@ namespace Host
             Player.Step(Program.Frame);
             return true;
         }
+
+        static readonly string[] Buttons = { "left", "right", "middle" };
 
         internal static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
