@@ -53,7 +53,7 @@ namespace Host
                 for (int i = 0; i < sections.Count; i++) sections[i].name = i < sections.Count - 1 ? "ContentSection" + i : "ContentSectionNotes";
                 foreach (var section in sections.Skip(1)) section.SetActive(false); // saved hidden: the screen shows one
 
-                ChapterScreen<ChapterUIDocManager>(screen, frame, vectorSections, sections);
+                ChapterScreen<ChapterUIDocManager>(screen, frame, vectorSections, sections).ChapterName = VectorsChapter;
             });
 
             Add("VectorCalculators", () => AlgebraGraph(VectorGraph(), ArrowPrefab(), false));
@@ -201,7 +201,7 @@ namespace Host
         }
 
         /// <summary>A vector lesson's section: the lesson, its 2D and 3D graphs (each with the graph's vectors and
-        /// calculators) and its cameras.</summary>
+        /// calculators), its cameras, and a placeholder for each definition its three definition buttons show.</summary>
         static GameObject VectorLessonSection<T>(GameObject arrow, Action<Transform, GameObject, bool> graph) where T : MonoBehaviour
         {
             var section = new GameObject(typeof(T).Name);
@@ -212,11 +212,13 @@ namespace Host
                 graph(g, arrow, in3D);
                 Wiring.Set(lesson, field, g.gameObject);
             }
+            Wiring.Set(lesson, "vectorDefinitions", new List<string> { "vectorDefinitions[0]", "vectorDefinitions[1]", "vectorDefinitions[2]" });
             return section;
         }
 
         /// <summary>The graph paper (a collider tagged GraphPaper across the view), the line manager with its displacement
-        /// line, start and end labels and the parent of the drawn lines, and the line prefab it clones for each press.</summary>
+        /// line, start and end labels and the parent of the drawn lines, the line prefab it clones for each press, and
+        /// placeholders for the two definitions.</summary>
         static GameObject GraphPaperSection(GameObject screen, Transform prefabs)
         {
             var section = new GameObject("DistanceAndDisplacement");
@@ -236,7 +238,8 @@ namespace Host
             var line = new GameObject("Line", typeof(LineRenderer)).transform.Under(prefabs).gameObject;
             line.AddComponent<LineDraw>().thresholdToDraw = 0.1f;
             manager.linePrefab = line;
-            section.AddComponent<Section1Controller>().lineManager = manager;
+            var path = section.AddComponent<Section1Controller>();
+            (path.lineManager, path.distanceDefinition, path.displacementDefinition) = (manager, "distanceDefinition", "displacementDefinition");
             return section;
         }
 

@@ -49,13 +49,12 @@ namespace Game.Tests
         {
             OpenChapter();
             Assert.Equal(Scenes.VectorsChapter, Active);
+            Assert.Equal(Scenes.VectorsChapter, El<Label>("chapterName").text);
             Assert.Equal(Chapter.sectionNames, El<ScrollView>("navScrollView").Children().Select(b => ((Button)b).text));
             Assert.Equal("PhysPart1Ch2DistanceAndDisplacement", View);
             Assert.True(Camera.main.orthographic);
-            var path = Section(0).GetComponent<Section1Controller>();
-            (path.distanceDefinition, path.displacementDefinition) = ("distance", "displacement");
             User.Click("distanceButton");
-            Assert.Equal("distance", El<Label>("definitionLabel").text);
+            Assert.Equal("distanceDefinition", El<Label>("definitionLabel").text);
 
             User.Drag("GraphPaper", 2f * Unit + 24f, 0f); // ten steps of 24 px: the path's points from 24 px on
             Player.Step();
@@ -193,11 +192,10 @@ namespace Game.Tests
         {
             OpenChapter("VectorDefinitions");
             var lesson = Section(1).GetComponent<PhysCh2VectorDefinitionsController>();
-            lesson.vectorDefinitions = new List<string> { "scalar", "vector", "unit vector" };
             Assert.Equal("PhysPart1Ch2VectorDefinitions", View);
             Assert.True(Camera.main.orthographic && lesson.graph2D.activeSelf && lesson.camera2D.activeSelf && !lesson.graph3D.activeSelf);
             User.Click("definitionButton1");
-            Assert.Equal("vector", El<Label>("definitionLabel").text);
+            Assert.Equal("vectorDefinitions[1]", El<Label>("definitionLabel").text);
             User.Click("graph3DButton");
             Assert.True(!Camera.main.orthographic && lesson.graph3D.activeSelf && lesson.camera3D.activeSelf);
             Assert.False(lesson.graph2D.activeSelf || lesson.camera2D.activeSelf);
@@ -207,6 +205,8 @@ namespace Game.Tests
             Assert.True(!Camera.main.orthographic && Section(4).GetComponent<PhysCh2TrippleProductController>().graph3D.activeSelf);
             User.Click("DotAndCrossProduct");
             User.Click("crossButton");
+            User.Click("definitionButton2");
+            Assert.Equal("vectorDefinitions[2]", El<Label>("definitionLabel").text);
             Assert.True(Camera.main.orthographic);
             Assert.Equal(DotCrossType.Cross, Section(3).GetComponent<PhysCh2DotAndCrossProductController>().DotCrossType);
         }
