@@ -82,6 +82,15 @@ namespace Host
                 manager.vectorPointPrefab = PointPrefab(VectorPrefabs());
             });
             Add("VectorUIManagers", VectorLessonMenu);
+            Add("VectorOperationsVisualizers", () =>
+            {
+                var canvas = VectorPlane();
+                var visualiser = new GameObject("VectorOperationsVisualizers").AddComponent<VectorOperationsVisualizers>();
+                Vector3 a = new Vector3(2f, 0f, 0f), b = new Vector3(1f, 3f, 0f); // the vectors the buttons draw
+                Part<Button>(null, "CreateVectorAddition", canvas).onClick.AddListener(() => visualiser.CreateVectorAddition(a, b));
+                Part<Button>(null, "CreateDotProduct", canvas).onClick.AddListener(() => visualiser.CreateDotProduct(a, b));
+                Part<Button>(null, "CreateCrossProduct", canvas).onClick.AddListener(() => visualiser.CreateCrossProduct(a, b));
+            });
         }
 
         /// <summary>An orthographic main camera 10 units in front of the plane z = 0 (108 pixels a unit), and the canvas.</summary>

@@ -367,17 +367,17 @@ namespace Game.Tests
         {
             Start("VectorOperationsVisualizers");
             var visualiser = Find<VectorOperationsVisualizers>();
-            Vector3 a = new Vector3(2f, 0f, 0f), b = new Vector3(1f, 3f, 0f);
-            visualiser.CreateVectorAddition(a, b);
+            Vector3 a = new Vector3(2f, 0f, 0f), b = new Vector3(1f, 3f, 0f); // the scene's buttons draw these
+            User.Click("CreateVectorAddition");
             Assert.Equal((a, a + b), Ends(Drawn("Vector_B")));
             Assert.Equal((Vector3.zero, a + b), Ends(Drawn("Vector_A + B")));
             var sides = visualiser.GetComponentsInChildren<LineRenderer>().Where(l => l.name == "HelperLine").Select(Ends);
             Assert.Equal(new[] { (Vector3.zero, b), (b, a + b) }, sides);
             Near(b.normalized, Drawn("Vector_B").transform.Find("Arrowhead").up);
-            visualiser.CreateDotProduct(a, b);
+            User.Click("CreateDotProduct");
             Player.Step();
             Assert.Equal((Vector3.zero, new Vector3(0.2f, 0.6f, 0f)), Ends(Drawn("Vector_Projection"))); // A on B: (2 / 10) B
-            visualiser.CreateCrossProduct(a, b);
+            User.Click("CreateCrossProduct");
             Player.Step();
             Assert.Equal((Vector3.zero, new Vector3(0f, 0f, 6f)), Ends(Drawn("Vector_A × B")));
             var area = Go("ParallelogramArea").GetComponent<MeshFilter>().mesh.vertices;
