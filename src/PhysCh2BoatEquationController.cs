@@ -198,9 +198,9 @@ public class PhysCh2BoatEquationController : MonoBehaviour
 
         Vector2 dir = netVelocity.normalized;
 
-        // riverWidth / (riverWidth / |vy|) equals |vy|: the boat travels in the same direction
-        // with that cross-river component, so it lands when the time runs out.
-        float visualSpeed = riverWidth / crossingTime;
+        // The scene's river (start to goal) is crossed in crossingTime whatever riverWidth is: the
+        // boat keeps its direction with the cross-river component that lands it when the time runs out.
+        float visualSpeed = (goalPosition.position.y - startPosition.position.y) / crossingTime;
 
         netVelocity = dir * (visualSpeed / Mathf.Abs(dir.y));
 

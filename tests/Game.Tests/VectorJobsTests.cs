@@ -85,10 +85,12 @@ namespace Game.Tests
             Assert.Equal(0f, Section(0).GetComponent<Section1Controller>().lineManager.GetDistance());
         }
 
-        /// <summary>Opens the river crossing with a current of 3 and a boat speed of 4 in the mode, and starts the boat.</summary>
-        static PhysCh2BoatEquationController Cross(BoatMode mode, float boatSpeed = 4f)
+        /// <summary>Opens the river crossing with a current of 3, a boat speed of 4 and a width of 20 (the scene's river) in
+        /// the mode, and starts the boat.</summary>
+        static PhysCh2BoatEquationController Cross(BoatMode mode, float boatSpeed = 4f, float width = 20f)
         {
             OpenChapter("RiverCrossing");
+            User.Slide("widthSlider", width);
             User.Slide("currentSlider", 3f);
             User.Slide("boatSpeedSlider", boatSpeed);
             User.Click(mode + "Button");
@@ -109,6 +111,19 @@ namespace Game.Tests
             Player.Run(2f);
             Assert.Equal("05.00", El<Label>("timeLabel").text);
             Near(new Vector3(15f, 20f, 0f), Boat.position, 0.15f); // drifted 3 a second for 5 s, landed on the far bank
+        }
+
+        [Fact] // J-C-1
+        public void AtEveryWidthTheBoatLandsOnTheFarBankWhenTheCrossingTimeRunsOut()
+        {
+            foreach (var width in new[] { 10f, 40f })
+            {
+                var lesson = Cross(BoatMode.MinimumTime, 4f, width);
+                Player.Run(width / 4f + 1f);
+                Assert.Equal((width / 4f).ToString("00.00"), El<Label>("timeLabel").text);
+                Near(width / 4f, lesson.boatGO.GetComponent<global::Boat>().time, 0.05f); // the time it took to land
+                Near(20f, Boat.position.y, 0.2f); // the far bank, give or take a physics step
+            }
         }
 
         [Fact] // J-C-1
