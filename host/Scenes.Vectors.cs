@@ -64,16 +64,17 @@ namespace Host
             Add("CoordinateDisplayManager", () => DefinitionsGraph(VectorGraph(), ArrowPrefab(), false));
             Add("InfiniteZoomGrids", () =>
             {
-                var canvas = Basics();
-                new GameObject("CinemachineCamera").AddComponent<CinemachineCamera>().Lens.OrthographicSize = 5f;
-                Ui("InfiniteZoomGrids", canvas).AddComponent<InfiniteZoomGrids>();
+                var canvas = VectorPlane();
+                var cam = new GameObject("CinemachineCamera").AddComponent<CinemachineCamera>();
+                cam.transform.position = Camera.main.transform.position;
+                cam.Lens.OrthographicSize = 5f;
+                Wiring.Set(Ui("InfiniteZoomGrids", canvas).AddComponent<InfiniteZoomGrids>(), "virtualCamera", cam);
+                DraggablePoint();
             });
             Add("VectorPoint", () =>
             {
                 VectorPlane();
-                var point = PointPrefab(null);
-                point.transform.position = new Vector3(2f, 1f, 0f);
-                Wiring.Set(point.GetComponent<VectorPoint>(), "canDrag", true);
+                DraggablePoint();
             });
             Add("VectorManager", () =>
             {
@@ -314,6 +315,14 @@ namespace Host
             point.isOriginZero = true;
             point.pointSize = 0.5f;
             return go;
+        }
+
+        /// <summary>A VectorPoint at (2, 1) on the plane that the user drags.</summary>
+        static void DraggablePoint()
+        {
+            var point = PointPrefab(null);
+            point.transform.position = new Vector3(2f, 1f, 0f);
+            Wiring.Set(point.GetComponent<VectorPoint>(), "canDrag", true);
         }
 
         /// <summary>The vector lessons menu: a lesson button each (made from the prefab), the lesson panels, the x/y/z fields

@@ -1,6 +1,6 @@
 // Stand-in of Cinemachine's cameras (Unity.Cinemachine), for running this project without it.
 // The live camera (highest Priority) gives its pose to Camera.main, as the brain on the Unity camera would;
-// its lens gives Camera.main its field of view, and no Follow or LookAt target is tracked.
+// its lens gives Camera.main its field of view and orthographic size, and no Follow or LookAt target is tracked.
 using System;
 using System.Linq;
 using StandIn;
@@ -66,6 +66,7 @@ namespace Unity.Cinemachine
             main.transform.position = live.transform.position;
             main.transform.rotation = live.transform.rotation;
             main.fieldOfView = live.Lens.FieldOfView;
+            main.orthographicSize = live.Lens.OrthographicSize;
         }
     }
 

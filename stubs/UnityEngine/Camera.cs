@@ -11,9 +11,8 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        /// <summary>Unity's default near clipping plane, where the ray from a screen point starts, and half height of an
-        /// orthographic view, in world units.</summary>
-        const float NearClipPlane = 0.3f, OrthographicSize = 5f;
+        /// <summary>Unity's default near clipping plane, where the ray from a screen point starts, in world units.</summary>
+        const float NearClipPlane = 0.3f;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main => World.Find<Camera>(false).FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
@@ -21,10 +20,12 @@ namespace UnityEngine
         /// <summary>The vertical field of view in degrees (perspective).</summary>
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
+        /// <summary>Half the height of an orthographic view, in world units.</summary>
+        public float orthographicSize { get; set; } = 5f;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 
         static float Aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
-        float HalfHeightAt(float depth) => orthographic ? OrthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+        float HalfHeightAt(float depth) => orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
         /// <summary>The screen point (pixels) and, as z, the depth in world units in front of the camera.</summary>
         public Vector3 WorldToScreenPoint(Vector3 position)

@@ -295,7 +295,7 @@ namespace Game.Tests
         }
 
         [Fact] // J-C-8
-        public void TheZoomButtonsScaleTheLensWithinTheirRange()
+        public void TheZoomButtonsScaleTheLensWithinTheirRangeAndWhatADragCovers()
         {
             Start("InfiniteZoomGrids");
             var lens = Find<CinemachineCamera>();
@@ -305,6 +305,10 @@ namespace Game.Tests
             for (int i = 0; i < 15; i++) User.Click("zoomInButton");
             Assert.InRange(grid.currentZoom, 2f, 2.1f);
             Near(5f / grid.currentZoom, lens.Lens.OrthographicSize);
+            Player.Step();
+            User.Drag("VectorPoint", Unit, 0f); // 108 px: a unit at zoom 1
+            Player.Step();
+            Near(new Vector3(2f + 1f / grid.currentZoom, 1f, 0f), Go("VectorPoint").transform.position);
             User.Click("resetButton");
             for (int i = 0; i < 5; i++) User.Click("zoomOutButton");
             Near(10f, lens.Lens.OrthographicSize, 1e-3f);
