@@ -53,7 +53,7 @@ namespace Host
                 for (int i = 0; i < sections.Count; i++) sections[i].name = i < sections.Count - 1 ? "ContentSection" + i : "ContentSectionNotes";
                 foreach (var section in sections.Skip(1)) section.SetActive(false); // saved hidden: the screen shows one
 
-                ChapterScreen<ChapterUIDocManager>(screen, frame, vectorSections, sections);
+                ChapterScreen<ChapterUIDocManager>(screen, frame, vectorSections, sections).ChapterName = VectorsChapter;
             });
 
             Add("VectorCalculators", () => AlgebraGraph(VectorGraph(), ArrowPrefab(), false));
@@ -64,16 +64,17 @@ namespace Host
             Add("CoordinateDisplayManager", () => DefinitionsGraph(VectorGraph(), ArrowPrefab(), false));
             Add("InfiniteZoomGrids", () =>
             {
-                var canvas = Basics();
-                new GameObject("CinemachineCamera").AddComponent<CinemachineCamera>().Lens.OrthographicSize = 5f;
-                Ui("InfiniteZoomGrids", canvas).AddComponent<InfiniteZoomGrids>();
+                var canvas = VectorPlane();
+                var cam = new GameObject("CinemachineCamera").AddComponent<CinemachineCamera>();
+                cam.transform.position = Camera.main.transform.position;
+                cam.Lens.OrthographicSize = 5f;
+                Wiring.Set(Ui("InfiniteZoomGrids", canvas).AddComponent<InfiniteZoomGrids>(), "virtualCamera", cam);
+                DraggablePoint();
             });
             Add("VectorPoint", () =>
             {
                 VectorPlane();
-                var point = PointPrefab(null);
-                point.transform.position = new Vector3(2f, 1f, 0f);
-                Wiring.Set(point.GetComponent<VectorPoint>(), "canDrag", true);
+                DraggablePoint();
             });
             Add("VectorManager", () =>
             {
@@ -82,6 +83,15 @@ namespace Host
                 manager.vectorPointPrefab = PointPrefab(VectorPrefabs());
             });
             Add("VectorUIManagers", VectorLessonMenu);
+            Add("VectorOperationsVisualizers", () =>
+            {
+                var canvas = VectorPlane();
+                var visualiser = new GameObject("VectorOperationsVisualizers").AddComponent<VectorOperationsVisualizers>();
+                Vector3 a = new Vector3(2f, 0f, 0f), b = new Vector3(1f, 3f, 0f); // the vectors the buttons draw
+                Part<Button>(null, "CreateVectorAddition", canvas).onClick.AddListener(() => visualiser.CreateVectorAddition(a, b));
+                Part<Button>(null, "CreateDotProduct", canvas).onClick.AddListener(() => visualiser.CreateDotProduct(a, b));
+                Part<Button>(null, "CreateCrossProduct", canvas).onClick.AddListener(() => visualiser.CreateCrossProduct(a, b));
+            });
         }
 
         /// <summary>An orthographic main camera 10 units in front of the plane z = 0 (108 pixels a unit), and the canvas.</summary>
@@ -201,7 +211,7 @@ namespace Host
         }
 
         /// <summary>A vector lesson's section: the lesson, its 2D and 3D graphs (each with the graph's vectors and
-        /// calculators) and its cameras.</summary>
+        /// calculators), its cameras, and a placeholder for each definition its three definition buttons show.</summary>
         static GameObject VectorLessonSection<T>(GameObject arrow, Action<Transform, GameObject, bool> graph) where T : MonoBehaviour
         {
             var section = new GameObject(typeof(T).Name);
@@ -212,11 +222,13 @@ namespace Host
                 graph(g, arrow, in3D);
                 Wiring.Set(lesson, field, g.gameObject);
             }
+            Wiring.Set(lesson, "vectorDefinitions", new List<string> { "vectorDefinitions[0]", "vectorDefinitions[1]", "vectorDefinitions[2]" });
             return section;
         }
 
         /// <summary>The graph paper (a collider tagged GraphPaper across the view), the line manager with its displacement
-        /// line, start and end labels and the parent of the drawn lines, and the line prefab it clones for each press.</summary>
+        /// line, start and end labels and the parent of the drawn lines, the line prefab it clones for each press, and
+        /// placeholders for the two definitions.</summary>
         static GameObject GraphPaperSection(GameObject screen, Transform prefabs)
         {
             var section = new GameObject("DistanceAndDisplacement");
@@ -236,7 +248,8 @@ namespace Host
             var line = new GameObject("Line", typeof(LineRenderer)).transform.Under(prefabs).gameObject;
             line.AddComponent<LineDraw>().thresholdToDraw = 0.1f;
             manager.linePrefab = line;
-            section.AddComponent<Section1Controller>().lineManager = manager;
+            var path = section.AddComponent<Section1Controller>();
+            (path.lineManager, path.distanceDefinition, path.displacementDefinition) = (manager, "distanceDefinition", "displacementDefinition");
             return section;
         }
 
@@ -302,6 +315,14 @@ namespace Host
             point.isOriginZero = true;
             point.pointSize = 0.5f;
             return go;
+        }
+
+        /// <summary>A VectorPoint at (2, 1) on the plane that the user drags.</summary>
+        static void DraggablePoint()
+        {
+            var point = PointPrefab(null);
+            point.transform.position = new Vector3(2f, 1f, 0f);
+            Wiring.Set(point.GetComponent<VectorPoint>(), "canDrag", true);
         }
 
         /// <summary>The vector lessons menu: a lesson button each (made from the prefab), the lesson panels, the x/y/z fields

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Host;
 using StandIn;
@@ -49,13 +48,12 @@ namespace Game.Tests
         {
             OpenChapter();
             Assert.Equal(Scenes.VectorsChapter, Active);
+            Assert.Equal(Scenes.VectorsChapter, El<Label>("chapterName").text);
             Assert.Equal(Chapter.sectionNames, El<ScrollView>("navScrollView").Children().Select(b => ((Button)b).text));
             Assert.Equal("PhysPart1Ch2DistanceAndDisplacement", View);
             Assert.True(Camera.main.orthographic);
-            var path = Section(0).GetComponent<Section1Controller>();
-            (path.distanceDefinition, path.displacementDefinition) = ("distance", "displacement");
             User.Click("distanceButton");
-            Assert.Equal("distance", El<Label>("definitionLabel").text);
+            Assert.Equal("distanceDefinition", El<Label>("definitionLabel").text);
 
             User.Drag("GraphPaper", 2f * Unit + 24f, 0f); // ten steps of 24 px: the path's points from 24 px on
             Player.Step();
@@ -86,10 +84,12 @@ namespace Game.Tests
             Assert.Equal(0f, Section(0).GetComponent<Section1Controller>().lineManager.GetDistance());
         }
 
-        /// <summary>Opens the river crossing with a current of 3 and a boat speed of 4 in the mode, and starts the boat.</summary>
-        static PhysCh2BoatEquationController Cross(BoatMode mode, float boatSpeed = 4f)
+        /// <summary>Opens the river crossing with a current of 3, a boat speed of 4 and a width of 20 (the scene's river) in
+        /// the mode, and starts the boat.</summary>
+        static PhysCh2BoatEquationController Cross(BoatMode mode, float boatSpeed = 4f, float width = 20f)
         {
             OpenChapter("RiverCrossing");
+            User.Slide("widthSlider", width);
             User.Slide("currentSlider", 3f);
             User.Slide("boatSpeedSlider", boatSpeed);
             User.Click(mode + "Button");
@@ -110,6 +110,19 @@ namespace Game.Tests
             Player.Run(2f);
             Assert.Equal("05.00", El<Label>("timeLabel").text);
             Near(new Vector3(15f, 20f, 0f), Boat.position, 0.15f); // drifted 3 a second for 5 s, landed on the far bank
+        }
+
+        [Fact] // J-C-1
+        public void AtEveryWidthTheBoatLandsOnTheFarBankWhenTheCrossingTimeRunsOut()
+        {
+            foreach (var width in new[] { 10f, 40f })
+            {
+                var lesson = Cross(BoatMode.MinimumTime, 4f, width);
+                Player.Run(width / 4f + 1f);
+                Assert.Equal((width / 4f).ToString("00.00"), El<Label>("timeLabel").text);
+                Near(width / 4f, lesson.boatGO.GetComponent<global::Boat>().time, 0.05f); // the time it took to land
+                Near(20f, Boat.position.y, 0.2f); // the far bank, give or take a physics step
+            }
         }
 
         [Fact] // J-C-1
@@ -193,11 +206,10 @@ namespace Game.Tests
         {
             OpenChapter("VectorDefinitions");
             var lesson = Section(1).GetComponent<PhysCh2VectorDefinitionsController>();
-            lesson.vectorDefinitions = new List<string> { "scalar", "vector", "unit vector" };
             Assert.Equal("PhysPart1Ch2VectorDefinitions", View);
             Assert.True(Camera.main.orthographic && lesson.graph2D.activeSelf && lesson.camera2D.activeSelf && !lesson.graph3D.activeSelf);
             User.Click("definitionButton1");
-            Assert.Equal("vector", El<Label>("definitionLabel").text);
+            Assert.Equal("vectorDefinitions[1]", El<Label>("definitionLabel").text);
             User.Click("graph3DButton");
             Assert.True(!Camera.main.orthographic && lesson.graph3D.activeSelf && lesson.camera3D.activeSelf);
             Assert.False(lesson.graph2D.activeSelf || lesson.camera2D.activeSelf);
@@ -207,6 +219,8 @@ namespace Game.Tests
             Assert.True(!Camera.main.orthographic && Section(4).GetComponent<PhysCh2TrippleProductController>().graph3D.activeSelf);
             User.Click("DotAndCrossProduct");
             User.Click("crossButton");
+            User.Click("definitionButton2");
+            Assert.Equal("vectorDefinitions[2]", El<Label>("definitionLabel").text);
             Assert.True(Camera.main.orthographic);
             Assert.Equal(DotCrossType.Cross, Section(3).GetComponent<PhysCh2DotAndCrossProductController>().DotCrossType);
         }
@@ -280,7 +294,7 @@ namespace Game.Tests
         }
 
         [Fact] // J-C-8
-        public void TheZoomButtonsScaleTheLensWithinTheirRange()
+        public void TheZoomButtonsScaleTheLensWithinTheirRangeAndWhatADragCovers()
         {
             Start("InfiniteZoomGrids");
             var lens = Find<CinemachineCamera>();
@@ -290,6 +304,10 @@ namespace Game.Tests
             for (int i = 0; i < 15; i++) User.Click("zoomInButton");
             Assert.InRange(grid.currentZoom, 2f, 2.1f);
             Near(5f / grid.currentZoom, lens.Lens.OrthographicSize);
+            Player.Step();
+            User.Drag("VectorPoint", Unit, 0f); // 108 px: a unit at zoom 1
+            Player.Step();
+            Near(new Vector3(2f + 1f / grid.currentZoom, 1f, 0f), Go("VectorPoint").transform.position);
             User.Click("resetButton");
             for (int i = 0; i < 5; i++) User.Click("zoomOutButton");
             Near(10f, lens.Lens.OrthographicSize, 1e-3f);
@@ -367,17 +385,17 @@ namespace Game.Tests
         {
             Start("VectorOperationsVisualizers");
             var visualiser = Find<VectorOperationsVisualizers>();
-            Vector3 a = new Vector3(2f, 0f, 0f), b = new Vector3(1f, 3f, 0f);
-            visualiser.CreateVectorAddition(a, b);
+            Vector3 a = new Vector3(2f, 0f, 0f), b = new Vector3(1f, 3f, 0f); // the scene's buttons draw these
+            User.Click("CreateVectorAddition");
             Assert.Equal((a, a + b), Ends(Drawn("Vector_B")));
             Assert.Equal((Vector3.zero, a + b), Ends(Drawn("Vector_A + B")));
             var sides = visualiser.GetComponentsInChildren<LineRenderer>().Where(l => l.name == "HelperLine").Select(Ends);
             Assert.Equal(new[] { (Vector3.zero, b), (b, a + b) }, sides);
             Near(b.normalized, Drawn("Vector_B").transform.Find("Arrowhead").up);
-            visualiser.CreateDotProduct(a, b);
+            User.Click("CreateDotProduct");
             Player.Step();
             Assert.Equal((Vector3.zero, new Vector3(0.2f, 0.6f, 0f)), Ends(Drawn("Vector_Projection"))); // A on B: (2 / 10) B
-            visualiser.CreateCrossProduct(a, b);
+            User.Click("CreateCrossProduct");
             Player.Step();
             Assert.Equal((Vector3.zero, new Vector3(0f, 0f, 6f)), Ends(Drawn("Vector_A × B")));
             var area = Go("ParallelogramArea").GetComponent<MeshFilter>().mesh.vertices;
