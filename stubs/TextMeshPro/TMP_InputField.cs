@@ -34,6 +34,8 @@ namespace TMPro
         [SerializeField] SelectionEvent m_OnDeselect = new SelectionEvent();
         [NonSerialized] bool editing;
         [NonSerialized] int caret;
+        /// <summary>Focusing selects all the text (onFocusSelectAll, true by default), so the next character replaces it.</summary>
+        [NonSerialized] bool selectedAll;
 
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
@@ -93,13 +95,13 @@ namespace TMPro
         /// <summary>Shows the text (masked for a password) in the text component now.</summary>
         public void ForceLabelUpdate() { if (m_TextComponent != null) m_TextComponent.text = Shown; }
 
-        /// <summary>Selects the field and starts editing, with the caret at the end.</summary>
+        /// <summary>Selects the field and starts editing, with all its text selected.</summary>
         public void ActivateInputField()
         {
             if (!IsActive() || !IsInteractable()) return;
             var es = EventSystem.current;
             if (es != null && es.currentSelectedGameObject != gameObject) es.SetSelectedGameObject(gameObject);
-            else { editing = true; caret = m_Text.Length; }
+            else editing = selectedAll = true;
         }
 
         /// <summary>Ends editing (onEndEdit); with clearSelection it also gives up the selection.</summary>
@@ -114,7 +116,7 @@ namespace TMPro
         {
             base.OnSelect(eventData);
             m_OnSelect.Invoke(m_Text);
-            if (IsActive() && IsInteractable()) { editing = true; caret = m_Text.Length; }
+            if (IsActive() && IsInteractable()) editing = selectedAll = true;
         }
 
         public override void OnDeselect(BaseEventData eventData)
@@ -129,19 +131,22 @@ namespace TMPro
         {
             base.OnPointerDown(eventData);
             if (eventData.button == PointerEventData.InputButton.Left && !editing && IsActive() && IsInteractable()
-                && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject) { editing = true; caret = m_Text.Length; }
+                && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject) editing = selectedAll = true;
         }
 
         /// <summary>A typed character, taken only while the field is being edited. Enter ends the edit; another character goes
-        /// through the custom validator (which puts it into the text itself) or the validation rule.</summary>
+        /// through the custom validator (which puts it into the text itself) or the validation rule, in place of the text
+        /// while all of it is selected.</summary>
         void User.ITypable.TypeCharacter(char c)
         {
             if (!IsActive() || !IsInteractable() || !Focused) return;
             if (c == '\n' || c == '\r') { DeactivateInputField(); return; }
-            string t = m_Text;
-            int pos = caret = Math.Clamp(caret, 0, m_Text.Length);
+            string t = selectedAll ? "" : m_Text;
+            int pos = caret = Math.Clamp(caret, 0, t.Length);
             if (m_CharacterValidation == CharacterValidation.CustomValidator && m_InputValidator != null)
-                m_InputValidator.Validate(ref t, ref pos, c);
+            {
+                if (m_InputValidator.Validate(ref t, ref pos, c) == '\0') return;
+            }
             else
             {
                 char ok = Validate(t, pos, c);
@@ -149,6 +154,7 @@ namespace TMPro
                 t = t.Insert(pos++, ok.ToString());
             }
             t ??= "";
+            selectedAll = false;
             caret = Math.Clamp(pos, 0, t.Length);
             Set(t, true);
         }

@@ -82,7 +82,7 @@ namespace Game.Tests
         }
 
         [Fact] // J-C-25
-        public void GravityMassShowsTheForceOfTheTypedMassesAndFollowsADraggedMass()
+        public void GravityMassShowsTheForceOfTheTypedMassesAndFollowsADraggedMassAndARetypedOne()
         {
             Start("GravityMassController");
             User.Type("mObject1MassInputField", "2\n");
@@ -96,6 +96,9 @@ namespace Game.Tests
             Assert.True(r > 4.5f);
             Assert.Equal("r = " + r.ToString("0.00"), Text("mRvalue"));
             Assert.Equal("Gravitational Force = " + 6.6743e-11f * (2000f * 3000f / (r * r)), Text("mGravitationalConstant"));
+            User.Type("mObject1MassInputField", "5\n");
+            Player.Step();
+            Assert.Equal("Gravitational Force = " + 6.6743e-11f * (5000f * 3000f / (r * r)), Text("mGravitationalConstant"));
         }
 
         [Fact] // J-C-26
