@@ -2,11 +2,12 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Utilities;
 
 namespace Host
 {
-    /// <summary>Scenes for the small UI controls: the parts their scripts look up, a dropdown sample, and input fields that use
-    /// the project's validators.</summary>
+    /// <summary>Scenes for the small UI controls: the parts their scripts look up, a dropdown sample, the animated text (its
+    /// text a placeholder named after its field), and input fields that use the project's validators.</summary>
     public static partial class Scenes
     {
         static void AddControls()
@@ -33,6 +34,11 @@ namespace Host
                 Wiring.Set(sample, "dropdownWithoutPlaceholder", plain);
                 Wiring.Set(sample, "dropdownWithPlaceholder", withPlaceholder);
                 Ui("Button", canvas, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(sample.OnButtonClick);
+            });
+            Add("TMPTextAnimator", () =>
+            {
+                var animator = Ui("TMPTextAnimator", Basics()).AddComponent<TMPTextAnimator>();
+                Part<TextMeshProUGUI>(animator, "tmpText", animator.transform).text = "tmpText";
             });
             Add("TMP_DigitValidator", () => ValidatedField(ScriptableObject.CreateInstance<TMP_DigitValidator>()));
             Add("TMP_PhoneNumberValidator", () => ValidatedField(ScriptableObject.CreateInstance<TMP_PhoneNumberValidator>()));

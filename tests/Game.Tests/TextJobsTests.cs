@@ -75,6 +75,17 @@ namespace Game.Tests
             Assert.Equal(80f, ((RectTransform)a.transform).rect.height);
         }
 
+        [Fact] // J-B2b-29
+        public void TheTextAnimatorFadesTheScenesTextInCharacterByCharacter()
+        {
+            Start("TMPTextAnimator");
+            Player.Run(0.5f);
+            var colours = Find<TMPTextAnimator>().tmpText.textInfo.meshInfo[0].mesh.colors32;
+            Assert.Equal("tmpText", Text("tmpText"));
+            Assert.Equal((byte)Mathf.PingPong(Time.time * 255f, 255f), colours[0].a);
+            Assert.Equal((byte)Mathf.PingPong((Time.time - 0.1f) * 255f, 255f), colours[4].a);
+        }
+
         [Fact] // J-E-44
         public void OffsetTextShowsTheOffsetBetweenTwoPoints()
         {
