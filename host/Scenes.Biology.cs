@@ -133,12 +133,13 @@ namespace Host
             return panner;
         }
 
-        /// <summary>A LabelController over one 3D label on the model.</summary>
+        /// <summary>A LabelController over one 3D label on the model, its text a placeholder named after the list it is in.</summary>
         static LabelController Labels(string name, Transform model)
         {
             var labels = new GameObject(name).AddComponent<LabelController>();
             labels.transform.SetParent(model, false);
             var label = new GameObject("Label").AddComponent<TextMeshPro>();
+            label.text = "m_Labels";
             label.transform.SetParent(labels.transform, false);
             Wiring.Set(labels, "m_Labels", new List<TMP_Text> { label });
             return labels;

@@ -71,6 +71,7 @@ namespace Game.Tests
             Player.Run(0.6f);
             Assert.False(Label("Model1").gameObject.activeSelf || Shown("Hint"));
             Near(1f, Label("Model2").color.a);
+            Assert.Contains(User.VisibleTexts(), t => t.go == Label("Model2").gameObject && t.text == "m_Labels");
             Assert.True(Shown("AnimationSliderControl"));
             Assert.False(Shown("ToggleSubsections") || Shown("DropdownBehavior"));
             Player.Run(0.5f);
