@@ -79,6 +79,15 @@ namespace Host
                 Part<Button>(null, "ActivatedMeshRenderer", canvas).onClick.AddListener(fader.ActivatedMeshRenderer);
                 Part<Button>(null, "DeactivatedMeshRenderer", canvas).onClick.AddListener(fader.DeactivatedMeshRenderer);
             });
+            Add("MaterialFade", () =>
+            {
+                var canvas = Basics();
+                var fader = new GameObject("MaterialFade").AddComponent<MaterialFade>();
+                var model = Model("Model", new Vector3(0f, 0f, 5f)).gameObject;
+                var material = model.GetComponent<MeshRenderer>().material;
+                Part<Button>(null, "FadeOut", canvas).onClick.AddListener(() => fader.FadeOut(model, material, 1f));
+                Part<Button>(null, "FadeIn", canvas).onClick.AddListener(() => fader.FadeIn(model, material, 1f));
+            });
             Add("TargetDNASelection", () =>
             {
                 Basics();

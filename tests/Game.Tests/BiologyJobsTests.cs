@@ -300,20 +300,19 @@ namespace Game.Tests
         }
 
         [Fact] // J-D-8
-        public void MaterialFadeHidesTheParentBelowAFifthAndEndsAFadeInOpaque()
+        public void MaterialFadeButtonsHideTheModelBelowAFifthAndEndAFadeInOpaque()
         {
             Start("MaterialFade");
-            var parent = new GameObject("Parent");
-            var material = new Material(Shader.Find("Standard"));
+            var material = Material("Model");
             int started = 0, completed = 0;
             MaterialFade.instance.OnTweenStarted += () => started++;
             MaterialFade.instance.OnTweenCompleted += () => completed++;
-            MaterialFade.instance.FadeOut(parent, material, 1f);
+            User.Click("FadeOut");
             Player.Run(1.1f);
-            Assert.Equal((0f, 3000, false, 1, 1), (material.color.a, material.renderQueue, parent.activeSelf, started, completed));
-            MaterialFade.instance.FadeIn(parent, material, 1f);
+            Assert.Equal((0f, 3000, false, 1, 1), (material.color.a, material.renderQueue, Shown("Model"), started, completed));
+            User.Click("FadeIn");
             Player.Run(1.1f);
-            Assert.Equal((1f, 2000, true, 2), (material.color.a, material.renderQueue, parent.activeSelf, completed));
+            Assert.Equal((1f, 2000, true, 2), (material.color.a, material.renderQueue, Shown("Model"), completed));
         }
 
         [Fact] // J-D-4
