@@ -39,7 +39,7 @@ namespace Host
 
             Action falling = () =>
             {
-                Basics();
+                var canvas = Basics();
                 Camera.main.transform.position = new Vector3(0f, 5f, -15f);
                 Solid("Ground", new Vector3(0f, -0.5f, 0f)).GetComponent<BoxCollider>().size = new Vector3(20f, 1f, 20f);
                 var controller = new GameObject("FallingObjectController").AddComponent<FallingObjectController>();
@@ -49,6 +49,8 @@ namespace Host
                 controller.mfallingObject = body.transform;
                 controller.mMaxHeight = 10f;
                 controller.mIsVariableGravity = true;
+                CallButton("ApplyVelocity", canvas, () => controller.ApplyVelocity(10f));
+                CallButton("ResetSimulation", canvas, controller.ResetSimulation);
             };
             Add("FallingObjectController", falling);
             Add("FallingObject", falling);

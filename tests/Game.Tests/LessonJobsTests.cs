@@ -38,6 +38,22 @@ namespace Game.Tests
             Near(Mathf.Sqrt(2f * 9.5f / 5f), time, 0.05f);
         }
 
+        [Fact] // J-C-22
+        public void FallingObjectIsThrownUpByItsButtonAndTheResetButtonStopsTheTimer()
+        {
+            Start("FallingObjectController");
+            float time = 0f, speed = 0f;
+            Find<FallingObjectController>().OnFallingObjectUpdate += (t, g, v, y) => (time, speed) = (t, v);
+            User.Click("ApplyVelocity");
+            Player.Run(0.5f);
+            Near(10f - 9.81f * time, speed, 0.15f);
+            Near(10f + 10f * time - 4.905f * time * time, Go("FallingObject").transform.position.y, 0.15f);
+            User.Click("ResetSimulation");
+            float stopped = time;
+            Player.Run(0.5f);
+            Assert.Equal(stopped, time);
+        }
+
         [Fact] // J-C-23
         public void CenterOfMassClickPushesTheBodyAwayAndBlinksTheTaggedCubeTwice()
         {
