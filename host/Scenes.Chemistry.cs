@@ -12,8 +12,9 @@ using UnityEngine.UI;
 namespace Host
 {
     /// <summary>Scenes for the chemistry lessons: the periodic table (a tile per row of the element CSV, the element window,
-    /// the view and trend buttons, the filter and the loaders), the Daniel cell, the liquid layers, the drag-and-drop
-    /// containers, the bond of two hydrogen atoms and the small lesson controls.</summary>
+    /// the view and trend buttons, the filter and the loaders; opened at its compound view for the clone that shows with it),
+    /// the Daniel cell, the liquid layers, the drag-and-drop containers, the bond of two hydrogen atoms and the small lesson
+    /// controls.</summary>
     public static partial class Scenes
     {
         /// <summary>Where the backend serves the element CSV.</summary>
@@ -24,7 +25,7 @@ namespace Host
         {
             foreach (var name in new[] { "PeriodicManager", "clickElement", "DataPreviewer", "ButtonController", "ButtonManager",
                          "ClickEmptySpaceDetector", "Filter", "properties", "SpriteHobar", "ElementDataLoader" })
-                Add(name, PeriodicTable);
+                Add(name, () => PeriodicTable());
             foreach (var name in new[] { "ZnElectrodeIonGen", "DanielCellElectronControl", "moleculeLimit" }) Add(name, DanielCell);
             foreach (var name in new[] { "LiquidFillController_3", "Bottom_Middle_Color", "ColorLerp" }) Add(name, Liquid);
             foreach (var name in new[] { "DragDrop3D", "DraggableObject", "Container" }) Add(name, DragAndDrop);
@@ -113,18 +114,18 @@ namespace Host
             });
             Add("DestroyClone", () =>
             {
-                Basics();
-                var compound = new GameObject("Compound");
+                PeriodicTable(true);
                 var clone = new GameObject("DestroyClone", typeof(SpriteRenderer));
                 new GameObject("sprite", typeof(SpriteRenderer)).transform.SetParent(clone.transform, false);
-                clone.AddComponent<DestroyClone>().Compound = compound;
+                clone.AddComponent<DestroyClone>().Compound = GameObject.Find("Compound");
             });
         }
 
         /// <summary>The periodic table: a tile per element of the CSV, placed by group and period; the element window with the
         /// previewer and the trend buttons, and the other windows a tile click checks; the view buttons with their markers and
-        /// views; the buttons bound by name; the filter with the empty-space detector; the loaders from the file and the address.</summary>
-        static void PeriodicTable()
+        /// views (the property view shown, or the compound view); the buttons bound by name; the filter with the empty-space
+        /// detector; the loaders from the file and the address.</summary>
+        static void PeriodicTable(bool compound = false)
         {
             var canvas = Basics();
             var table = new GameObject("PeriodicTable").AddComponent<PeriodicManager>();
@@ -143,8 +144,8 @@ namespace Host
             var views = new[] { "PropertyButton", "ElectronButton", "CompoundButton" }.Select(n => Part<Button>(null, n, canvas)).ToArray();
             var markers = views.Select(v => Ui("Selected", v.transform)).ToArray();
             var models = new[] { Ui("PropertyView", canvas), table.gameObject, Ui("CompoundView", canvas), new GameObject("Compound") };
-            for (int i = 1; i < 3; i++) markers[i].SetActive(false);
-            for (int i = 2; i < 4; i++) models[i].SetActive(false);
+            for (int i = 0; i < 3; i++) markers[i].SetActive(i == (compound ? 2 : 0));
+            for (int i = 0; i < 4; i++) models[i].SetActive(compound == i >= 2);
             Wiring.Set(controller, "buttons", markers);
             Wiring.Set(controller, "modelObject", models);
 

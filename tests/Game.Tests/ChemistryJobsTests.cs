@@ -208,14 +208,15 @@ namespace Game.Tests
         }
 
         [Fact] // J-D-26
-        public void CloneSpritesShowOnlyWhileTheCompoundIsActive()
+        public void CloneSpritesShowOnlyWhileTheCompoundViewIsChosen()
         {
             Start("DestroyClone");
             float[] Alphas() => Go("DestroyClone").GetComponentsInChildren<SpriteRenderer>().Select(r => r.color.a).ToArray();
             Assert.Equal(new[] { 1f, 1f }, Alphas());
-            Go("Compound").SetActive(false);
-            Player.Step();
+            Tap("PropertyButton");
             Assert.Equal(new[] { 0f, 0f }, Alphas());
+            Tap("CompoundButton");
+            Assert.Equal(new[] { 1f, 1f }, Alphas());
         }
 
         [Fact] // J-D-27
