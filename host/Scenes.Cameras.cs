@@ -5,8 +5,8 @@ using Utilities;
 namespace Host
 {
     /// <summary>Scenes for the camera controls whose wiring alone can't place them: the Cinemachine camera that drives the main
-    /// camera (with the composer stage the pan and aim controls move), the target a camera orbits or follows, and the arrow's
-    /// line and head. CameraOrbitController, PhysicsCameraOrbitController and ModelViewerController start from their wiring.</summary>
+    /// camera (with the composer stage the pan and aim controls move), the target a camera orbits or follows (a billboard that
+    /// turns with the orbited camera), and the arrow's line and head. CameraOrbitController, PhysicsCameraOrbitController and ModelViewerController start from their wiring.</summary>
     public static partial class Scenes
     {
         static partial void AddCameras()
@@ -36,6 +36,11 @@ namespace Host
             {
                 Basics();
                 Camera.main.gameObject.AddComponent<CameraOrbitUtilities>().target = Spot("Target", Vector3.zero);
+            });
+            Add("BillboardFacing", () =>
+            {
+                Basics();
+                Camera.main.gameObject.AddComponent<CameraOrbitUtilities>().target = new GameObject("BillboardFacing").AddComponent<ALRIRIO.UI.BillboardFacing>().transform;
             });
             Add("CameraFollowTarget", () =>
             {

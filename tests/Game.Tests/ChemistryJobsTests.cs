@@ -36,12 +36,13 @@ namespace Game.Tests
         static void Table() { Start("PeriodicManager"); Player.Step(); }
 
         [Fact] // J-D-1
-        public void BillboardFacingTurnsAsTheMainCameraEvenAfterItIsReplaced()
+        public void BillboardFacingTurnsAsTheOrbitedMainCameraEvenAfterItIsReplaced()
         {
             Start("BillboardFacing");
-            Camera.main.transform.rotation = Quaternion.Euler(10f, 40f, 0f);
-            Player.Step();
+            User.Drag("BillboardFacing", 100f, 0f);
+            Player.Run(3f);
             Assert.Equal(Camera.main.transform.forward, Go("BillboardFacing").transform.forward);
+            Assert.InRange(Go("BillboardFacing").transform.eulerAngles.y, 199f, 201f);
             Object.Destroy(Camera.main.gameObject);
             Player.Step();
             new GameObject("Other Camera", typeof(Camera)) { tag = "MainCamera" }.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
