@@ -7,8 +7,8 @@ using Utilities;
 namespace Host
 {
     /// <summary>Scenes for the line, drawing and scrolling scripts: the drawing board with its colour and size panels, a 2D
-    /// line drawn with the mouse under an orthographic camera, lines through listed points, the half circle, and scrolled
-    /// materials on a model's renderer.</summary>
+    /// line drawn with the mouse under an orthographic camera, lines through listed points (placed a unit apart, the 3D line's
+    /// camera 10 units back), the half circle, and scrolled materials on a model's renderer.</summary>
     public static partial class Scenes
     {
         static partial void AddLines()
@@ -26,6 +26,27 @@ namespace Host
                 Basics();
                 var line = new GameObject("LinePositionHandler", typeof(LineRenderer));
                 Wiring.Set(line.AddComponent<LinePositionHandler>(), "m_PointTransforms", LinePoints(line.transform, 3));
+            });
+            Add("DynamicLineRender", () =>
+            {
+                Basics();
+                var line = new GameObject("DynamicLineRender").AddComponent<DynamicLineRender>();
+                var points = LinePoints(line.transform, 2);
+                (line.startPoint, line.endPoint) = (points[0].gameObject, points[1].gameObject);
+            });
+            Add("LineUpdater", () =>
+            {
+                Basics();
+                var line = new GameObject("LineUpdater").AddComponent<LineUpdater>();
+                var points = LinePoints(line.transform, 3);
+                (line.point1, line.point2, line.point3) = (points[0], points[1], points[2]);
+            });
+            Add("Linerender3d", () =>
+            {
+                Basics();
+                var line = new GameObject("Linerender3d").AddComponent<Linerender3d>();
+                var points = LinePoints(line.transform, 2);
+                (line.startPoint, line.endPoint, line.mainCamera) = (points[0], points[1], VirtualCamera("mainCamera", new Vector3(0f, 0f, -10f)));
             });
             Add("ConnectPointsWithLineRenderer", () =>
             {

@@ -126,13 +126,13 @@ namespace Game.Tests
         public void DynamicLineRenderJoinsItsTwoPoints()
         {
             Start("DynamicLineRender");
-            var line = Find<DynamicLineRender>();
-            line.startPoint.transform.position = new Vector3(1, 2, 3);
-            line.endPoint.transform.position = new Vector3(-4, 5, 6);
+            var line = Find<DynamicLineRender>().lineRenderer;
+            Assert.Equal(2, line.positionCount);
+            Near(Vector3.zero, line.GetPosition(0));
+            Near(new Vector3(1, 0, 0), line.GetPosition(1));
+            Go("Point1").transform.position = new Vector3(-4, 5, 6);
             Player.Step();
-            Assert.Equal(2, line.lineRenderer.positionCount);
-            Near(new Vector3(1, 2, 3), line.lineRenderer.GetPosition(0));
-            Near(new Vector3(-4, 5, 6), line.lineRenderer.GetPosition(1));
+            Near(new Vector3(-4, 5, 6), line.GetPosition(1));
         }
 
         [Fact] // J-E-17
@@ -160,22 +160,23 @@ namespace Game.Tests
         [Fact] // J-E-19
         public void LineUpdaterDrawsThreePointsAndLiftsTheLabelAboveTheFirstSegment()
         {
-            Start("LineUpdater", () => (Find<LineUpdater>().point2.position, Find<LineUpdater>().point3.position) = (new Vector3(2, 2, 0), new Vector3(4, 0, 0)));
+            Start("LineUpdater");
             var updater = Find<LineUpdater>();
             Assert.Equal(3, updater.lineRenderer.positionCount);
-            Near(new Vector3(2, 2, 0), updater.lineRenderer.GetPosition(1));
-            Near(new Vector3(4, 0, 0), updater.lineRenderer.GetPosition(2));
-            Near(new Vector3(1, 1.2f, 0), updater.radiusLabel.transform.position);
+            Near(new Vector3(1, 0, 0), updater.lineRenderer.GetPosition(1));
+            Near(new Vector3(2, 0, 0), updater.lineRenderer.GetPosition(2));
+            Near(new Vector3(0.5f, 0.2f, 0), updater.radiusLabel.transform.position);
         }
 
         [Fact] // J-E-20
         public void Linerender3dWidensWithTheCamerasDistance()
         {
-            Start("Linerender3d", () => (Find<Linerender3d>().startPoint.position, Find<Linerender3d>().endPoint.position) = (new Vector3(0, 0, 20), new Vector3(1, 0, 20)));
+            Start("Linerender3d");
             var line = Line("Linerender3d");
-            Near(new Vector3(1, 0, 20), line.GetPosition(1));
-            Near(0.1f, line.startWidth);
-            Near(0.1f, line.endWidth);
+            Near(new Vector3(1, 0, 0), line.GetPosition(1));
+            // The camera is 10 units from the start point: 0.05 x 10 x 0.1.
+            Near(0.05f, line.startWidth);
+            Near(0.05f, line.endWidth);
             Assert.Equal(Color.white, line.startColor);
         }
 
