@@ -6,7 +6,8 @@ namespace Host
 {
     /// <summary>Scenes for the camera controls whose wiring alone can't place them: the Cinemachine camera that drives the main
     /// camera (with the composer stage the pan and aim controls move), the target a camera orbits or follows (a billboard that
-    /// turns with the orbited camera), and the arrow's line and head. CameraOrbitController, PhysicsCameraOrbitController and ModelViewerController start from their wiring.</summary>
+    /// turns with the orbited camera), and the arrow's line and head. CameraOrbitController (its panning enabled),
+    /// PhysicsCameraOrbitController and ModelViewerController start from their wiring.</summary>
     public static partial class Scenes
     {
         static partial void AddCameras()
@@ -23,6 +24,11 @@ namespace Host
                 arrow.arrowHead.localScale = Vector3.one * 0.5f;
                 arrow.arrowHead.gameObject.AddComponent<MeshFilter>();
                 arrow.arrowHead.gameObject.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
+            });
+            Add("CameraOrbitController", () =>
+            {
+                Basics();
+                Wiring.Set(new GameObject("CameraOrbitController").AddComponent<CameraOrbitController>(), "isPanningEnabled", true);
             });
             Add("UpdateCameraController", () =>
             {

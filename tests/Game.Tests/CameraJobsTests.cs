@@ -85,7 +85,7 @@ namespace Game.Tests
         [Fact] // J-E-3
         public void CameraOrbitControllerPansItsTargetAgainstARightOrMiddleDragWithinTheClamp()
         {
-            Start("CameraOrbitController", () => Set(Find<CameraOrbitController>(), "isPanningEnabled", true));
+            Start("CameraOrbitController");
             var target = Go("target").transform;
             User.Drag("target", 100, 0, 1);
             Player.Run(1f);
