@@ -79,6 +79,15 @@ namespace Host
                 Part<Button>(null, "ActivatedMeshRenderer", canvas).onClick.AddListener(fader.ActivatedMeshRenderer);
                 Part<Button>(null, "DeactivatedMeshRenderer", canvas).onClick.AddListener(fader.DeactivatedMeshRenderer);
             });
+            Add("MaterialFade", () =>
+            {
+                var canvas = Basics();
+                var fader = new GameObject("MaterialFade").AddComponent<MaterialFade>();
+                var model = Model("Model", new Vector3(0f, 0f, 5f)).gameObject;
+                var material = model.GetComponent<MeshRenderer>().material;
+                Part<Button>(null, "FadeOut", canvas).onClick.AddListener(() => fader.FadeOut(model, material, 1f));
+                Part<Button>(null, "FadeIn", canvas).onClick.AddListener(() => fader.FadeIn(model, material, 1f));
+            });
             Add("TargetDNASelection", () =>
             {
                 Basics();
@@ -133,12 +142,13 @@ namespace Host
             return panner;
         }
 
-        /// <summary>A LabelController over one 3D label on the model.</summary>
+        /// <summary>A LabelController over one 3D label on the model, its text a placeholder named after the list it is in.</summary>
         static LabelController Labels(string name, Transform model)
         {
             var labels = new GameObject(name).AddComponent<LabelController>();
             labels.transform.SetParent(model, false);
             var label = new GameObject("Label").AddComponent<TextMeshPro>();
+            label.text = "m_Labels";
             label.transform.SetParent(labels.transform, false);
             Wiring.Set(labels, "m_Labels", new List<TMP_Text> { label });
             return labels;

@@ -36,12 +36,13 @@ namespace Game.Tests
         static void Table() { Start("PeriodicManager"); Player.Step(); }
 
         [Fact] // J-D-1
-        public void BillboardFacingTurnsAsTheMainCameraEvenAfterItIsReplaced()
+        public void BillboardFacingTurnsAsTheOrbitedMainCameraEvenAfterItIsReplaced()
         {
             Start("BillboardFacing");
-            Camera.main.transform.rotation = Quaternion.Euler(10f, 40f, 0f);
-            Player.Step();
+            User.Drag("BillboardFacing", 100f, 0f);
+            Player.Run(3f);
             Assert.Equal(Camera.main.transform.forward, Go("BillboardFacing").transform.forward);
+            Assert.InRange(Go("BillboardFacing").transform.eulerAngles.y, 199f, 201f);
             Object.Destroy(Camera.main.gameObject);
             Player.Step();
             new GameObject("Other Camera", typeof(Camera)) { tag = "MainCamera" }.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
@@ -208,14 +209,15 @@ namespace Game.Tests
         }
 
         [Fact] // J-D-26
-        public void CloneSpritesShowOnlyWhileTheCompoundIsActive()
+        public void CloneSpritesShowOnlyWhileTheCompoundViewIsChosen()
         {
             Start("DestroyClone");
             float[] Alphas() => Go("DestroyClone").GetComponentsInChildren<SpriteRenderer>().Select(r => r.color.a).ToArray();
             Assert.Equal(new[] { 1f, 1f }, Alphas());
-            Go("Compound").SetActive(false);
-            Player.Step();
+            Tap("PropertyButton");
             Assert.Equal(new[] { 0f, 0f }, Alphas());
+            Tap("CompoundButton");
+            Assert.Equal(new[] { 1f, 1f }, Alphas());
         }
 
         [Fact] // J-D-27
