@@ -216,7 +216,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
     void ConfigSection2()
     {
         sec2CoulombsLawController = contentSections[currentSectionIndex].GetComponent<Sec2CoulombsLawController>();
-
+        SetPanelsOff();
 
         subButtons[0].onClick.AddListener(() =>
         {

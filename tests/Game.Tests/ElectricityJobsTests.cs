@@ -126,9 +126,14 @@ namespace Game.Tests
         }
 
         [Fact] // J-B2a-3
-        public void CoulombSubButtonsPickTheirForceDemonstration()
+        public void CoulombSubButtonsPickTheirForceDemonstrationAndTheTabShowsNoneAfterTheFluxTab()
         {
-            At("2");
+            At("10");
+            Tap("10.5");
+            Player.Run(2.1f); // the tabs wait out their transition
+            Tap("2");
+            Assert.Empty(ActivePanels("2"));
+            Assert.False(Shown("Slider1"));
             Tap("2.2");
             Assert.Equal(new[] { "Panel2.1" }, ActivePanels("2"));
             Assert.True(Shown("ForceDemo1"));
