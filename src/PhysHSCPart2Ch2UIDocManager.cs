@@ -898,9 +898,12 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 numberOfCapacitorsSeries = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: true);
                 string inputText = addFaradVal.GetInputField().text;
                 decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
-                // Unlike the single-mode panels, the returned count is not compared here, so
-                // seriesCaps grows on every click whether or not the controller added a capacitor.
                 seriesCaps.Add(currentTextInputField);
+                if (seriesCaps.Count != numberOfCapacitorsSeries)
+                {
+                    seriesCaps.RemoveAt(seriesCaps.Count - 1); // remove Last Inserted
+                    return;
+                }
                 UpdateCalculations();
             });
 
@@ -925,6 +928,11 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 string inputText = addFaradVal.GetInputField().text;
                 decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
                 parallelCaps.Add(currentTextInputField);
+                if (parallelCaps.Count != numberOfCapacitorsParallel)
+                {
+                    parallelCaps.RemoveAt(parallelCaps.Count - 1); // remove Last Inserted
+                    return;
+                }
 
                 UpdateCalculations();
             });

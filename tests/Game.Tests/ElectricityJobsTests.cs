@@ -306,6 +306,15 @@ namespace Game.Tests
             Assert.Equal(4, Wire("ComboLine2").Count);
         }
 
+        [Fact] // J-B2a-13
+        public void TheCombinationCountsOnlyTheCapacitorsItDraws()
+        {
+            At("8");
+            Tap("8.7");
+            Capacitor("2", Enumerable.Repeat("Add Series", 4).Concat(Enumerable.Repeat("Add Parallel", 4)).ToArray());
+            Assert.Equal("2 + 2 + 2 = 6.0000 µF\n\n\nFinal Ceq = 0.6000 µF", Text(2)); // three of each: 1/(3/2 + 1/6)
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
