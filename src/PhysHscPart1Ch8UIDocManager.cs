@@ -118,6 +118,11 @@ public class PhysHscPart1Ch8UIDocManager : ChapterUIDocManagerParent
         resetSimulationButton.clicked += () => {kSlider.value = 20.0f; mSlider.value = 5.0f; oscillationOfVerticalSpring.ResetSimulation();};
         kSlider.RegisterCallback<ChangeEvent<float>>(evt => oscillationOfVerticalSpring.UpdateK(evt.newValue));
         mSlider.RegisterCallback<ChangeEvent<float>>(evt => oscillationOfVerticalSpring.UpdateM(evt.newValue));
+
+        // A reopened section starts at rest from the values its new view's sliders show.
+        oscillationOfVerticalSpring.UpdateK(kSlider.value);
+        oscillationOfVerticalSpring.UpdateM(mSlider.value);
+        oscillationOfVerticalSpring.ResetSimulation();
     }
 
     async Task ConfigSection7(int buttonIndex){
@@ -149,6 +154,12 @@ public class PhysHscPart1Ch8UIDocManager : ChapterUIDocManagerParent
             massSlider.value = 1.0f;
             singleHorizontalSpring.ResetSimulation();
         };
+
+        // A reopened section starts at rest from the values its new view's sliders show.
+        singleHorizontalSpring.UpdateAmplitude(amplitudeSlider.value);
+        singleHorizontalSpring.UpdateSpringConstant(springConstantSlider.value);
+        singleHorizontalSpring.UpdateBoxMass(massSlider.value);
+        singleHorizontalSpring.ResetSimulation();
     }
 
     async Task ConfigSection14(int buttonIndex){

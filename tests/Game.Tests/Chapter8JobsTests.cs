@@ -203,6 +203,29 @@ namespace Game.Tests
             Assert.Equal(-(2f + 5f * G / 20f), Mass(), 4);
         }
 
+        [Fact] // J-B1-10, J-B1-11
+        public void AReopenedSpringStartsAtRestFromItsViewsSliders()
+        {
+            OpenAt("SingleHorizontalSpring");
+            var h = Sim<SingleHorizontalSpring>(6);
+            User.Slide("tSlider", 2f);
+            User.Slide("gSlider", 45f);
+            User.Click("startButton");
+            User.Click("OscillationOfVerticalSpring");
+            var v = Sim<OscillationOfVerticalSpring>(7);
+            User.Slide("gSlider", 49f);
+            User.Click("startButton");
+            Player.Run(0.5f);
+            User.Click("SingleHorizontalSpring");
+            Assert.Equal(8f, Part(h, "box").x); // at rest, pulled out by the slider's 3
+            User.Click("startButton");
+            Player.Run(Mathf.PI / Mathf.Sqrt(20f)); // half of T = 2π√(1/20)
+            Assert.Equal(2f, Part(h, "box").x, 0.01f);
+            User.Click("OscillationOfVerticalSpring");
+            Player.Run(0.5f);
+            Assert.Equal(-(2f + 5f * G / 20f), Part(v, "mass").y, 4);
+        }
+
         [Fact] // J-B1-12
         public void TheSimplePendulumsLayoutDrivesTheLawsPendulum()
         {
