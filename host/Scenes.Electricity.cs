@@ -45,7 +45,9 @@ namespace Host
                 var cable = Electric.Body("ResistiveCable", s[0].transform, new Vector3(0f, 0f, 5f));
                 var surface = Electric.Body("CableSurface", cable, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
                 surface.GetComponent<MeshRenderer>().material = Electric.Lit();
-                surface.gameObject.AddComponent<TextureScroller>().isTitlingAvailable = true;
+                var scroller = surface.gameObject.AddComponent<TextureScroller>();
+                scroller.isTitlingAvailable = true;
+                Wiring.Set(scroller, "currentTiling", new Vector2(2f, 4f)); // as the resistivity slider's starting 2 sets it
                 Wiring.Set(resistance, "resistiveCable", cable);
                 Wiring.Set(resistance, "heatSource", Electric.Body("HeatSource", s[0].transform, new Vector3(0f, -1f, 5f)));
             });
@@ -53,7 +55,7 @@ namespace Host
 
         static class Electric
         {
-            /// <summary>The chapter frame with every tab free, the chapter manager with its title and definition panel, a content
+            /// <summary>The chapter frame (tabs past the free ones locked), the chapter manager with its title and definition panel, a content
             /// section a tab with that section's component and panels, the sub-section handler, and the pools.</summary>
             public static GameObject[] Screen<T>(int chapterId, (Type section, int buttons, int panels)[] tabs) where T : PhysHSCChapterManager
             {
@@ -101,6 +103,7 @@ namespace Host
                 Wiring.Set(ui, "uiTMPGUIs", Pool<UITMPTextGUIs>("Text", 4, groups[2], null, typeof(TextMeshProUGUI), "tmpTexts"));
                 var input = Pool<UIInputFields>("InputField", 1, groups[3], typeof(Image), typeof(TMP_InputField), "uiInputField");
                 input[0].GetComponent<TMP_InputField>().textComponent = Ui("Text", input[0].transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+                input[0].GetComponent<TMP_InputField>().contentType = TMP_InputField.ContentType.DecimalNumber;
                 Wiring.Set(ui, "uiInputFields", input);
                 Wiring.Set(ui, "uiDropdowns", Pool<UIDropdowns>("Dropdown", 1, groups[4], typeof(Image), typeof(TMP_Dropdown), "uiDropdown"));
                 Wiring.Set(ui, "uiSections", groups);
@@ -137,7 +140,9 @@ namespace Host
                 Capacitors(s[7]);
 
                 var charged = s[8].GetComponent<Sec12ConductorInsulatorandDielectricController>();
-                Wiring.Set(charged, "conductorInsulatorController", Panel(s[8], 1).gameObject.AddComponent<ConductorInsulatorController>());
+                var conductor = Panel(s[8], 1).gameObject.AddComponent<ConductorInsulatorController>();
+                Wiring.Set(conductor, "positivelyCharged", true);
+                Wiring.Set(charged, "conductorInsulatorController", conductor);
                 var dielectric = Panel(s[8], 2).gameObject.AddComponent<DielectricController>();
                 Wiring.Set(dielectric, "switchCable", Body("DielectricSwitch", dielectric.transform, new Vector3(0.5f, 0.3f, 5f)));
                 Wiring.Set(dielectric, "switchCableConnector", Body("DielectricConnector", dielectric.transform, new Vector3(0.6f, 0.3f, 5f)));

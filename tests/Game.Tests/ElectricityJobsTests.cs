@@ -306,6 +306,16 @@ namespace Game.Tests
             Assert.Equal(4, Wire("ComboLine2").Count);
         }
 
+        [Fact] // J-B2a-11
+        public void TheCapacitorFieldTakesOnlyADecimalNumber()
+        {
+            At("8");
+            Tap("8.5");
+            Capacitor("x2.5y", "Add");
+            Assert.Equal("2.5", Go("InputField1").GetComponent<TMP_InputField>().text);
+            Assert.Equal("\n\n1/C = 1/2.5\n\nCeq = 2.5000 uF", Text(2));
+        }
+
         [Fact] // J-B2a-13
         public void TheCombinationCountsOnlyTheCapacitorsItDraws()
         {
@@ -318,7 +328,7 @@ namespace Game.Tests
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
-            At("9", () => Set(Find<ConductorInsulatorController>(), "positivelyCharged", true));
+            At("9");
             Tap("9.1");
             Assert.True(Camera.main.orthographic);
             Assert.Equal("conductorNInsulatorDefinition", Definition);
@@ -416,6 +426,7 @@ namespace Game.Tests
             OpenChapter(Ch3);
             Assert.Equal(Ch3, Active);
             Assert.Equal(new[] { "1.1", "1.2", "1.3" }, SubButtons);
+            Assert.Equal(new Vector2(2f, 4f), Go("CableSurface").GetComponent<MeshRenderer>().material.mainTextureScale); // ρ from 2
             Slide(1, 4f);
             Slide(2, 0.5f);
             Assert.Equal(new[] { "R = 4.00 (0.50/0.20)", "R= 10.00 Ω(ohms)" }, Texts(2, 3));
