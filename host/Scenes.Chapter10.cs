@@ -57,7 +57,8 @@ namespace Host
 
                 var screen = new GameObject("PhysHscPart1Ch10UIDocManager");
                 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("Physics/Part1/Ch10/PhysHscPart1Ch10");
-                ChapterScreen<PhysHscPart1Ch10UIDocManager>(screen, frame, chapter10Sections, sections);
+                ChapterScreen<PhysHscPart1Ch10UIDocManager>(screen, frame, chapter10Sections, sections).ChapterName = "PhysHscPart1Ch10";
+                Placeholders(sections);
             });
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UIElements;
 
@@ -46,7 +47,8 @@ namespace Host
 
                 var screen = new GameObject("PhysHscPart1Ch8UIDocManager");
                 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("Physics/Part1/Ch8/PhysHscPart1Ch8");
-                ChapterScreen<PhysHscPart1Ch8UIDocManager>(screen, frame, chapter8Sections, sections);
+                ChapterScreen<PhysHscPart1Ch8UIDocManager>(screen, frame, chapter8Sections, sections).ChapterName = "PhysHscPart1Ch8";
+                Placeholders(sections);
             });
         }
 
@@ -62,6 +64,14 @@ namespace Host
             chapter.inactiveNavButtonColor = Color.gray;
             chapter.selectedButtonColor = Color.white;
             return chapter;
+        }
+
+        /// <summary>The lesson texts that the sections' buttons show (their components' public text fields), each a placeholder
+        /// holding its field's name where the scene holds the text.</summary>
+        static void Placeholders(IEnumerable<GameObject> sections)
+        {
+            foreach (var c in sections.SelectMany(s => s.GetComponents<MonoBehaviour>()))
+                foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType == typeof(string))) f.SetValue(c, f.Name);
         }
 
         /// <summary>A section's child views, not shown until one is picked.</summary>

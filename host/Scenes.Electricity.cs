@@ -18,7 +18,7 @@ namespace Host
         {
             Add("PhysHSCPart2Ch2", () =>
             {
-                var s = Electric.Screen<PhysHSCPart2Ch2UIDocManager>(202, new[]
+                var s = Electric.Screen<PhysHSCPart2Ch2UIDocManager>("PhysHSCPart2Ch2", 202, new[]
                 {
                     (typeof(Sec1PointChargeController), 7, 5), (typeof(Sec2CoulombsLawController), 4, 3),
                     (typeof(Sec3ElectricFieldController), 4, 3), (typeof(Sec4ElectricFieldLinesController), 6, 5),
@@ -31,7 +31,7 @@ namespace Host
             });
             Add("PhysHSCPart2Ch3", () =>
             {
-                var s = Electric.Screen<PhysHSCPart2Ch3UIDocManager>(203, new[]
+                var s = Electric.Screen<PhysHSCPart2Ch3UIDocManager>("PhysHSCPart2Ch3", 203, new[]
                 {
                     typeof(Sec1EffectofTemperatureonResistanceController), typeof(Sec2JoulesHeatingEffectController),
                     typeof(Sec3JoulesHeatingLawController), typeof(Sec4MechanicalEquivalentofHeatController),
@@ -55,12 +55,14 @@ namespace Host
 
         static class Electric
         {
-            /// <summary>The chapter frame (tabs past the free ones locked), the chapter manager with its title and definition panel, a content
-            /// section a tab with that section's component and panels, the sub-section handler, and the pools.</summary>
-            public static GameObject[] Screen<T>(int chapterId, (Type section, int buttons, int panels)[] tabs) where T : PhysHSCChapterManager
+            /// <summary>The chapter frame (tabs past the free ones locked), the chapter manager with its title (the scene's name) and
+            /// definition panel, a content section a tab with that section's component (its texts placeholders) and panels, the
+            /// sub-section handler, and the pools.</summary>
+            public static GameObject[] Screen<T>(string chapterName, int chapterId, (Type section, int buttons, int panels)[] tabs) where T : PhysHSCChapterManager
             {
                 var frame = Frame(chapterId, tabs.Length);
                 var manager = Ui(typeof(T).Name, frame.Canvas).AddComponent<T>();
+                manager.ChapterName = chapterName;
                 var definitionPanel = Ui("DefinitionPanel", frame.Canvas);
                 Part<TextMeshProUGUI>(manager, "definitionTextField", definitionPanel.transform);
                 definitionPanel.SetActive(false);
@@ -80,6 +82,7 @@ namespace Host
                     section.transform.SetParent(contents, false);
                     return section;
                 }).ToArray();
+                Placeholders(sections);
                 Wiring.Set(handler, "subSectionInfos", tabs.Select((t, i) => new SubSectionInfo
                 {
                     sectionName = (i + 1).ToString(),
@@ -161,7 +164,7 @@ namespace Host
                 gauss.sphereGauss = GaussSurface<SphereCollider>("SphereGauss", Panel(s[10], 1), charge);
                 gauss.cubeGauss = GaussSurface<BoxCollider>("CubeGauss", Panel(s[10], 1), charge);
                 gauss.cubeGauss.gameObject.SetActive(false);
-                gauss.gaussLawUsage = Enumerable.Repeat("", Enum.GetNames(typeof(GaussSimulator.Scenario)).Length).ToList();
+                gauss.gaussLawUsage = Enum.GetNames(typeof(GaussSimulator.Scenario)).Select(n => "gaussLawUsage " + n).ToList();
                 var simulator = Panel(s[10], 2).gameObject.AddComponent<GaussSimulator>();
                 Wiring.Set(simulator, "scenarioViews", Enum.GetNames(typeof(GaussSimulator.Scenario)).Select(n => Body(n, simulator.transform, Vector3.zero).gameObject).ToArray());
                 Wiring.Set(gauss, "gaussSimulator", simulator);

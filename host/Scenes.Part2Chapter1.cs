@@ -60,7 +60,8 @@ namespace Host
 
                 var screen = new GameObject("PhysHscPart2Ch1UIDocManager");
                 screen.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("Physics/Part2/Ch1/PhysHscPart2Ch1");
-                ChapterScreen<PhysHscPart2Ch1UIDocManager>(screen, frame, part2Chapter1Sections, sections);
+                ChapterScreen<PhysHscPart2Ch1UIDocManager>(screen, frame, part2Chapter1Sections, sections).ChapterName = "PhysHscPart2Ch1";
+                Placeholders(sections);
             });
         }
     }

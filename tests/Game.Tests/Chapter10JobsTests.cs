@@ -63,6 +63,7 @@ namespace Game.Tests
         {
             OpenChapter(Scene);
             Assert.Equal(Scene, Active);
+            Assert.Equal(Scene, El<Label>("chapterName").text);
             Assert.Equal(Chapter.sectionNames, Nav.Select(b => b.text));
             Assert.Equal((StyleColor)Color.green, Nav[0].style.backgroundColor);
             Assert.Equal("PhysPart1Ch10GasLaws", View);
@@ -92,8 +93,7 @@ namespace Game.Tests
         {
             OpenChapter(Scene);
             var g = Sim<GasLawsController>(0);
-            (g.boylesLaw, g.charlesLaw, g.lawOfPressure, g.idealGasEquation, g.avogadrosLaw) = ("B", "C", "P", "I", "A");
-            Defines(("boylesLawButton", "B"), ("charlesLawButton", "C"), ("pressureLawButton", "P"), ("idealGasEquationButton", "I"), ("avogadrosLawButton", "A"));
+            Defines(("boylesLawButton", "boylesLaw"), ("charlesLawButton", "charlesLaw"), ("pressureLawButton", "lawOfPressure"), ("idealGasEquationButton", "idealGasEquation"), ("avogadrosLawButton", "avogadrosLaw"));
             Player.Run(2f);
             float v = F(g, "volume"), piston = ((Transform)Get(g, "piston")).localPosition.x;
             Assert.InRange(v, 0.0125f, 0.0249f);
@@ -113,8 +113,7 @@ namespace Game.Tests
         {
             OpenAt("Stp");
             var s = Sim<StpController>(1);
-            s.stpDefinition = "stp";
-            Defines(("definitionButton", "stp"));
+            Defines(("definitionButton", "stpDefinition"));
             Assert.Equal((373.15f, 202650f), (F(s, "temperature"), F(s, "pressure")));
             User.Click("stpButton");
             Assert.Equal((273.15f, 101325f), (F(s, "temperature"), F(s, "pressure")));
@@ -131,8 +130,7 @@ namespace Game.Tests
         {
             OpenAt("IdealGasEquation");
             var e = Sim<IdealGasEquationController>(2);
-            e.idealGasDefinition = "pV = nRT";
-            Defines(("idealGasButton", "pV = nRT"));
+            Defines(("idealGasButton", "idealGasDefinition"));
             var families = new[] { "isobars", "isotherms", "isochors" }.Select(f => (GameObject)Get(e, f)).ToArray();
             Assert.All(families, f => Assert.False(f.activeSelf));
             User.Toggle("isothermsToggle");
@@ -178,9 +176,7 @@ namespace Game.Tests
         public void ThePostulatesShowTheirTextsAndPauseStopsTheGasWithTheTimeScale()
         {
             OpenAt("BasicPostulatesOfMolecules");
-            var b = Sim<BasicPostulatesOfMolecules>(5);
-            (b.postulate1, b.postulate2, b.postulate3, b.postulate4, b.postulate5, b.postulate6, b.postulate7) = ("1", "2", "3", "4", "5", "6", "7");
-            Defines(Enumerable.Range(1, 7).Select(i => ("postulate" + i + "Button", i.ToString())).ToArray());
+            Defines(Enumerable.Range(1, 7).Select(i => ("postulate" + i + "Button", "postulate" + i)).ToArray());
             var gas = Find<GasProperties>();
             Assert.Equal(40, Molecules(gas).Length);
             User.Click("pauseButton");
@@ -210,8 +206,7 @@ namespace Game.Tests
         {
             OpenAt("KineticTheoryOfGases");
             var k = Sim<KineticTheoryOfGases>(6);
-            k.theory = "kinetic";
-            Defines(("definitionButton", "kinetic"));
+            Defines(("definitionButton", "theory"));
             Player.Run(30f);
             float kinetic = F(k, "kineticPressure");
             Assert.Equal(40f * 4f / (3f * 64f), kinetic, 4); // Nmc̄²/(3V): 40 molecules of unit mass at c_rms 2 in a cube of 4
@@ -224,8 +219,8 @@ namespace Game.Tests
         {
             OpenAt("MeanVelocity");
             var m = Sim<MeanVelocity>(7);
-            (m.meanVelocityDifinition, m.meanSquareVelocityDefinition, m.rootMeanSquareVelocityDefinition, m.mostProbableVelocity) = ("c", "c2", "rms", "mp");
-            Defines(("meanVelocityButton", "c"), ("meanSquareVelocityButton", "c2"), ("rootMeanSquareVelocityButton", "rms"), ("mostProbableVelocityButton", "mp"));
+            Defines(("meanVelocityButton", "meanVelocityDifinition"), ("meanSquareVelocityButton", "meanSquareVelocityDefinition"),
+                ("rootMeanSquareVelocityButton", "rootMeanSquareVelocityDefinition"), ("mostProbableVelocityButton", "mostProbableVelocity"));
             float rt = Gas.R * 300f / 0.028f; // nitrogen at 300 K
             Assert.Equal(Mathf.Sqrt(3f * rt), F(m, "rootMeanSquareSpeed"), 1);
             Assert.Equal(3f * rt, F(m, "meanSquareSpeed"), 1f);
@@ -241,8 +236,7 @@ namespace Game.Tests
             OpenAt("MeanVelocity");
             User.Click("ExpressionForPerfectGas");
             var e = Sim<ExpressionForPerfectGasController>(8);
-            (e.areaDefinition, e.tempDefinition) = ("area", "temp");
-            Defines(("meanVelocityButton", "area"), ("meanSquareVelocityButton", "temp"));
+            Defines(("meanVelocityButton", "areaDefinition"), ("meanSquareVelocityButton", "tempDefinition"));
             PausesAndResumes("pauseButton", () => new[] { ((Transform)Get(e, "molecule")).localPosition });
             Assert.False((bool)Get(Sim<MeanVelocity>(7), "paused"));
             Player.Run(40f);
@@ -255,8 +249,7 @@ namespace Game.Tests
         {
             OpenAt("KineticTheoryOfGasIdealGas");
             var k = Sim<KineticTheoryOfGasIdealGasController>(9);
-            (k.boylesLaw, k.charlesLaw, k.lawOfPressure, k.idealGasEquation, k.avogadrosLaw) = ("B", "C", "P", "I", "A");
-            Defines(("boylesLawButton", "B"), ("charlesLawButton", "C"), ("pressureLawButton", "P"), ("idealGasEquationButton", "I"), ("avogadrosLawButton", "A"));
+            Defines(("boylesLawButton", "boylesLaw"), ("charlesLawButton", "charlesLaw"), ("pressureLawButton", "lawOfPressure"), ("idealGasEquationButton", "idealGasEquation"), ("avogadrosLawButton", "avogadrosLaw"));
             float t = F(k, "temperature");
             Player.Run(2f);
             Assert.Equal(t + 20f, F(k, "temperature"), 2);
@@ -273,8 +266,7 @@ namespace Game.Tests
         {
             OpenAt("MeanFreePath");
             var f = Sim<MeanFreePath>(10);
-            f.definition = "free path";
-            Defines(("definitionButton", "free path"));
+            Defines(("definitionButton", "definition"));
             float lambda = F(f, "meanFreePath"); // kT/(√2πd²p), nitrogen at STP
             Assert.InRange(lambda, 6.11e-8f, 6.13e-8f);
             Player.Run(120f);
@@ -287,13 +279,14 @@ namespace Game.Tests
         {
             OpenAt("DegreesOfFreedom");
             var d = Sim<DegreesOfFreedom>(11);
-            (d.degreesOfFreedomDefinition, d.equalDivisionOfPowerDifinition, d.steamAndGasDefinition, d.saturatedAndUnsaturatedVapourPressureDefinition) = ("f", "e", "s", "v");
             bool[] Shown() => new[] { d.DegreeOfFreedom, d.Equipartition, d.SteamnGas }.Select(g => g.activeSelf).ToArray();
             Assert.Equal(new[] { false, false, false }, Shown());
             (string button, string text, bool[] shown)[] steps =
             {
-                ("degreesOfFreedomButton", "f", new[] { true, false, false }), ("equalDivisionOfPowerButton", "e", new[] { true, true, false }),
-                ("steamAndGasButton", "s", new[] { false, false, true }), ("vapourPressureButton", "v", new[] { false, false, false }),
+                ("degreesOfFreedomButton", "degreesOfFreedomDefinition", new[] { true, false, false }),
+                ("equalDivisionOfPowerButton", "equalDivisionOfPowerDifinition", new[] { true, true, false }),
+                ("steamAndGasButton", "steamAndGasDefinition", new[] { false, false, true }),
+                ("vapourPressureButton", "saturatedAndUnsaturatedVapourPressureDefinition", new[] { false, false, false }),
             };
             foreach (var (button, text, shown) in steps)
             {
@@ -326,8 +319,8 @@ namespace Game.Tests
         {
             OpenAt("Humidity");
             var h = Sim<Humidity>(13);
-            (h.humidityDefinition, h.absoluteHumidityDefinition, h.relativeHumidityDefinition, h.dewpointDefinition) = ("h", "a", "r", "d");
-            Defines(("humidityButton", "h"), ("absoluteHumidityButton", "a"), ("relativeHumidityButton", "r"), ("dewpointButton", "d"));
+            Defines(("humidityButton", "humidityDefinition"), ("absoluteHumidityButton", "absoluteHumidityDefinition"),
+                ("relativeHumidityButton", "relativeHumidityDefinition"), ("dewpointButton", "dewpointDefinition"));
             int Particles() => h.GetComponentsInChildren<Transform>().Count(t => t.name.StartsWith("Vapour"));
             foreach (var (value, count) in new[] { (20f, 20), (5f, 5), (50f, 50) })
             {
@@ -340,9 +333,7 @@ namespace Game.Tests
         public void TheHygrometryButtonsShowTheirPhenomena()
         {
             OpenAt("Hygrometry");
-            var p = Sim<FewPhenomenaRelatedToHygrometry>(14);
-            (p.phenomena1, p.phenomena2, p.phenomena3, p.phenomena4, p.phenomena5, p.phenomena6) = ("1", "2", "3", "4", "5", "6");
-            Defines(Enumerable.Range(1, 6).Select(i => ("postulate" + i + "Button", i.ToString())).ToArray());
+            Defines(Enumerable.Range(1, 6).Select(i => ("postulate" + i + "Button", "phenomena" + i)).ToArray());
         }
 
         [Fact] // J-B1-22

@@ -40,6 +40,7 @@ namespace Game.Tests
         {
             OpenChapter();
             Assert.Equal("PhysHscPart1Ch8", Active);
+            Assert.Equal("PhysHscPart1Ch8", El<Label>("chapterName").text);
             Assert.Equal(Chapter.sectionNames, Nav.Select(b => b.text));
             Assert.Equal((StyleColor)Color.green, Nav[0].style.backgroundColor);
             Assert.Equal("PhysPart1Ch8Periodicity", View);
@@ -86,14 +87,13 @@ namespace Game.Tests
         {
             OpenChapter();
             var p = Sim<PeriodicityController>(0);
-            (p.definition, p.spatialPeriodicityDefinition, p.temporalPeriodicityDefinition) = ("periodic", "spatial", "temporal");
             var spatial = (GameObject)Get(p, "spatialContents");
             var temporal = (GameObject)Get(p, "temporalContents");
-            Defines("definitionButton", "periodic", true);
-            Defines("definitionButton", "periodic", false);
-            Defines("spatialPeriodicityButton", "spatial", true);
+            Defines("definitionButton", "definition", true);
+            Defines("definitionButton", "definition", false);
+            Defines("spatialPeriodicityButton", "spatialPeriodicityDefinition", true);
             Assert.True(spatial.activeSelf && !temporal.activeSelf);
-            Defines("temporalPeriodicityButton", "temporal", false);
+            Defines("temporalPeriodicityButton", "temporalPeriodicityDefinition", false);
             Assert.True(temporal.activeSelf && !spatial.activeSelf);
         }
 
@@ -102,8 +102,7 @@ namespace Game.Tests
         {
             OpenAt("TimePeriod");
             var t = Sim<TimePeriod>(2);
-            t.definition = "period";
-            Defines("definitionButton", "period", true);
+            Defines("definitionButton", "definition", true);
             var rest = Part(t, "bob");
             Player.Run(0.5f);
             Assert.Equal(rest, Part(t, "bob"));
@@ -124,8 +123,7 @@ namespace Game.Tests
         {
             OpenAt("Oscillations");
             var o = Sim<OscillationsController>(3);
-            o.definition = "oscillation";
-            Defines("definitionButton", "oscillation", true);
+            Defines("definitionButton", "definition", true);
             var graph = (GameObject)Get(o, "graph");
             var (x, v) = ((LineRenderer)Get(o, "positionGraph"), (LineRenderer)Get(o, "velocityGraph"));
             Assert.False(graph.activeSelf);
@@ -146,11 +144,9 @@ namespace Game.Tests
         public void NonOscillatoryMotionShowsTheFirstViewThenThePickedOne()
         {
             OpenAt("NonOscillatoryMotion");
-            var n = Sim<NonOscillatoryMotion>(4);
             var views = Chapter.contentSections[4].transform.Cast<Transform>().Select(c => c.gameObject).ToArray();
             Assert.Equal(new[] { true, false, false, false }, views.Select(g => g.activeSelf));
-            n.circularMotionDefinition = "circular";
-            Defines("circularButton", "circular", true);
+            Defines("circularButton", "circularMotionDefinition", true);
             Assert.Equal(new[] { false, false, false, true }, views.Select(g => g.activeSelf));
         }
 
@@ -158,8 +154,8 @@ namespace Game.Tests
         public void SimpleHarmonicMotionTogglesTheLayoutsDefinition()
         {
             OpenAt("SimpleHarmonicMotion");
-            Defines("definitionButton", "", true);
-            Defines("definitionButton", "", false);
+            Defines("definitionButton", "definitionLabel", true);
+            Defines("definitionButton", "definitionLabel", false);
         }
 
         [Fact] // J-B1-10
@@ -231,8 +227,7 @@ namespace Game.Tests
         {
             OpenAt("SimplePendulum");
             var l = Sim<LawsOfSimplePendulumController>(10);
-            l.firstLaw = "first";
-            Defines("firstLawButton", "first", true);
+            Defines("firstLawButton", "firstLaw", true);
             User.Slide("tSlider", 2f);
             Assert.Equal(2f, Part(l, "bob").magnitude, 4);
         }
@@ -245,12 +240,11 @@ namespace Game.Tests
             Set(e, "frequency", 3f);
             User.Click("SimpleOscillatoryMotionEquations");
             Assert.Equal(0.5f, Float(e, "frequency")); // the slider's value, pushed at opening
-            (e.timePeriodDefinition, e.completeVibrationDefinition, e.frequencyDefinition, e.expansionDefinition, e.phaseDefinition) = ("T", "C", "F", "A", "P");
-            Defines("timePeriodButton", "T", true);
-            Defines("completeVibrationButton", "C", false);
-            Defines("frequencyButton", "F", true);
-            Defines("expansionButton", "A", false);
-            Defines("phaseButton", "P", true);
+            Defines("timePeriodButton", "timePeriodDefinition", true);
+            Defines("completeVibrationButton", "completeVibrationDefinition", false);
+            Defines("frequencyButton", "frequencyDefinition", true);
+            Defines("expansionButton", "expansionDefinition", false);
+            Defines("phaseButton", "phaseDefinition", true);
             User.Slide("tSlider", 2f);
             User.Slide("vSlider", 1f);
             float y = Part(e, "particle").y;
@@ -264,11 +258,10 @@ namespace Game.Tests
         {
             OpenAt("LawsOfSimplePendulum");
             var l = Sim<LawsOfSimplePendulumController>(10);
-            (l.firstLaw, l.secondLaw, l.thirdLaw, l.fourthLaw) = ("1", "2", "3", "4");
-            Defines("firstLawButton", "1", true);
-            Defines("secondLawButton", "2", false);
-            Defines("thirdLawButton", "3", true);
-            Defines("fourthLawButton", "4", false);
+            Defines("firstLawButton", "firstLaw", true);
+            Defines("secondLawButton", "secondLaw", false);
+            Defines("thirdLawButton", "thirdLaw", true);
+            Defines("fourthLawButton", "fourthLaw", false);
             float X() => Part(l, "bob").x;
             User.Slide("tSlider", G / (Mathf.PI * Mathf.PI)); // T = 2 s
             float x = X();
@@ -310,8 +303,7 @@ namespace Game.Tests
         {
             OpenAt("SecondPendulum");
             var s = Sim<SecondPendulum>(12);
-            s.definition = "seconds";
-            Defines("definitionButton", "seconds", true);
+            Defines("definitionButton", "definition", true);
             float x = Part(s, "bob").x;
             Player.Run(1f);
             Assert.Equal(-x, Part(s, "bob").x, 0.001f);

@@ -20,19 +20,11 @@ namespace Game.Tests
 
         static void Near(float expected, float actual, float tolerance = 1e-3f) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
 
-        /// <summary>Every definition text of the sections holds its own field's name, as the scene's texts would be set.</summary>
-        static void Definitions()
-        {
-            foreach (var c in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None).Where(c => c.GetType().Name.StartsWith("Sec")))
-                foreach (var f in c.GetType().GetFields().Where(f => f.FieldType == typeof(string))) f.SetValue(c, f.Name);
-            Find<Sec15GaussLawController>().gaussLawUsage = Enumerable.Range(0, 6).Select(i => "usage" + i).ToList();
-        }
-
-        /// <summary>Starts the chapter's scene at a tab (1 for the first), with the definitions named.</summary>
+        /// <summary>Starts the chapter's scene at a tab (1 for the first).</summary>
         static void At(string tab, Action setUp = null)
         {
             // Tabs past the third are locked until bought: the test's own call unlocks them, as a purchase would.
-            Start(Ch2, () => { Definitions(); Set(Find<BottomTabWithLock>(), "freeButtonCount", 11); setUp?.Invoke(); });
+            Start(Ch2, () => { Set(Find<BottomTabWithLock>(), "freeButtonCount", 11); setUp?.Invoke(); });
             Player.Run(0.1f);
             if (tab != "1") Tap(tab);
         }
@@ -76,10 +68,10 @@ namespace Game.Tests
         {
             OpenChapter(Ch2);
             Assert.Equal(Ch2, Active);
+            Assert.Equal(Ch2, Go("chapterTitleTextField").GetComponent<TextMeshProUGUI>().text);
             Assert.Equal(new[] { "Sec1PointChargeController" }, ShownSections);
             Assert.Equal(Enumerable.Range(1, 7).Select(n => "1." + n), SubButtons);
             Assert.DoesNotContain(Enumerable.Range(1, 4), i => Shown("Slider" + i) || Shown("Button" + i) || Shown("Text" + i));
-            Find<Sec1PointChargeController>().definition = "definition";
             Tap("1.1");
             Assert.Equal("definition", Definition);
 
@@ -411,7 +403,7 @@ namespace Game.Tests
             Assert.Equal(Enum.GetNames(typeof(GaussSimulator.Scenario)), Go("Dropdown1").GetComponent<TMP_Dropdown>().options.Select(o => o.text));
             User.Pick("Dropdown1", 1);
             Assert.Equal("E = q/(4πεr²)", Text(1));
-            Assert.Equal("usage1", Definition);
+            Assert.Equal("gaussLawUsage PointCharge", Definition);
             Slide(1, 0.6f);
             Assert.Equal(new[] { "Intensity > E = 3.6e^11 N/C", "Flux > E = 1.13e^12 N·m²/C" }, Texts(2, 3));
             User.Pick("Dropdown1", 4);
@@ -440,7 +432,6 @@ namespace Game.Tests
             Tap("1.3");
             Assert.True(Shown("HeatSource"));
             Assert.True(Go("Slider4").GetComponent<Slider>().interactable);
-            Find<Sec1EffectofTemperatureonResistanceController>().resistanceDef = "resistanceDef";
             Tap("1.1");
             Assert.Equal("resistanceDef", Definition);
 

@@ -41,6 +41,7 @@ namespace Game.Tests
         {
             OpenChapter("PhysHscPart2Ch1");
             Assert.Equal("PhysHscPart2Ch1", Active);
+            Assert.Equal("PhysHscPart2Ch1", El<Label>("chapterName").text);
             Assert.Equal(Chapter.sectionNames, Nav.Select(b => b.text));
             Assert.Equal((StyleColor)Color.green, Nav[0].style.backgroundColor);
             Assert.Equal("PhysPart2Ch1Principle", View);
@@ -86,14 +87,12 @@ namespace Game.Tests
         public void EachTemperatureTopicShowsItsDefinitionAndItsViewAlone()
         {
             OpenChapter("PhysHscPart2Ch1");
-            var p = Sim<PrincipleOfMeasurementOfTemperature>(0);
             var views = Chapter.contentSections[0].transform.Cast<Transform>().Select(t => t.gameObject).ToList();
             string[] orthographic = { "mercuryThermometer", "temperatureScale", "thermalEquilibrium", "zeroLaw" };
             var topics = views.Select(v => v.name.Replace("View", "")).ToList();
             for (int i = 0; i < topics.Count; i++)
             {
-                Set(p, topics[i] + "Definition", topics[i]);
-                Defines(topics[i] + "Button", topics[i], i % 2 == 0);
+                Defines(topics[i] + "Button", topics[i] + "Definition", i % 2 == 0);
                 Assert.Equal(orthographic.Contains(topics[i]), Camera.main.orthographic);
                 Assert.Equal(new[] { views[i] }, views.Where(v => v.activeSelf));
             }
@@ -104,11 +103,10 @@ namespace Game.Tests
         {
             OpenAt("FirstLawOfThermodynamics");
             var f = Sim<FirstLawOfThermodynamics>(1);
-            (f.isothermalProcessDefinition, f.adiabaticProcessDefinition, f.isochoricProcessDefinition, f.isobaricProcessDefinition) = ("T", "Q", "V", "P");
-            Defines("isothermalButton", "T", true);
-            Defines("adiabaticButton", "Q", false);
-            Defines("isochoricButton", "V", true);
-            Defines("isobaricButton", "P", false);
+            Defines("isothermalButton", "isothermalProcessDefinition", true);
+            Defines("adiabaticButton", "adiabaticProcessDefinition", false);
+            Defines("isochoricButton", "isochoricProcessDefinition", true);
+            Defines("isobaricButton", "isobaricProcessDefinition", false);
             User.Click("resetButton");
             Player.Run(1.5f); // half the isothermal expansion: ΔU = 0, Q = W = nRT ln 1.5
             Assert.Equal(1.5f, Part(f, "piston").y, 0.01f);
@@ -146,15 +144,10 @@ namespace Game.Tests
             var buttons = buttonNames.Split(' ');
             OpenAt(section);
             Assert.False(Camera.main.orthographic);
-            var texts = Chapter.contentSections[Chapter.sectionNames.IndexOf(section)].GetComponents<MonoBehaviour>().Single();
             var fields = section == "System"
                 ? new[] { "systemDefinition", "openSystemDefinition", "closedSystemDefinition", "isolatedSystemDefinition" }
                 : new[] { "definition" };
-            for (int i = 0; i < buttons.Length; i++)
-            {
-                Set(texts, fields[i], fields[i]);
-                Defines(buttons[i], fields[i], i % 2 == 0);
-            }
+            for (int i = 0; i < buttons.Length; i++) Defines(buttons[i], fields[i], i % 2 == 0);
         }
 
         [Fact] // J-B1-42
@@ -184,13 +177,11 @@ namespace Game.Tests
         public void TheSpecificHeatsDifferByRWhileTheSecondComponentHeats()
         {
             OpenAt("RelativeTemperature");
-            var t = Sim<RelativeTemperature>(5);
             var h = Sim<RelationAmongHeatInternalEnergyAndWork>(5);
-            (t.definition, t.definition2, t.definition3, t.definitionCpCv) = ("c", "Cp", "Cv", "Cp-Cv");
-            Defines("definitionButton", "c", true);
-            Defines("constantPressureButton", "Cp", false);
-            Defines("constantVolumeButton", "Cv", true);
-            Defines("cpcvButton", "Cp-Cv", false);
+            Defines("definitionButton", "definition", true);
+            Defines("constantPressureButton", "definition2", false);
+            Defines("constantVolumeButton", "definition3", true);
+            Defines("cpcvButton", "definitionCpCv", false);
             User.Click("resetButton");
             Player.Run(3f);
             float rise = Float(h, "temperature") - 300f;
@@ -238,11 +229,10 @@ namespace Game.Tests
         {
             OpenAt("SecondLawOfThermodynamics");
             var s = Sim<SecondLawOfThermodynamics>(8);
-            (s.carnotsStatement, s.plancksStatement, s.clausiusStatement, s.kelvinsStatement) = ("C", "P", "Cl", "K");
-            Defines("carnotsStatementButton", "C", true);
-            Defines("plancksStatementButton", "P", false);
-            Defines("clausiusStatementButton", "Cl", true);
-            Defines("kelvinsStatementButton", "K", false);
+            Defines("carnotsStatementButton", "carnotsStatement", true);
+            Defines("plancksStatementButton", "plancksStatement", false);
+            Defines("clausiusStatementButton", "clausiusStatement", true);
+            Defines("kelvinsStatementButton", "kelvinsStatement", false);
             var board = s.billiardController;
             var balls = ((Transform[])Get(board, "balls")).Prepend((Transform)Get(board, "cueBall")).ToArray();
             User.Click("resetButton");
@@ -263,8 +253,7 @@ namespace Game.Tests
             OpenAt("ReversibleAndIrreversibleProcess");
             var r = Sim<ReversibleAndIrreversibleProcessController>(9);
             var (view, slide) = ((GameObject)Get(r, "reversibleProcessView"), r.SlidingFrictionController);
-            (r.reversibleProcessDefinition, r.irreversibleProcessDefinition) = ("rev", "irr");
-            Defines("reversibleButton", "rev", true);
+            Defines("reversibleButton", "reversibleProcessDefinition", true);
             Assert.True(view.activeSelf && !slide.gameObject.activeSelf);
             Player.Run(4f); // out to twice the volume: W = nRT ln 2
             Assert.Equal(2f, Part(r, "piston").y, 0.001f);
@@ -272,7 +261,7 @@ namespace Game.Tests
             Player.Run(4f); // and back: all of it given back
             Assert.Equal(1f, Part(r, "piston").y, 0.001f);
             Assert.Equal(0f, Float(r, "work"), 0.5f);
-            Defines("irreversibleButton", "irr", false);
+            Defines("irreversibleButton", "irreversibleProcessDefinition", false);
             Assert.True(slide.gameObject.activeSelf && !view.activeSelf);
             Player.Run(3f); // 4 m/s slowed by μg = 3.92 m/s²: stops after v²/2μg, its ½mv² all heat
             Assert.Equal(16f / (2f * 0.4f * 9.8f), Part(slide, "staticFrictionObj").x, 3);
@@ -288,20 +277,18 @@ namespace Game.Tests
         {
             OpenAt("CarnotCycle");
             var c = Sim<CarnotCycleController>(10);
-            (c.heatEngineDefinition, c.carnotEngineDefinition, c.carnotCycleDefinition) = ("engine", "carnot", "cycle");
-            (c.step1IsothermalExpansion, c.step2AdiabaticExpansion, c.step3IsothermalCompression, c.step4AdiabaticCompression) = ("1", "2", "3", "4");
-            Defines("heatEngineDefinition", "engine", true);
-            Defines("carnotEngineDefinition", "carnot", false);
-            Defines("carnotCycleDefinition", "cycle", true);
+            Defines("heatEngineDefinition", "heatEngineDefinition", true);
+            Defines("carnotEngineDefinition", "carnotEngineDefinition", false);
+            Defines("carnotCycleDefinition", "carnotCycleDefinition", true);
             Player.Run(1f);
-            Assert.Equal("cycle", Definition.text); // nothing runs before Start
+            Assert.Equal("carnotCycleDefinition", Definition.text); // nothing runs before Start
             User.Click("carnotCycleDefinition");
             User.Click("startButton");
             Assert.True(Shown(Definition));
-            Assert.Equal("1", Definition.text);
+            Assert.Equal("step1IsothermalExpansion", Definition.text);
             Player.Run(1.5f);
             Assert.Equal(1.5f, Part(c, "piston").y, 0.01f);
-            foreach (var step in new[] { "2", "3", "4", "1" })
+            foreach (var step in new[] { "step2AdiabaticExpansion", "step3IsothermalCompression", "step4AdiabaticCompression", "step1IsothermalExpansion" })
             {
                 Player.Run(3f);
                 Assert.Equal(step, Definition.text);
@@ -314,7 +301,7 @@ namespace Game.Tests
             User.Click("resetButton");
             Assert.False(Shown(Definition));
             Player.Run(4f);
-            Assert.Equal(("1", 1f), (Definition.text, Part(c, "piston").y));
+            Assert.Equal(("step1IsothermalExpansion", 1f), (Definition.text, Part(c, "piston").y));
         }
 
         [Fact] // J-B1-50
