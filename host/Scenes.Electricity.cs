@@ -18,7 +18,7 @@ namespace Host
         {
             Add("PhysHSCPart2Ch2", () =>
             {
-                var s = Electric.Screen<PhysHSCPart2Ch2UIDocManager>(202, new[]
+                var s = Electric.Screen<PhysHSCPart2Ch2UIDocManager>("PhysHSCPart2Ch2", 202, new[]
                 {
                     (typeof(Sec1PointChargeController), 7, 5), (typeof(Sec2CoulombsLawController), 4, 3),
                     (typeof(Sec3ElectricFieldController), 4, 3), (typeof(Sec4ElectricFieldLinesController), 6, 5),
@@ -31,7 +31,7 @@ namespace Host
             });
             Add("PhysHSCPart2Ch3", () =>
             {
-                var s = Electric.Screen<PhysHSCPart2Ch3UIDocManager>(203, new[]
+                var s = Electric.Screen<PhysHSCPart2Ch3UIDocManager>("PhysHSCPart2Ch3", 203, new[]
                 {
                     typeof(Sec1EffectofTemperatureonResistanceController), typeof(Sec2JoulesHeatingEffectController),
                     typeof(Sec3JoulesHeatingLawController), typeof(Sec4MechanicalEquivalentofHeatController),
@@ -45,7 +45,9 @@ namespace Host
                 var cable = Electric.Body("ResistiveCable", s[0].transform, new Vector3(0f, 0f, 5f));
                 var surface = Electric.Body("CableSurface", cable, Vector3.zero, typeof(MeshFilter), typeof(MeshRenderer));
                 surface.GetComponent<MeshRenderer>().material = Electric.Lit();
-                surface.gameObject.AddComponent<TextureScroller>().isTitlingAvailable = true;
+                var scroller = surface.gameObject.AddComponent<TextureScroller>();
+                scroller.isTitlingAvailable = true;
+                Wiring.Set(scroller, "currentTiling", new Vector2(2f, 4f)); // as the resistivity slider's starting 2 sets it
                 Wiring.Set(resistance, "resistiveCable", cable);
                 Wiring.Set(resistance, "heatSource", Electric.Body("HeatSource", s[0].transform, new Vector3(0f, -1f, 5f)));
             });
@@ -53,12 +55,14 @@ namespace Host
 
         static class Electric
         {
-            /// <summary>The chapter frame with every tab free, the chapter manager with its title and definition panel, a content
-            /// section a tab with that section's component and panels, the sub-section handler, and the pools.</summary>
-            public static GameObject[] Screen<T>(int chapterId, (Type section, int buttons, int panels)[] tabs) where T : PhysHSCChapterManager
+            /// <summary>The chapter frame (tabs past the free ones locked), the chapter manager with its title (the scene's name) and
+            /// definition panel, a content section a tab with that section's component (its texts placeholders) and panels, the
+            /// sub-section handler, and the pools.</summary>
+            public static GameObject[] Screen<T>(string chapterName, int chapterId, (Type section, int buttons, int panels)[] tabs) where T : PhysHSCChapterManager
             {
                 var frame = Frame(chapterId, tabs.Length);
                 var manager = Ui(typeof(T).Name, frame.Canvas).AddComponent<T>();
+                manager.ChapterName = chapterName;
                 var definitionPanel = Ui("DefinitionPanel", frame.Canvas);
                 Part<TextMeshProUGUI>(manager, "definitionTextField", definitionPanel.transform);
                 definitionPanel.SetActive(false);
@@ -78,6 +82,7 @@ namespace Host
                     section.transform.SetParent(contents, false);
                     return section;
                 }).ToArray();
+                Placeholders(sections);
                 Wiring.Set(handler, "subSectionInfos", tabs.Select((t, i) => new SubSectionInfo
                 {
                     sectionName = (i + 1).ToString(),
@@ -101,6 +106,7 @@ namespace Host
                 Wiring.Set(ui, "uiTMPGUIs", Pool<UITMPTextGUIs>("Text", 4, groups[2], null, typeof(TextMeshProUGUI), "tmpTexts"));
                 var input = Pool<UIInputFields>("InputField", 1, groups[3], typeof(Image), typeof(TMP_InputField), "uiInputField");
                 input[0].GetComponent<TMP_InputField>().textComponent = Ui("Text", input[0].transform, typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
+                input[0].GetComponent<TMP_InputField>().contentType = TMP_InputField.ContentType.DecimalNumber;
                 Wiring.Set(ui, "uiInputFields", input);
                 Wiring.Set(ui, "uiDropdowns", Pool<UIDropdowns>("Dropdown", 1, groups[4], typeof(Image), typeof(TMP_Dropdown), "uiDropdown"));
                 Wiring.Set(ui, "uiSections", groups);
@@ -137,7 +143,9 @@ namespace Host
                 Capacitors(s[7]);
 
                 var charged = s[8].GetComponent<Sec12ConductorInsulatorandDielectricController>();
-                Wiring.Set(charged, "conductorInsulatorController", Panel(s[8], 1).gameObject.AddComponent<ConductorInsulatorController>());
+                var conductor = Panel(s[8], 1).gameObject.AddComponent<ConductorInsulatorController>();
+                Wiring.Set(conductor, "positivelyCharged", true);
+                Wiring.Set(charged, "conductorInsulatorController", conductor);
                 var dielectric = Panel(s[8], 2).gameObject.AddComponent<DielectricController>();
                 Wiring.Set(dielectric, "switchCable", Body("DielectricSwitch", dielectric.transform, new Vector3(0.5f, 0.3f, 5f)));
                 Wiring.Set(dielectric, "switchCableConnector", Body("DielectricConnector", dielectric.transform, new Vector3(0.6f, 0.3f, 5f)));
@@ -156,7 +164,7 @@ namespace Host
                 gauss.sphereGauss = GaussSurface<SphereCollider>("SphereGauss", Panel(s[10], 1), charge);
                 gauss.cubeGauss = GaussSurface<BoxCollider>("CubeGauss", Panel(s[10], 1), charge);
                 gauss.cubeGauss.gameObject.SetActive(false);
-                gauss.gaussLawUsage = Enumerable.Repeat("", Enum.GetNames(typeof(GaussSimulator.Scenario)).Length).ToList();
+                gauss.gaussLawUsage = Enum.GetNames(typeof(GaussSimulator.Scenario)).Select(n => "gaussLawUsage " + n).ToList();
                 var simulator = Panel(s[10], 2).gameObject.AddComponent<GaussSimulator>();
                 Wiring.Set(simulator, "scenarioViews", Enum.GetNames(typeof(GaussSimulator.Scenario)).Select(n => Body(n, simulator.transform, Vector3.zero).gameObject).ToArray());
                 Wiring.Set(gauss, "gaussSimulator", simulator);

@@ -20,19 +20,11 @@ namespace Game.Tests
 
         static void Near(float expected, float actual, float tolerance = 1e-3f) => Assert.InRange(actual, expected - tolerance, expected + tolerance);
 
-        /// <summary>Every definition text of the sections holds its own field's name, as the scene's texts would be set.</summary>
-        static void Definitions()
-        {
-            foreach (var c in Object.FindObjectsByType<MonoBehaviour>(FindObjectsInactive.Include, FindObjectsSortMode.None).Where(c => c.GetType().Name.StartsWith("Sec")))
-                foreach (var f in c.GetType().GetFields().Where(f => f.FieldType == typeof(string))) f.SetValue(c, f.Name);
-            Find<Sec15GaussLawController>().gaussLawUsage = Enumerable.Range(0, 6).Select(i => "usage" + i).ToList();
-        }
-
-        /// <summary>Starts the chapter's scene at a tab (1 for the first), with the definitions named.</summary>
+        /// <summary>Starts the chapter's scene at a tab (1 for the first).</summary>
         static void At(string tab, Action setUp = null)
         {
             // Tabs past the third are locked until bought: the test's own call unlocks them, as a purchase would.
-            Start(Ch2, () => { Definitions(); Set(Find<BottomTabWithLock>(), "freeButtonCount", 11); setUp?.Invoke(); });
+            Start(Ch2, () => { Set(Find<BottomTabWithLock>(), "freeButtonCount", 11); setUp?.Invoke(); });
             Player.Run(0.1f);
             if (tab != "1") Tap(tab);
         }
@@ -76,10 +68,10 @@ namespace Game.Tests
         {
             OpenChapter(Ch2);
             Assert.Equal(Ch2, Active);
+            Assert.Equal(Ch2, Go("chapterTitleTextField").GetComponent<TextMeshProUGUI>().text);
             Assert.Equal(new[] { "Sec1PointChargeController" }, ShownSections);
             Assert.Equal(Enumerable.Range(1, 7).Select(n => "1." + n), SubButtons);
             Assert.DoesNotContain(Enumerable.Range(1, 4), i => Shown("Slider" + i) || Shown("Button" + i) || Shown("Text" + i));
-            Find<Sec1PointChargeController>().definition = "definition";
             Tap("1.1");
             Assert.Equal("definition", Definition);
 
@@ -126,9 +118,14 @@ namespace Game.Tests
         }
 
         [Fact] // J-B2a-3
-        public void CoulombSubButtonsPickTheirForceDemonstration()
+        public void CoulombSubButtonsPickTheirForceDemonstrationAndTheTabShowsNoneAfterTheFluxTab()
         {
-            At("2");
+            At("10");
+            Tap("10.5");
+            Player.Run(2.1f); // the tabs wait out their transition
+            Tap("2");
+            Assert.Empty(ActivePanels("2"));
+            Assert.False(Shown("Slider1"));
             Tap("2.2");
             Assert.Equal(new[] { "Panel2.1" }, ActivePanels("2"));
             Assert.True(Shown("ForceDemo1"));
@@ -301,10 +298,29 @@ namespace Game.Tests
             Assert.Equal(4, Wire("ComboLine2").Count);
         }
 
+        [Fact] // J-B2a-11
+        public void TheCapacitorFieldTakesOnlyADecimalNumber()
+        {
+            At("8");
+            Tap("8.5");
+            Capacitor("x2.5y", "Add");
+            Assert.Equal("2.5", Go("InputField1").GetComponent<TMP_InputField>().text);
+            Assert.Equal("\n\n1/C = 1/2.5\n\nCeq = 2.5000 uF", Text(2));
+        }
+
+        [Fact] // J-B2a-13
+        public void TheCombinationCountsOnlyTheCapacitorsItDraws()
+        {
+            At("8");
+            Tap("8.7");
+            Capacitor("2", Enumerable.Repeat("Add Series", 4).Concat(Enumerable.Repeat("Add Parallel", 4)).ToArray());
+            Assert.Equal("2 + 2 + 2 = 6.0000 µF\n\n\nFinal Ceq = 0.6000 µF", Text(2)); // three of each: 1/(3/2 + 1/6)
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
-            At("9", () => Set(Find<ConductorInsulatorController>(), "positivelyCharged", true));
+            At("9");
             Tap("9.1");
             Assert.True(Camera.main.orthographic);
             Assert.Equal("conductorNInsulatorDefinition", Definition);
@@ -387,7 +403,7 @@ namespace Game.Tests
             Assert.Equal(Enum.GetNames(typeof(GaussSimulator.Scenario)), Go("Dropdown1").GetComponent<TMP_Dropdown>().options.Select(o => o.text));
             User.Pick("Dropdown1", 1);
             Assert.Equal("E = q/(4πεr²)", Text(1));
-            Assert.Equal("usage1", Definition);
+            Assert.Equal("gaussLawUsage PointCharge", Definition);
             Slide(1, 0.6f);
             Assert.Equal(new[] { "Intensity > E = 3.6e^11 N/C", "Flux > E = 1.13e^12 N·m²/C" }, Texts(2, 3));
             User.Pick("Dropdown1", 4);
@@ -402,6 +418,7 @@ namespace Game.Tests
             OpenChapter(Ch3);
             Assert.Equal(Ch3, Active);
             Assert.Equal(new[] { "1.1", "1.2", "1.3" }, SubButtons);
+            Assert.Equal(new Vector2(2f, 4f), Go("CableSurface").GetComponent<MeshRenderer>().material.mainTextureScale); // ρ from 2
             Slide(1, 4f);
             Slide(2, 0.5f);
             Assert.Equal(new[] { "R = 4.00 (0.50/0.20)", "R= 10.00 Ω(ohms)" }, Texts(2, 3));
@@ -415,7 +432,6 @@ namespace Game.Tests
             Tap("1.3");
             Assert.True(Shown("HeatSource"));
             Assert.True(Go("Slider4").GetComponent<Slider>().interactable);
-            Find<Sec1EffectofTemperatureonResistanceController>().resistanceDef = "resistanceDef";
             Tap("1.1");
             Assert.Equal("resistanceDef", Definition);
 
