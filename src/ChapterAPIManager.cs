@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
 /// Once the chapter downloader has the chapter's section index, maps each section (by its place in the index) to its
 /// start page, page count and video link, and hands that map with the scene's note renderers and video manager on as
-/// a PdfDynamicSetup.
+/// a PdfDynamicSetup. The index is saved per chapter, and when the request fails the saved one is used.
 /// </summary>
 public class ChapterAPIManager : MonoBehaviour
 {
@@ -18,12 +19,26 @@ public class ChapterAPIManager : MonoBehaviour
 
     private void OnEnable()
     {
-        chapterDownloader.OnSectionsDataSave += BuildPdfSetup;
+        chapterDownloader.OnSectionsDataSave += SaveSectionsData;
+        chapterDownloader.OnChapterUrlNotFound += LoadSectionsData;
     }
 
     private void OnDisable()
     {
-        chapterDownloader.OnSectionsDataSave -= BuildPdfSetup;
+        chapterDownloader.OnSectionsDataSave -= SaveSectionsData;
+        chapterDownloader.OnChapterUrlNotFound -= LoadSectionsData;
+    }
+
+    private void SaveSectionsData()
+    {
+        PdfPreferences.SaveChapterSectionsData(chapterDownloader.chapterId, JsonConvert.SerializeObject(chapterDownloader.pdfIndexResponses));
+        BuildPdfSetup();
+    }
+
+    private void LoadSectionsData(string error)
+    {
+        chapterDownloader.pdfIndexResponses = JsonConvert.DeserializeObject<List<PdfIndexResponse>>(PdfPreferences.GetChapterSectionsData(chapterDownloader.chapterId));
+        BuildPdfSetup();
     }
 
     private void BuildPdfSetup()

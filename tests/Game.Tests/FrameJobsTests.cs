@@ -87,6 +87,15 @@ namespace Game.Tests
             Assert.Equal(2, PdfPreferences.GetChapterVersion(108));
         }
 
+        [Fact] // J-A-15, J-A-19
+        public void OfflineTheSectionsSavedOnlineTurnTheTabsPages()
+        {
+            OpenChapter();
+            Reopen(online: false);
+            Assert.Equal(1, Tap("2"));
+            Assert.Equal((2, 2), (Small.currentPageIndex, Small.pageCount));
+        }
+
         [Fact] // J-A-20, J-A-19
         public void ATabClosesTheBookLocksTheTabsForTwoSecondsAndShowsItsSection()
         {
