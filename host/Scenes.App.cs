@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Script;
 using Script.AllSubject;
 using Script.Audio;
@@ -27,10 +28,7 @@ namespace Host
                 Wiring.Set(loading, "sceneName", "menuScene");
                 Wiring.Set(new GameObject("SesionManager").AddComponent<SesionManager>(), "userViewUrl", Backend + "/user/view");
                 DeviceCheck();
-                var audio = new GameObject("AudioManager", typeof(AudioManager)).AddComponent<AudioLoader>();
-                audio.audioConfig = ScriptableObject.CreateInstance<AudioConfig>();
-                audio.audioConfig.bgm = new AudioClip { name = "bgm" };
-                audio.audioConfig.soundEntries = new List<AudioConfig.SoundEntry>();
+                Audio();
             });
             Add("LoginScene", () =>
             {
@@ -93,6 +91,17 @@ namespace Host
 
         static void DeviceCheck() =>
             Wiring.Set(new GameObject("DeviceRestriction").AddComponent<DeviceRestriction>(), "DeviceUrl", Backend + "/device-restrictions/register");
+
+        /// <summary>The AudioManager with its loader and config: the music and a blank clip for each sound the code plays. A
+        /// second one (a chapter frame's, after the first scene's) removes itself.</summary>
+        static void Audio()
+        {
+            var audio = new GameObject("AudioManager", typeof(AudioManager)).AddComponent<AudioLoader>();
+            audio.audioConfig = ScriptableObject.CreateInstance<AudioConfig>();
+            audio.audioConfig.bgm = new AudioClip { name = "bgm" };
+            audio.audioConfig.soundEntries = new[] { SoundType.Click, SoundType.Hover, SoundType.River }
+                .Select(type => new AudioConfig.SoundEntry { type = type, clip = new AudioClip { name = type.ToString() } }).ToList();
+        }
 
         /// <summary>One button a subject (ids 1, 2, 3), each loading its subject's scene, and the purchase panel.</summary>
         static void Courses(Transform canvas)

@@ -82,6 +82,7 @@ namespace Host
                 return null;
             }
             Basics();
+            Audio();
             var viewer = new GameObject(typeof(T).Name, typeof(RectTransform), typeof(Canvas)).AddComponent<T>();
             var loading = Panel(viewer, "loadingUI", viewer.transform);
             Part<Image>(viewer, "loadingImage", loading);

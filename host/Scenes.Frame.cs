@@ -15,7 +15,7 @@ namespace Host
 {
     /// <summary>The chapter frame that every chapter scene sits in: the chapter's data and PDF, the note pages of the small
     /// and big viewers, the bottom section tabs (those past the free count locked), the book panels, the video panel, the
-    /// UI Toolkit menu bar and the Menu button.</summary>
+    /// UI Toolkit menu bar, the Menu button and the sounds.</summary>
     public static partial class Scenes
     {
         /// <summary>What a chapter's lesson hooks into.</summary>
@@ -30,6 +30,7 @@ namespace Host
         static ChapterFrame Frame(int chapterId, int sections)
         {
             var canvas = Basics();
+            Audio();
             var downloader = new GameObject("ChapterDownloader").AddComponent<ChapterDownloader>();
             downloader.chapterId = chapterId;
             downloader.pdfViewerGO = new GameObject("PdfViewer", typeof(PDFViewer));

@@ -96,6 +96,18 @@ namespace Game.Tests
             Assert.Equal((2, 2), (Small.currentPageIndex, Small.pageCount));
         }
 
+        [Fact] // J-A-25, J-B2b-1, J-C-1
+        public void AChapterStartedByNameHasItsSoundsSoItsNavAndItsRiverWork()
+        {
+            Start(Host.Scenes.VectorsChapter);
+            User.Click("RiverCrossing");
+            Player.Step();
+            User.Slide("currentSlider", 3f);
+            var river = (AudioSource)Get(Script.Audio.AudioManager.Instance, "ambientSource");
+            Assert.True(river.isPlaying);
+            Assert.Equal("River", river.clip.name);
+        }
+
         [Fact] // J-A-20, J-A-19
         public void ATabClosesTheBookLocksTheTabsForTwoSecondsAndShowsItsSection()
         {

@@ -80,15 +80,12 @@ namespace Game.Tests
             Assert.InRange(scales.Min(), 1f, 1.01f);
         }
 
-        [Fact] // J-A-22, J-A-23, J-A-39
-        public void AFrameOpenedWithoutLoginOpensNoQuizAndHasNoSound()
+        [Fact] // J-A-22, J-A-39
+        public void AFrameOpenedWithoutLoginOpensNoQuiz()
         {
             Start("PhysHscPart1Ch8");
-            Player.Step();
-            Assert.Contains("Error: AudioManager instance not found!", Player.Log);
             User.Click("mcqBtn");
             User.Click("questionButton");
-            User.Click("masterSoundBtn");
             Assert.DoesNotContain(Player.Log, l => l.StartsWith("OpenURL"));
             Assert.Equal(2, Player.Log.Count(l => l == "Warning: URL is empty or null."));
         }
