@@ -135,7 +135,8 @@ namespace Host
             Wiring.Get<GameObject>(controller, "deletePanel").SetActive(false);
         }
 
-        /// <summary>The demo books button and its panel, whose three subject buttons load the subjects' scenes with a progress bar.</summary>
+        /// <summary>The demo books button and its panel, whose three subject buttons load the subjects' scenes with a progress bar
+        /// and the loading text in the loading panel.</summary>
         static void DemoBooks(Transform canvas)
         {
             var books = Ui("BookDemoControll", canvas).AddComponent<BookDemoControll>();
@@ -147,6 +148,7 @@ namespace Host
             Wiring.Set(demo, "physic1StScene", subjects[0]);
             Wiring.Set(demo, "chemistry1StScene", subjects[1]);
             Wiring.Set(demo, "bio1StScene", subjects[2]);
+            Part<TextMeshProUGUI>(demo, "loadingText", Panel(demo, "loadingUI", content));
             panel.gameObject.SetActive(false);
         }
 

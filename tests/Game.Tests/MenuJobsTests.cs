@@ -60,6 +60,7 @@ namespace Game.Tests
             User.Click("panel/content/exitBtn");
             Assert.False(panel.activeSelf);
             User.Click("bookDemoBtn");
+            Assert.Null(Go("loadingText"));
             User.Click("physic1StSubjectBtnClick");
             Assert.True(Go("loadingUI").activeSelf);
             Player.Run(0.05f);
