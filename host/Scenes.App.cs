@@ -76,6 +76,8 @@ namespace Host
                 Wiring.Set(back, "noticePopUP", notice);
                 var popup = Ui("panel", notice.transform).transform;
                 foreach (var button in new[] { "leftButton", "middleButton", "rightButton", "closeButton" }) Part<Button>(notice, button, popup);
+                Wiring.Set(notice, "titleField", "titleField");
+                Wiring.Set(notice, "infoField", "infoField");
                 notice.gameObject.SetActive(false);
             });
             foreach (var subject in subjects)

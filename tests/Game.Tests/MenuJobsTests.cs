@@ -153,6 +153,7 @@ namespace Game.Tests
             var popup = Popup();
             User.Click("exitButton");
             Assert.True(popup.gameObject.activeSelf);
+            Assert.Equal(("titleField", "infoField"), (Go("NoticePopUP/title").GetComponent<TMP_Text>().text, Go("NoticePopUP/info").GetComponent<TMP_Text>().text));
             Assert.False(Go("middleButton") != null);
             Player.Run(0.6f);
             Assert.Equal(Vector3.one, Go("NoticePopUP/panel").transform.localScale);
