@@ -133,6 +133,7 @@ namespace Host
             Wiring.Set(controller, "profilePanel", panel.gameObject);
             var delete = Content(Panel(controller, "deletePanel", canvas)).gameObject.AddComponent<DeleteAccount>();
             Wiring.Set(delete, "deletePanel", Wiring.Get<GameObject>(controller, "deletePanel"));
+            Wiring.Set(delete, "url", Backend + "/account/delete");
             panel.gameObject.SetActive(false);
             Wiring.Get<GameObject>(controller, "deletePanel").SetActive(false);
         }

@@ -15,7 +15,7 @@ namespace Host
 {
     /// <summary>The chapter frame that every chapter scene sits in: the chapter's data and PDF, the note pages of the small
     /// and big viewers, the bottom section tabs (those past the free count locked), the book panels, the video panel, the
-    /// UI Toolkit menu bar, the Menu button and the sounds.</summary>
+    /// UI Toolkit menu bar, the Menu button, the opinion button and the sounds.</summary>
     public static partial class Scenes
     {
         /// <summary>What a chapter's lesson hooks into.</summary>
@@ -109,6 +109,7 @@ namespace Host
             back.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("PhysicMenu");
             Wiring.Set(back.AddComponent<PhysicMenuManager>(), "menuScene", "menuScene");
             Ui("QuestionBook", canvas).AddComponent<QuestionBook>();
+            Wiring.Set(Ui("MenuBarSectionController", canvas).AddComponent<MenuBarSectionController>(), "URL", Backend + "/opinion");
             return new ChapterFrame { Canvas = canvas, Api = api, Tabs = tabs };
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Script.Audio;
 using StandIn;
 using TMPro;
@@ -92,7 +93,7 @@ namespace Game.Tests
             Assert.Null(Go("profilePanel"));
             Assert.NotNull(Go("deletePanel"));
             User.Click("yesBtn");
-            Assert.Contains("OpenURL: ", Player.Log);
+            Assert.Equal("OpenURL: " + Server.Url + "/account/delete", Player.Log.Last());
             User.Click("noBtn");
             Assert.Null(Go("deletePanel"));
         }

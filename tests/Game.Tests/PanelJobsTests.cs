@@ -229,11 +229,11 @@ namespace Game.Tests
         }
 
         [Fact] // J-A-45
-        public void TheOpinionButtonOpensItsAddress()
+        public void TheChaptersOpinionButtonOpensItsAddress()
         {
-            Start("MenuBarSectionController", () => Set(Find<MenuBarSectionController>(), "URL", "https://learning.example/opinion"));
+            Start("PhysHscPart1Ch8");
             User.Click("opnionBtn");
-            Assert.Equal("OpenURL: https://learning.example/opinion", Player.Log.Last());
+            Assert.Equal("OpenURL: " + Server.Url + "/opinion", Player.Log.Last());
         }
     }
 }
