@@ -1,3 +1,4 @@
+using Android;
 using System.Collections.Generic;
 using System.Linq;
 using Script;
@@ -41,6 +42,7 @@ namespace Host
                 Wiring.Wire(server);
                 var fields = new List<TMP_InputField> { Wiring.Get<TMP_InputField>(server, "username"), Wiring.Get<TMP_InputField>(server, "password") };
                 fields[1].contentType = TMP_InputField.ContentType.Password;
+                fields.ForEach(f => f.gameObject.AddComponent<KeybordActivator>());
                 var remember = Wiring.Get<Toggle>(server, "rememberPasswordToggle");
                 remember.targetGraphic = remember.gameObject.AddComponent<Image>();
                 Wiring.Get<GameObject>(server, "progressCircle").SetActive(false);

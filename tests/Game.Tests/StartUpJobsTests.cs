@@ -1,4 +1,3 @@
-using Android;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -222,7 +221,7 @@ namespace Game.Tests
         public void TheOnScreenKeyboardOpensWithTheFieldAndEndsTheEditWhenItCloses()
         {
             int ended = 0;
-            Start("LoginScene", () => Go("password").AddComponent<KeybordActivator>());
+            Start("LoginScene");
             var field = Go("password").GetComponent<TMP_InputField>();
             field.onEndEdit.AddListener(_ => ended++);
             User.Type("password", "ab");
