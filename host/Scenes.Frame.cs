@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Drawing;
 using LightShaft.Scripts;
 using Paroxe.PdfRenderer;
 using PdfDynamics;
@@ -15,7 +16,8 @@ namespace Host
 {
     /// <summary>The chapter frame that every chapter scene sits in: the chapter's data and PDF, the note pages of the small
     /// and big viewers, the bottom section tabs (those past the free count locked), the book panels, the video panel, the
-    /// UI Toolkit menu bar, the Menu button, the opinion button and the sounds.</summary>
+    /// UI Toolkit menu bar, the Menu button, the opinion button, the sounds, and the two tabs whose second shows the drawing
+    /// board.</summary>
     public static partial class Scenes
     {
         /// <summary>What a chapter's lesson hooks into.</summary>
@@ -29,7 +31,9 @@ namespace Host
         /// <summary>The frame of the chapter with that id and that many sections (its tabs are labelled 1, 2, ...).</summary>
         static ChapterFrame Frame(int chapterId, int sections)
         {
-            var canvas = Basics();
+            DrawingBoard(); // the camera, the event system and the canvas, with the drawing board of the second tab
+            var board = Object.FindFirstObjectByType<DrawingCanvas>().gameObject;
+            var canvas = board.transform.parent;
             Audio();
             var downloader = new GameObject("ChapterDownloader").AddComponent<ChapterDownloader>();
             downloader.chapterId = chapterId;
@@ -109,6 +113,7 @@ namespace Host
             back.AddComponent<UIDocument>().visualTreeAsset = Resources.Load<VisualTreeAsset>("PhysicMenu");
             Wiring.Set(back.AddComponent<PhysicMenuManager>(), "menuScene", "menuScene");
             Ui("QuestionBook", canvas).AddComponent<QuestionBook>();
+            TwoTabs(canvas, board);
             Wiring.Set(Ui("MenuBarSectionController", canvas).AddComponent<MenuBarSectionController>(), "URL", Backend + "/opinion");
             return new ChapterFrame { Canvas = canvas, Api = api, Tabs = tabs };
         }

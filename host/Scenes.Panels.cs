@@ -43,10 +43,16 @@ namespace Host
             Add("UIManager", () =>
             {
                 var canvas = Basics();
-                var tabs = Ui("UIManager", canvas).AddComponent<UIManager>();
-                tabs.uiButtons = new[] { Part<Button>(null, "uiButton0", tabs.transform), Part<Button>(null, "uiButton1", tabs.transform) };
-                tabs.uiGameObjects = new[] { Ui("uiObject0", canvas), Ui("uiObject1", canvas) };
+                TwoTabs(canvas, Ui("uiObject1", canvas));
             });
+        }
+
+        /// <summary>The two-tab switcher's buttons, the first tab's object and the second tab's given one.</summary>
+        static void TwoTabs(Transform canvas, GameObject second)
+        {
+            var tabs = Ui("UIManager", canvas).AddComponent<UIManager>();
+            tabs.uiButtons = new[] { Part<Button>(null, "uiButton0", tabs.transform), Part<Button>(null, "uiButton1", tabs.transform) };
+            tabs.uiGameObjects = new[] { Ui("uiObject0", canvas), second };
         }
 
         /// <summary>The submenu's panel with three buttons, each with a text label for the colours the submenu gives it.</summary>

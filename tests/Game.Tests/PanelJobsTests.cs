@@ -228,6 +228,19 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, drawing);
         }
 
+        [Fact] // J-B2b-7, J-A-38
+        public void TheFramesDrawingTabShowsTheBoardAndHidesTheChaptersNavBarUntilTheFirstTab()
+        {
+            Start("PhysHscPart1Ch8");
+            StyleEnum<DisplayStyle> Nav() => ChapterScreen.El<ScrollView>("navScrollView").style.display;
+            User.Click("uiButton1");
+            Assert.Equal(DisplayStyle.None, Nav());
+            Assert.True(Go("DrawingCanvas"));
+            User.Click("uiButton0");
+            Assert.Equal(DisplayStyle.Flex, Nav());
+            Assert.Null(Go("DrawingCanvas"));
+        }
+
         [Fact] // J-A-45
         public void TheChaptersOpinionButtonOpensItsAddress()
         {
