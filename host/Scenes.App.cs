@@ -1,4 +1,6 @@
+using Android;
 using System.Collections.Generic;
+using System.Linq;
 using Script;
 using Script.AllSubject;
 using Script.Audio;
@@ -27,10 +29,7 @@ namespace Host
                 Wiring.Set(loading, "sceneName", "menuScene");
                 Wiring.Set(new GameObject("SesionManager").AddComponent<SesionManager>(), "userViewUrl", Backend + "/user/view");
                 DeviceCheck();
-                var audio = new GameObject("AudioManager", typeof(AudioManager)).AddComponent<AudioLoader>();
-                audio.audioConfig = ScriptableObject.CreateInstance<AudioConfig>();
-                audio.audioConfig.bgm = new AudioClip { name = "bgm" };
-                audio.audioConfig.soundEntries = new List<AudioConfig.SoundEntry>();
+                Audio();
             });
             Add("LoginScene", () =>
             {
@@ -43,6 +42,7 @@ namespace Host
                 Wiring.Wire(server);
                 var fields = new List<TMP_InputField> { Wiring.Get<TMP_InputField>(server, "username"), Wiring.Get<TMP_InputField>(server, "password") };
                 fields[1].contentType = TMP_InputField.ContentType.Password;
+                fields.ForEach(f => f.gameObject.AddComponent<KeybordActivator>());
                 var remember = Wiring.Get<Toggle>(server, "rememberPasswordToggle");
                 remember.targetGraphic = remember.gameObject.AddComponent<Image>();
                 Wiring.Get<GameObject>(server, "progressCircle").SetActive(false);
@@ -78,6 +78,8 @@ namespace Host
                 Wiring.Set(back, "noticePopUP", notice);
                 var popup = Ui("panel", notice.transform).transform;
                 foreach (var button in new[] { "leftButton", "middleButton", "rightButton", "closeButton" }) Part<Button>(notice, button, popup);
+                Wiring.Set(notice, "titleField", "titleField");
+                Wiring.Set(notice, "infoField", "infoField");
                 notice.gameObject.SetActive(false);
             });
             foreach (var subject in subjects)
@@ -93,6 +95,17 @@ namespace Host
 
         static void DeviceCheck() =>
             Wiring.Set(new GameObject("DeviceRestriction").AddComponent<DeviceRestriction>(), "DeviceUrl", Backend + "/device-restrictions/register");
+
+        /// <summary>The AudioManager with its loader and config: the music and a blank clip for each sound the code plays. A
+        /// second one (a chapter frame's, after the first scene's) removes itself.</summary>
+        static void Audio()
+        {
+            var audio = new GameObject("AudioManager", typeof(AudioManager)).AddComponent<AudioLoader>();
+            audio.audioConfig = ScriptableObject.CreateInstance<AudioConfig>();
+            audio.audioConfig.bgm = new AudioClip { name = "bgm" };
+            audio.audioConfig.soundEntries = new[] { SoundType.Click, SoundType.Hover, SoundType.River }
+                .Select(type => new AudioConfig.SoundEntry { type = type, clip = new AudioClip { name = type.ToString() } }).ToList();
+        }
 
         /// <summary>One button a subject (ids 1, 2, 3), each loading its subject's scene, and the purchase panel.</summary>
         static void Courses(Transform canvas)
@@ -122,11 +135,13 @@ namespace Host
             Wiring.Set(controller, "profilePanel", panel.gameObject);
             var delete = Content(Panel(controller, "deletePanel", canvas)).gameObject.AddComponent<DeleteAccount>();
             Wiring.Set(delete, "deletePanel", Wiring.Get<GameObject>(controller, "deletePanel"));
+            Wiring.Set(delete, "url", Backend + "/account/delete");
             panel.gameObject.SetActive(false);
             Wiring.Get<GameObject>(controller, "deletePanel").SetActive(false);
         }
 
-        /// <summary>The demo books button and its panel, whose three subject buttons load the subjects' scenes with a progress bar.</summary>
+        /// <summary>The demo books button and its panel, whose three subject buttons load the subjects' scenes with a progress bar
+        /// and the loading text in the loading panel.</summary>
         static void DemoBooks(Transform canvas)
         {
             var books = Ui("BookDemoControll", canvas).AddComponent<BookDemoControll>();
@@ -138,6 +153,7 @@ namespace Host
             Wiring.Set(demo, "physic1StScene", subjects[0]);
             Wiring.Set(demo, "chemistry1StScene", subjects[1]);
             Wiring.Set(demo, "bio1StScene", subjects[2]);
+            Part<TextMeshProUGUI>(demo, "loadingText", Panel(demo, "loadingUI", content));
             panel.gameObject.SetActive(false);
         }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Script.Audio;
 using StandIn;
 using TMPro;
@@ -60,6 +61,7 @@ namespace Game.Tests
             User.Click("panel/content/exitBtn");
             Assert.False(panel.activeSelf);
             User.Click("bookDemoBtn");
+            Assert.Null(Go("loadingText"));
             User.Click("physic1StSubjectBtnClick");
             Assert.True(Go("loadingUI").activeSelf);
             Player.Run(0.05f);
@@ -91,7 +93,7 @@ namespace Game.Tests
             Assert.Null(Go("profilePanel"));
             Assert.NotNull(Go("deletePanel"));
             User.Click("yesBtn");
-            Assert.Contains("OpenURL: ", Player.Log);
+            Assert.Equal("OpenURL: " + Server.Url + "/account/delete", Player.Log.Last());
             User.Click("noBtn");
             Assert.Null(Go("deletePanel"));
         }
@@ -152,6 +154,7 @@ namespace Game.Tests
             var popup = Popup();
             User.Click("exitButton");
             Assert.True(popup.gameObject.activeSelf);
+            Assert.Equal(("titleField", "infoField"), (Go("NoticePopUP/title").GetComponent<TMP_Text>().text, Go("NoticePopUP/info").GetComponent<TMP_Text>().text));
             Assert.False(Go("middleButton") != null);
             Player.Run(0.6f);
             Assert.Equal(Vector3.one, Go("NoticePopUP/panel").transform.localScale);

@@ -80,15 +80,12 @@ namespace Game.Tests
             Assert.InRange(scales.Min(), 1f, 1.01f);
         }
 
-        [Fact] // J-A-22, J-A-23, J-A-39
-        public void AFrameOpenedWithoutLoginOpensNoQuizAndHasNoSound()
+        [Fact] // J-A-22, J-A-39
+        public void AFrameOpenedWithoutLoginOpensNoQuiz()
         {
             Start("PhysHscPart1Ch8");
-            Player.Step();
-            Assert.Contains("Error: AudioManager instance not found!", Player.Log);
             User.Click("mcqBtn");
             User.Click("questionButton");
-            User.Click("masterSoundBtn");
             Assert.DoesNotContain(Player.Log, l => l.StartsWith("OpenURL"));
             Assert.Equal(2, Player.Log.Count(l => l == "Warning: URL is empty or null."));
         }
@@ -231,12 +228,25 @@ namespace Game.Tests
             Assert.Equal(new[] { false, true }, drawing);
         }
 
-        [Fact] // J-A-45
-        public void TheOpinionButtonOpensItsAddress()
+        [Fact] // J-B2b-7, J-A-38
+        public void TheFramesDrawingTabShowsTheBoardAndHidesTheChaptersNavBarUntilTheFirstTab()
         {
-            Start("MenuBarSectionController", () => Set(Find<MenuBarSectionController>(), "URL", "https://learning.example/opinion"));
+            Start("PhysHscPart1Ch8");
+            StyleEnum<DisplayStyle> Nav() => ChapterScreen.El<ScrollView>("navScrollView").style.display;
+            User.Click("uiButton1");
+            Assert.Equal(DisplayStyle.None, Nav());
+            Assert.True(Go("DrawingCanvas"));
+            User.Click("uiButton0");
+            Assert.Equal(DisplayStyle.Flex, Nav());
+            Assert.Null(Go("DrawingCanvas"));
+        }
+
+        [Fact] // J-A-45
+        public void TheChaptersOpinionButtonOpensItsAddress()
+        {
+            Start("PhysHscPart1Ch8");
             User.Click("opnionBtn");
-            Assert.Equal("OpenURL: https://learning.example/opinion", Player.Log.Last());
+            Assert.Equal("OpenURL: " + Server.Url + "/opinion", Player.Log.Last());
         }
     }
 }
