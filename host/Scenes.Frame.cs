@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Drawing;
 using LightShaft.Scripts;
 using Paroxe.PdfRenderer;
 using PdfDynamics;
@@ -31,8 +30,7 @@ namespace Host
         /// <summary>The frame of the chapter with that id and that many sections (its tabs are labelled 1, 2, ...).</summary>
         static ChapterFrame Frame(int chapterId, int sections)
         {
-            DrawingBoard(); // the camera, the event system and the canvas, with the drawing board of the second tab
-            var board = Object.FindFirstObjectByType<DrawingCanvas>().gameObject;
+            var board = DrawingBoard().gameObject; // the camera, the event system and the canvas, with the drawing board of the second tab
             var canvas = board.transform.parent;
             Audio();
             var downloader = new GameObject("ChapterDownloader").AddComponent<ChapterDownloader>();

@@ -13,7 +13,7 @@ namespace Host
     {
         static partial void AddLines()
         {
-            foreach (var name in new[] { "DrawingCanvas", "ColorManager", "PenSizeController", "ToggleSystem" }) Add(name, DrawingBoard);
+            foreach (var name in new[] { "DrawingCanvas", "ColorManager", "PenSizeController", "ToggleSystem" }) Add(name, () => DrawingBoard());
             Add("DrawLine", () =>
             {
                 Basics();
@@ -79,8 +79,8 @@ namespace Host
         }
 
         /// <summary>The drawing board: the surface, the pen, colour, size, erase and clear buttons (each tinted through its
-        /// image), and the colour and size panels that the colour and size buttons open.</summary>
-        static void DrawingBoard()
+        /// image), and the colour and size panels that the colour and size buttons open; the board is returned.</summary>
+        static DrawingCanvas DrawingBoard()
         {
             var canvas = Basics();
             var board = Ui("DrawingCanvas", canvas).AddComponent<DrawingCanvas>();
@@ -105,6 +105,7 @@ namespace Host
             var toggles = board.gameObject.AddComponent<ToggleSystem>();
             toggles.buttons = new[] { colour, size };
             toggles.gameObjects = new[] { colours, sizes };
+            return board;
         }
 
         /// <summary>Children of the line's object named Point0, Point1..., one unit apart along x.</summary>
