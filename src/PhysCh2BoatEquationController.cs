@@ -155,19 +155,17 @@ public class PhysCh2BoatEquationController : MonoBehaviour
 
     public void StartBoat()
     {
-        // Must run before the velocity is applied below, because it rescales netVelocity.
         CalculateCurrentTime();
 
         boatRigidbody.isKinematic = false;
         boat.started = true;
 
-        // Z is forced to 0 so the boat stays in the river plane.
-        boatRigidbody.linearVelocity = new Vector3(netVelocity.x, netVelocity.y, 0f);
+        AdjustBoatVisualSpeed();
     }
 
     /// <summary>
     /// Only the cross-river component y counts; e.g. width 40 at vy 4 gives 10 s. A near-zero vy
-    /// gives an infinite time and leaves the velocity unscaled.
+    /// gives an infinite time.
     /// </summary>
     public void CalculateCurrentTime()
     {
@@ -183,32 +181,24 @@ public class PhysCh2BoatEquationController : MonoBehaviour
             crossingTime = riverWidth / verticalVelocity;
         }
 
-
-        AdjustBoatVisualSpeed(verticalVelocity);
-
         Debug.Log($"Calculated crossing time: {crossingTime:0.00}s, perpendicular speed: {verticalVelocity:0.00} m/s");
     }
 
-    private void AdjustBoatVisualSpeed(float vPerp)
+    /// <summary>
+    /// The scene's river (start to goal) stands for riverWidth, so the Rigidbody is given netVelocity
+    /// in scene units: it crosses in riverWidth / vy, the crossing time, at any width. netVelocity
+    /// itself stays in the sliders' units. A kinematic body ignores linearVelocity, so the velocity
+    /// is only pushed once the run has started.
+    /// </summary>
+    private void AdjustBoatVisualSpeed()
     {
-        // Skips the rescale for an infinite or non-positive time, so dividing by crossingTime
-        // never produces NaN or infinity.
-        if (crossingTime <= 0 || float.IsInfinity(crossingTime))
+        if (boatRigidbody == null || boatRigidbody.isKinematic)
             return;
 
-        Vector2 dir = netVelocity.normalized;
+        Vector2 visualVelocity = netVelocity * ((goalPosition.position.y - startPosition.position.y) / riverWidth);
 
-        // The scene's river (start to goal) is crossed in crossingTime whatever riverWidth is: the
-        // boat keeps its direction with the cross-river component that lands it when the time runs out.
-        float visualSpeed = (goalPosition.position.y - startPosition.position.y) / crossingTime;
-
-        netVelocity = dir * (visualSpeed / Mathf.Abs(dir.y));
-
-        if (boatRigidbody != null && !boatRigidbody.isKinematic)
-        {
-            boatRigidbody.linearVelocity =
-                new Vector3(netVelocity.x, netVelocity.y, 0f);
-        }
+        // Z is forced to 0 so the boat stays in the river plane.
+        boatRigidbody.linearVelocity = new Vector3(visualVelocity.x, visualVelocity.y, 0f);
     }
 
     public void ResetSimulation()
@@ -322,13 +312,7 @@ public class PhysCh2BoatEquationController : MonoBehaviour
         }
 
 
-        // A kinematic body ignores linearVelocity, so the velocity is only pushed once the run has
-        // started.
-        if (boatRigidbody != null && !boatRigidbody.isKinematic)
-        {
-            boatRigidbody.linearVelocity =
-                new Vector3(netVelocity.x, netVelocity.y, 0f);
-        }
+        AdjustBoatVisualSpeed();
     }
 
     /// <summary>

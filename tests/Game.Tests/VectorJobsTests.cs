@@ -126,6 +126,28 @@ namespace Game.Tests
         }
 
         [Fact] // J-C-1
+        public void RunAfterRunTheCrossingTakesTheSameTimeAndACurrentChangedMidRunOnlyChangesTheDrift()
+        {
+            var lesson = Cross(BoatMode.MinimumTime, 5f, 40f);
+            User.Click("resetButton");
+            User.Click("startButton");
+            Assert.Equal(8f, lesson.crossingTime); // 40 / 5, as on the first run
+            Player.Run(9f);
+            Assert.Equal("08.00", El<Label>("timeLabel").text);
+            Near(20f, Boat.position.y, 0.2f);
+
+            User.Click("resetButton");
+            User.Click("MinimumTimeButton");
+            User.Click("startButton");
+            Player.Run(2f);
+            User.Slide("currentSlider", 1f);
+            Near(new Vector3(1f, 5f, 0f), lesson.netVelocity);
+            Player.Run(7f);
+            Near(8f, lesson.boatGO.GetComponent<global::Boat>().time, 0.05f);
+            Near(new Vector3(6f, 20f, 0f), Boat.position, 0.2f); // 3 m/s for 2 s and 1 m/s for 6 s, at 20 / 40 of the metres
+        }
+
+        [Fact] // J-C-1
         public void InMinimumDistanceModeTheBoatHeadsUpstreamAndLandsOpposite()
         {
             var lesson = Cross(BoatMode.MinimumDistance, 6f);
