@@ -36,6 +36,7 @@ namespace TMPro
         [NonSerialized] int caret;
         /// <summary>Focusing selects all the text (onFocusSelectAll, true by default), so the next character replaces it.</summary>
         [NonSerialized] bool selectedAll;
+        [NonSerialized] bool activating;
 
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
@@ -95,9 +96,17 @@ namespace TMPro
         /// <summary>Shows the text (masked for a password) in the text component now.</summary>
         public void ForceLabelUpdate() { if (m_TextComponent != null) m_TextComponent.text = Shown; }
 
-        /// <summary>Selects the field and starts editing, with all its text selected.</summary>
+        /// <summary>Selects the field and starts editing, with all its text selected, on the field's next LateUpdate: after
+        /// every Start of the frame has run, so their onSelect listeners hear it.</summary>
         public void ActivateInputField()
         {
+            if (IsActive() && IsInteractable()) activating = true;
+        }
+
+        void LateUpdate()
+        {
+            if (!activating) return;
+            activating = false;
             if (!IsActive() || !IsInteractable()) return;
             var es = EventSystem.current;
             if (es != null && es.currentSelectedGameObject != gameObject) es.SetSelectedGameObject(gameObject);

@@ -230,5 +230,15 @@ namespace Game.Tests
             User.Key(KeyCode.Escape);
             Assert.Equal(1, ended);
         }
+
+        [Fact] // J-A-53
+        public void TheKeyboardOpensOnTheUsernameFieldFocusedAtStart()
+        {
+            int ended = 0;
+            Start("LoginScene");
+            Go("username").GetComponent<TMP_InputField>().onEndEdit.AddListener(_ => ended++);
+            User.Key(KeyCode.Escape);
+            Assert.Equal(1, ended);
+        }
     }
 }
