@@ -39,6 +39,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
     [SerializeField] List<decimal> capacitorValues = new List<decimal>();
     [SerializeField] List<decimal> parallelCapacitorValues = new List<decimal>();
+    [SerializeField] List<decimal> combinationSeriesCapacitorValues = new List<decimal>();
+    [SerializeField] List<decimal> combinationParallelCapacitorValues = new List<decimal>();
 
 
     //Section 9
@@ -877,14 +879,14 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             var addFaradVal = inputFieldList[0];
             var formula = textFieldList[0];
-            // The combined panel keeps its own series and parallel lists, so it does not touch
-            // capacitorValues.
+            // The combined panel keeps its own series and parallel lists, in fields of their own in
+            // step with its controller, so it does not touch capacitorValues.
             var calculations = textFieldList[1];
             var logicTextField = textFieldList[2];
             float numberOfCapacitorsSeries = 0;
             float numberOfCapacitorsParallel = 0;
-            List<decimal> seriesCaps = new List<decimal>();
-            List<decimal> parallelCaps = new List<decimal>();
+            List<decimal> seriesCaps = combinationSeriesCapacitorValues;
+            List<decimal> parallelCaps = combinationParallelCapacitorValues;
             addFaradVal.SetTitle("Add Farad (uF)");
 
             addButtonSeries.SetButtonText("Add Series");

@@ -317,6 +317,18 @@ namespace Game.Tests
             Assert.Equal("2 + 2 + 2 = 6.0000 µF\n\n\nFinal Ceq = 0.6000 µF", Text(2)); // three of each: 1/(3/2 + 1/6)
         }
 
+        [Fact] // J-B2a-13
+        public void TheCombinationReopenedKeepsTheCapacitorsItStillDraws()
+        {
+            At("8");
+            Tap("8.7");
+            Capacitor("4", "Add Series", "Add Series");
+            Capacitor("6", "Add Parallel");
+            Tap("8.7");
+            Tap("Remove Series");
+            Assert.Equal("6 = 6.0000 µF\n\n\nFinal Ceq = 2.4000 µF", Text(2)); // 4 in series with 6
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
