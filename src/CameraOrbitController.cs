@@ -72,7 +72,9 @@ public class CameraOrbitController : MonoBehaviour
     private void Update()
     {
         // Input over UI is ignored so dragging a slider or tapping a button does not also move the
-        // camera.
+        // camera; a left release there still ends an orbit drag.
+        if (Input.GetMouseButtonUp(0))
+            _isDragging = false;
         if (IsPointerOverUI())
             return;
         

@@ -83,6 +83,17 @@ namespace Game.Tests
         }
 
         [Fact] // J-E-3
+        public void CameraOrbitControllerStopsOrbitingWhenTheLeftButtonIsReleasedOverUi()
+        {
+            Start("CameraOrbitController");
+            User.Drag("target", 100, 0);
+            User.Scroll("Canvas", 0, 1);
+            User.Drag("target", 100, 0, 1);
+            Player.Run(3f);
+            Near(100 * 0.1f * 5f / 60f * 10f, Angle(View.eulerAngles.y));
+        }
+
+        [Fact] // J-E-3
         public void CameraOrbitControllerPansItsTargetAgainstARightOrMiddleDragWithinTheClamp()
         {
             Start("CameraOrbitController");
