@@ -41,14 +41,15 @@ namespace Utilities
             Material[] currentMaterials = rend.materials;
 
             // Remove old scrolling instance (if any)
-            if (scrollingInstance != null)
+            if (scrollingInstance != null && scrollingInstance != currentMaterials[0])
             {
                 // Remove old scrolling instance (if any)
                 List<Material> tempList = new List<Material>(currentMaterials);
-                // Removes slot 1 assuming the overlay was added as the second material; with more
-                // base materials a different slot would hold it.
-                tempList.RemoveAt(1);
+                // An earlier overlay was appended as the last slot; without one the first base
+                // material was scrolled itself, and no slot is removed.
+                tempList.RemoveAt(tempList.Count - 1);
                 currentMaterials = tempList.ToArray();
+                rend.materials = currentMaterials;
             }
 
             // Add overlay instance

@@ -1,3 +1,4 @@
+using System.Linq;
 using Drawing;
 using StandIn;
 using UnityEngine;
@@ -260,6 +261,32 @@ namespace Game.Tests
             scroller.IsTiling();
             Player.Step();
             Assert.Equal(new Vector2(3f, 6f), material.mainTextureScale);
+        }
+
+        [Fact] // J-E-27
+        public void SetMaterialReplacesTheOverlayInTheLastSlotAndNullTakesItOff()
+        {
+            static Material Made(string name) => new Material(Shader.Find("Standard")) { name = name };
+            Start("TextureScroller", () => Go("TextureScroller").GetComponent<MeshRenderer>().materials = new[] { Made("a"), Made("b") });
+            var renderer = Go("TextureScroller").GetComponent<MeshRenderer>();
+            Find<TextureScroller>().SetMaterial(Made("water"));
+            Assert.Equal(new[] { "a", "b", "water" }, renderer.materials.Select(m => m.name.Split(' ')[0]));
+            Find<TextureScroller>().SetMaterial(null);
+            Player.Run(0.5f);
+            var slots = renderer.materials;
+            Assert.Equal(2, slots.Length);
+            Near(0.5f * 30 / 60f, slots[0].mainTextureOffset.x);
+        }
+
+        [Fact] // J-E-27
+        public void SetMaterialAddsAnOverlayToAScrollerStartedWithout()
+        {
+            Start("TextureScroller", () => Find<TextureScroller>().overlayMaterial = null);
+            Find<TextureScroller>().SetMaterial(new Material(Shader.Find("Standard")) { name = "water" });
+            Player.Run(0.5f);
+            var slots = Go("TextureScroller").GetComponent<MeshRenderer>().materials;
+            Assert.Equal(2, slots.Length);
+            Assert.StartsWith("water", slots[1].name);
         }
 
         [Fact] // J-E-49
