@@ -10,6 +10,7 @@ public class ConnectPointsWithLineRenderer : MonoBehaviour
 {
     public Transform targetPoint; // The point to connect the other points to
     private LineRenderer lineRenderer;
+    private Material lineMaterial; // Made once, so redrawing every frame allocates no material
     public Color vectorColor;
 
     public List<Transform> pointsToConnect = new List<Transform>();
@@ -46,7 +47,7 @@ public class ConnectPointsWithLineRenderer : MonoBehaviour
             lineRenderer.endWidth = 0.1f;   // End width
 
             // Optionally, set the material of the LineRenderer to create a visible line
-            lineRenderer.material = new Material(Shader.Find("Sprites/Default")); // Edit color or material as needed
+            if (lineMaterial == null) lineRenderer.material = lineMaterial = new Material(Shader.Find("Sprites/Default")); // Edit color or material as needed
 
             lineRenderer.startColor = vectorColor;
             lineRenderer.endColor = vectorColor;

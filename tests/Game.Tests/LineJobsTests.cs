@@ -196,6 +196,15 @@ namespace Game.Tests
             Assert.Equal(0.1f, line.startWidth);
         }
 
+        [Fact] // J-E-21
+        public void ConnectPointsKeepsOneMaterialFromFrameToFrame()
+        {
+            Start("ConnectPointsWithLineRenderer");
+            var material = Line("ConnectPointsWithLineRenderer").material;
+            Player.Step();
+            Assert.Same(material, Line("ConnectPointsWithLineRenderer").material);
+        }
+
         [Fact] // J-E-23
         public void HalfCircleDrawsA180DegreeArcAndShrinksToThreeQuarters()
         {
