@@ -8,9 +8,10 @@ public class RiverTextureScrolls : MonoBehaviour
     {
         transform.Translate(Vector2.right * riverSpeed * Time.deltaTime);
 
-        // Wraps only when moving left; with a positive riverSpeed the object moves right and never
-        // reaches this check's range.
+        // Wraps at either bound, so the river loops whichever way riverSpeed moves it.
         if (transform.position.x < -10f)
             transform.position = new Vector2(10f, transform.position.y);
+        else if (transform.position.x > 10f)
+            transform.position = new Vector2(-10f, transform.position.y);
     }
 }

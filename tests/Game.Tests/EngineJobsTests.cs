@@ -76,6 +76,13 @@ namespace Game.Tests
             Assert.Equal(2f, p.y);
         }
 
+        [Fact] // J-E-29
+        public void RiverTextureScrollsAtItsDefaultSpeedWrapsToMinusTenWhenRightOfTen()
+        {
+            Start("RiverTextureScrolls", () => Go("RiverTextureScrolls").transform.position = new Vector3(9.99f, 2f, 0f));
+            Assert.Equal(-10f, Go("RiverTextureScrolls").transform.position.x);
+        }
+
         [Fact] // J-E-45
         public void ResetFor2DViewsPutsTheObjectBackAtItsStart()
         {
