@@ -106,8 +106,11 @@ namespace Utilities
                         break;
 
                     case TouchPhase.Ended:
-                        // Any first-touch end stops the drag, whichever object it touched.
-                        StopDragging();
+                        // A first-touch end stops this object's drag, if the touch started one.
+                        if (isDragging)
+                        {
+                            StopDragging();
+                        }
                         break;
                 }
             }
@@ -137,7 +140,7 @@ namespace Utilities
             isDragging = false;
             if (hasRigidbody && useRigidbodyIfAvailable && isKinematicWhileIdle)
                 rb.isKinematic = true;
-            // Raised on every mouse-up or touch end, even when no drag was started.
+            // Raised on this object's mouse-up, or on a touch end while it is dragged.
             OnDragEnd?.Invoke(transform);
         }
 

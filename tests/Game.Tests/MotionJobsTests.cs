@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using StandIn;
 using UnityEngine;
 using UnityEngine.Splines;
@@ -160,6 +161,18 @@ namespace Game.Tests
             Player.Step();
             Assert.True(body.isKinematic);
             Assert.InRange(Go("ObjectDragController").transform.position.y, 0.3f * 108f * PixelAt10, 108f * PixelAt10);
+        }
+
+        [Fact] // J-E-37
+        public void ObjectDragControllerEndsTheDragOfTheTouchedObjectOnly()
+        {
+            Start("GravityMassController");
+            var ended = new List<Transform>();
+            Action<Transform> onEnd = ended.Add;
+            ObjectDragController.OnDragEnd += onEnd;
+            try { User.Swipe("Object1", 0f, 50f); Player.Step(); }
+            finally { ObjectDragController.OnDragEnd -= onEnd; }
+            Assert.Equal(new[] { Go("Object1").transform }, ended);
         }
 
         [Fact] // J-E-40
