@@ -12,7 +12,7 @@ public class ObjectRotate : MonoBehaviour
         // Loop through each object in the array and rotate it
         foreach (Transform obj in objectsToRotate)
         {
-            if (obj is not null)
+            if (obj != null)
             {
                 // Rotate the object
                 obj.Rotate(rotationSpeed * Time.deltaTime);
