@@ -94,7 +94,8 @@ public class PhysicsCameraOrbitController : MonoBehaviour
         if (!isVectorSelected)
         {
             ApplySmoothZoom();
-            ApplySmoothRotation();
+            // A single finger's rotation is smoothed and applied in Update already.
+            if (Input.touchCount != 1) ApplySmoothRotation();
         }
     }
 
@@ -153,8 +154,8 @@ public class PhysicsCameraOrbitController : MonoBehaviour
                 }
             }
 
-            // This also runs in LateUpdate, so on touch the smoothing steps twice per frame, and
-            // roll is dropped here.
+            // LateUpdate skips its own step while one finger is down, so the smoothing steps once per
+            // frame; roll is dropped here.
             _currentX = Mathf.SmoothDamp(_currentX, _targetX, ref _velocityX, smoothTimeX);
             _currentY = Mathf.SmoothDamp(_currentY, _targetY, ref _velocityY, smoothTimeY);
 
