@@ -115,6 +115,9 @@ public class PhysCh2BoatEquationController : MonoBehaviour
         riverHasCurrent = Mathf.Abs(speed) > Mathf.Epsilon;
         currentSpeed = speed;
         Script.Audio.AudioManager.Instance.AmbientBGMSet(SoundType.River, currentSpeed > 0);
+        // The mode sets the heading again: a reset zeroes it, and minimum distance's depends on
+        // both speeds.
+        ComputeModeAngle();
         UpdateBoatVelocity();
     }
 
@@ -126,6 +129,7 @@ public class PhysCh2BoatEquationController : MonoBehaviour
     public void SetBoatSpeed(float speed)
     {
         boat.speed = speed;
+        ComputeModeAngle();
         UpdateBoatVelocity();
     }
 

@@ -159,6 +159,20 @@ namespace Game.Tests
         }
 
         [Fact] // J-C-1
+        public void TheMinimumModesKeepTheirHeadingWhenASpeedMovesAfterTheModeOrAReset()
+        {
+            var lesson = Cross(BoatMode.MinimumDistance, 6f);
+            User.Slide("currentSlider", 4.8f); // cos = -4.8 / 6: still no drift
+            Near(0f, lesson.netVelocity.x);
+            User.Click("resetButton");
+            User.Click("MinimumTimeButton");
+            User.Click("resetButton");
+            User.Slide("boatSpeedSlider", 5f);
+            User.Click("startButton");
+            Assert.Equal(4f, lesson.crossingTime); // 20 / 5, straight across
+        }
+
+        [Fact] // J-C-1
         public void AHeadingWithNoCrossingSpeedDriftsDownstreamAndTheAlongRiverModesKeepTime()
         {
             OpenChapter("RiverCrossing");
