@@ -79,10 +79,10 @@ public class PhysicsCar : MonoBehaviour
 
         if (started)
         {
-            if (selectedToRotate)
+            if (selectedToRotate && Input.GetMouseButtonDown(0))
             {
-                // No further click is checked. Whatever Field point the pointer is over becomes
-                // the target, and the selection is then cleared.
+                // The Field point clicked next becomes the target, and the selection is then
+                // cleared.
                 if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out var hit))
                 {
                     if (hit.collider.gameObject.CompareTag("Field"))
@@ -161,6 +161,7 @@ public class PhysicsCar : MonoBehaviour
             UnityEngine.Random.Range(transform.position.x + 2, transform.position.x + 5),
             transform.position.y,
             UnityEngine.Random.Range(transform.position.z + 2, transform.position.z + 5));
+        rotating = true;
     }
 
 

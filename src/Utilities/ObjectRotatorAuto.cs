@@ -22,13 +22,20 @@ namespace Utilities
 
         private void Start()
         {
-            // Static events hold this instance, and there is no unsubscribe when it is destroyed.
+            // Static events hold this instance until OnDestroy unsubscribes it.
             PhysicsCar.OnCarStarted += PhysicsCar_OnCarStarted;
             PhysicsCar.OnCarStopped += PhysicsCar_OnCarStopped;
             PhysicsCar.OnCarDirectionChanged += PhysicsCar_OnCarDirectionChanged;
             // Cleared first so that an out-of-range directionID leaves zero, meaning no rotation.
             objectsRotationDirection = Vector3.zero;
             SetRotationDirection();
+        }
+
+        private void OnDestroy()
+        {
+            PhysicsCar.OnCarStarted -= PhysicsCar_OnCarStarted;
+            PhysicsCar.OnCarStopped -= PhysicsCar_OnCarStopped;
+            PhysicsCar.OnCarDirectionChanged -= PhysicsCar_OnCarDirectionChanged;
         }
 
         private void PhysicsCar_OnCarDirectionChanged(int obj)

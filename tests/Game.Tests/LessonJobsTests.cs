@@ -163,6 +163,30 @@ namespace Game.Tests
             Assert.InRange(Vector3.Angle(car.forward, new Vector3(4.88f, 0.5f, 4.88f) - car.position), 0f, 20f);
         }
 
+        [Fact] // J-C-27
+        public void TheCarTurnsOnlyToAFieldPointClickedOrToItsRandomTarget()
+        {
+            Start("PhysicsCar");
+            var car = Go("Car").transform;
+            User.Click("StartCar");
+            User.Drag("Car", 150f, 0f); // picks the car, then passes over the field with no click there
+            Player.Run(1f);
+            Assert.Equal(0f, car.eulerAngles.y);
+            Find<PhysicsCar>().UpdateDirectionRandomly(); // 2 to 5 ahead on x and z: a right turn
+            Player.Run(0.5f);
+            Assert.InRange(car.eulerAngles.y, 5f, 70f);
+        }
+
+        [Fact] // J-E-34
+        public void ARotatorGoneWithItsSceneNoLongerListensToTheCar()
+        {
+            Start("ObjectRotatorAuto");
+            var old = Find<ObjectRotatorAuto>();
+            UnityEngine.SceneManagement.SceneManager.LoadScene("ObjectRotatorAuto");
+            Player.Step();
+            Assert.DoesNotContain(PhysicsCar.OnCarStarted.GetInvocationList(), d => ReferenceEquals(d.Target, old));
+        }
+
         [Fact] // J-E-34
         public void ObjectRotatorAutoSpinsWhileTheCarRunsAboutTheAxisOfItsTurn()
         {
