@@ -152,9 +152,9 @@ public class VectorUIManagers : MonoBehaviour
 
     internal static void SanitizeInput(string value, TMP_InputField inputField)
     {
-        // Empty text is allowed so the user can clear a field while typing; a partial entry such
-        // as "-" fails to parse and is replaced by "0".
-        if (string.IsNullOrEmpty(value)) return;
+        // Empty text and a lone "-" are allowed so the user can clear a field or start a negative
+        // number while typing; any other entry that fails to parse is replaced by "0".
+        if (string.IsNullOrEmpty(value) || value == "-") return;
         if (!float.TryParse(value, out _))
         {
             inputField.text = "0";
