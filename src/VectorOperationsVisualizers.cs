@@ -15,6 +15,7 @@ public class VectorOperationsVisualizers : MonoBehaviour
         public Vector3 resultVector;
         public List<LineRenderer> lines = new List<LineRenderer>();
         public List<GameObject> arrowHeads = new List<GameObject>();
+        public List<GameObject> areas = new List<GameObject>();
     }
 
     private VectorOperation currentOperation;
@@ -206,10 +207,9 @@ public class VectorOperationsVisualizers : MonoBehaviour
 
     private void CreateParallelogramArea(Vector3 vectorA, Vector3 vectorB)
     {
-        // This object is not registered in currentOperation, so ClearVisualizations never removes
-        // it.
         GameObject parallelogramObj = new GameObject("ParallelogramArea");
         parallelogramObj.transform.parent = transform;
+        currentOperation.areas.Add(parallelogramObj);
 
         MeshFilter meshFilter = parallelogramObj.AddComponent<MeshFilter>();
         MeshRenderer meshRenderer = parallelogramObj.AddComponent<MeshRenderer>();
@@ -254,8 +254,14 @@ public class VectorOperationsVisualizers : MonoBehaviour
                 if (arrow != null) Destroy(arrow);
             }
 
+            foreach (var area in currentOperation.areas)
+            {
+                if (area != null) Destroy(area);
+            }
+
             currentOperation.lines.Clear();
             currentOperation.arrowHeads.Clear();
+            currentOperation.areas.Clear();
         }
     }
 }

@@ -383,19 +383,19 @@ namespace Game.Tests
             Assert.Null(Go("mainMenuPanel"));
             Assert.Equal("Learn about single vector representation", Find<VectorUIManagers>().descriptionText.text);
             User.Type("xInput", "2");
-            User.Type("yInput", "-3"); // "0-" reads as no number: the field goes back to 0, then takes the 3
+            User.Type("yInput", "-3"); // the lone "-" stays while the number is typed
             User.Click("UpdateVector");
             var line = Go("VectorVisualizer").GetComponent<LineRenderer>();
-            Assert.Equal(new Vector3(2f, 3f, 0f), line.GetPosition(1)); // 2D
+            Assert.Equal(new Vector3(2f, -3f, 0f), line.GetPosition(1)); // 2D
             User.Toggle("toggle3D");
             User.Type("zInput", "4");
             User.Click("UpdateVector");
-            Assert.Equal(new Vector3(2f, 3f, 4f), line.GetPosition(1));
+            Assert.Equal(new Vector3(2f, -3f, 4f), line.GetPosition(1));
             User.Toggle("toggle1D");
             Assert.Equal(new Vector3(2f, 0f, 0f), line.GetPosition(1));
             Assert.True(Go("yInputContainer") == null && Go("zInputContainer") == null);
             User.Toggle("toggle3D"); // the typed vector shows whole again
-            Assert.Equal(new Vector3(2f, 3f, 4f), line.GetPosition(1));
+            Assert.Equal(new Vector3(2f, -3f, 4f), line.GetPosition(1));
             User.Click("ReturnToMainMenu");
             User.Click("Vector Addition"); // the same line and arrowhead serve the next lesson
             Assert.Single(Go("VectorVisualizer").GetComponents<LineRenderer>());
@@ -436,6 +436,12 @@ namespace Game.Tests
             Assert.Equal((Vector3.zero, new Vector3(0f, 0f, 6f)), Ends(Drawn("Vector_A × B")));
             var area = Go("ParallelogramArea").GetComponent<MeshFilter>().mesh.vertices;
             Assert.Equal(new[] { Vector3.zero, a, b, a + b }, area);
+            User.Click("CreateCrossProduct"); // the new drawing replaces the old area
+            Player.Step();
+            Assert.Single(visualiser.GetComponentsInChildren<MeshFilter>(), m => m.name == "ParallelogramArea");
+            User.Click("CreateVectorAddition");
+            Player.Step();
+            Assert.Null(Go("ParallelogramArea"));
         }
 
         [Fact] // J-C-21
