@@ -5,8 +5,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.Splines;
 
 /// <summary>
-/// Each left press starts a new line. Releasing over an object tagged GraphPaper draws the straight
-/// displacement segment from that line's first point to its last.
+/// Each left press off the UI starts a new line. Releasing over an object tagged GraphPaper draws
+/// the straight displacement segment from that line's first point to its last.
 /// </summary>
 public class LineManager1 : MonoBehaviour
 {
@@ -44,7 +44,7 @@ public class LineManager1 : MonoBehaviour
     void Update()
     {
         // Handle Line Drawing with LineRenderer (Mouse Click for Line Drawing)
-        if (Input.GetMouseButtonDown(0))  // Left click on mouse
+        if (Input.GetMouseButtonDown(0) && !IsPointerOverUIObject())  // Left click off the UI
         {
             // Stop tracking the last line if it exists
             if (lastLine != null)

@@ -12,11 +12,12 @@ public class VectorAddition : MonoBehaviour
 
     void Start()
     {
-        // Only the Start path checks for nulls; Update still reads both Transforms and throws when
-        // either is missing.
+        // A missing Transform is reported once and the component is disabled, so Update never
+        // reads it.
         if (vectorA == null || vectorB == null)
         {
             Debug.LogError("Please assign all vector Transforms in the Inspector.");
+            enabled = false;
             return;
         }
 

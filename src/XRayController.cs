@@ -131,7 +131,8 @@ public class XRayController : MonoBehaviour
             string debugText = $"[XRay] finalIntensity={finalIntensity:F3}";
             for (int i = 0; i < orderedObjects.Length; i++)
             {
-                debugText += $" | {orderedObjects[i].name}:{intensities[i]:F2}";
+                if (orderedObjects[i] != null)
+                    debugText += $" | {orderedObjects[i].name}:{intensities[i]:F2}";
             }
             Debug.Log(debugText);
         }
