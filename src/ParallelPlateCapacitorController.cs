@@ -136,10 +136,10 @@ public class ParallelPlateCapacitorController : MonoBehaviour
         
         GenerateArrowGrid();
         // Energy is measured against a full scale of 1100; for example 550 lights 50 of 100
-        // arrows. At least 5 arrows are always shown, so maxArrows below 5 would run past the
-        // grid.
+        // arrows. At least 5 arrows are always shown, and never more than the grid holds, which
+        // is fewer than maxArrows when its root rounds down.
         float chargeFraction = Mathf.Clamp01(storedEnergy / 1100);
-        int activeCount = Mathf.Max(5, Mathf.RoundToInt(maxArrows * chargeFraction));
+        int activeCount = Mathf.Min(arrowGridData.Count, Mathf.Max(5, Mathf.RoundToInt(maxArrows * chargeFraction)));
 
         // Five time constants come close to a full charge. visualScaleFactor stretches
         // nanosecond-scale times into seconds, for example 2e-6*5*1e6 = 10 s.

@@ -329,6 +329,22 @@ namespace Game.Tests
             Assert.Equal("6 = 6.0000 µF\n\n\nFinal Ceq = 2.4000 µF", Text(2)); // 4 in series with 6
         }
 
+        [Fact] // J-C-4
+        public void AGridSmallerThanTheArrowCountStillChargesFullyAndDischarges()
+        {
+            At("8", () => Set(Any("Panel8.1").GetComponent<ParallelPlateCapacitorController>(), "maxArrows", 50));
+            Tap("8.4");
+            Slide(2, 5f);
+            Slide(3, 5f);
+            Tap("Swtich On");
+            Player.Run(2f);
+            Assert.Equal(49, Arrows.Count(a => a.gameObject.activeSelf)); // a 7 x 7 grid
+            Tap("Swtich Off");
+            Tap("Discharge");
+            Player.Run(2f);
+            Assert.DoesNotContain(Arrows, a => a.gameObject.activeSelf);
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
