@@ -76,10 +76,12 @@ public class ParallelSeriesCombinationCapacitorController : MonoBehaviour
             case 1:
                 capacitorLines[0].ReplacePoints(currentCapacitor.capacitorLeftLeg.transform);
                 capacitorLines[2].ReplacePoints(currentCapacitor.capacitorRightLeg.transform);
+                currentCapacitor.capacitorRightLeg.RemoverAfter(3);
                 break;
             // Each new series capacitor is chained from the previous one's right leg.
-            // RemoverAfter(4) trims points left from a longer chain, so removing a capacitor also
-            // shortens the wire.
+            // RemoverAfter(4) trims points left from a longer chain, and RemoverAfter(3) drops the
+            // last shown capacitor's link to a hidden one, so removing a capacitor also shortens
+            // the wire.
             case 2:
             case 3:
                 // Cases 2 and 3 dereference previousCapacitor, which is set whenever two or more
@@ -87,6 +89,7 @@ public class ParallelSeriesCombinationCapacitorController : MonoBehaviour
                 previousCapacitor.capacitorRightLeg.AddPoints(currentCapacitor.capacitorLeftLeg.transform);
                 capacitorLines[2].ReplacePoints(currentCapacitor.capacitorRightLeg.transform);
                 previousCapacitor.capacitorRightLeg.RemoverAfter(4);
+                currentCapacitor.capacitorRightLeg.RemoverAfter(3);
                 break;
         }
     }

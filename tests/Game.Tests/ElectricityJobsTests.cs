@@ -345,6 +345,18 @@ namespace Game.Tests
             Assert.DoesNotContain(Arrows, a => a.gameObject.activeSelf);
         }
 
+        [Fact] // J-C-6
+        public void RemovingASeriesCapacitorOfTheCombinationShortensTheWireToIt()
+        {
+            At("8");
+            Tap("8.7");
+            Capacitor("2", "Add Series", "Add Series", "Add Series", "Remove Series");
+            CapacitorsController Combo(int i) => Any("ComboSeriesCapacitor" + i).GetComponent<CapacitorsController>();
+            Assert.DoesNotContain(Combo(3).capacitorLeftLeg.transform, Combo(2).capacitorRightLeg.GetCurrentList());
+            Tap("Remove Series");
+            Assert.DoesNotContain(Combo(2).capacitorLeftLeg.transform, Combo(1).capacitorRightLeg.GetCurrentList());
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
