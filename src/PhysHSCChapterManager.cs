@@ -23,24 +23,24 @@ public class PhysHSCChapterManager : MonoBehaviour
     [Header("UISections")]
     private protected UIInteractionController uIInteractionController;
 
-    /// <summary>
-    /// Subscribes to BottomTabController in Start and unsubscribes in OnDisable, so after a
-    /// disable/enable cycle the tabs no longer reach this chapter.
-    /// </summary>
     protected virtual void Start()
     {
         chapterTitleTextField.text = ChapterName;
-        BottomTabController.OnSectionSet += BottomTabController_OnSectionSet;
         uIInteractionController = UIInteractionController.Instance;
     }
 
 
-    private void OnEnable()
+    /// <summary>
+    /// Subscribes to BottomTabController in OnEnable and unsubscribes in OnDisable, so after a
+    /// disable/enable cycle the tabs still reach this chapter.
+    /// </summary>
+    protected virtual void OnEnable()
     {
+        BottomTabController.OnSectionSet += BottomTabController_OnSectionSet;
         InitializeSections();
     }
 
-    private void OnDisable()
+    protected virtual void OnDisable()
     {
         BottomTabController.OnSectionSet -= BottomTabController_OnSectionSet;
     }

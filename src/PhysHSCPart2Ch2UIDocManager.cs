@@ -67,14 +67,22 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
         }
 
         AssignSubSectionFunctions(CurrentSectionIndex());
-        // Subscribing after the first assignment means sub-buttons are wired only once the handler
-        // reports them. Until then subButtons is empty, and AssignSubSectionFunctions returns
-        // early.
+    }
+
+    // Sub-buttons are wired only once the handler reports them. Until then subButtons is empty,
+    // and AssignSubSectionFunctions returns early.
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (uiManagerSubSectionHandler == null)
+            return;
+
         uiManagerSubSectionHandler.OnSubSectionAdded += UiManagerSubSectionHandler_OnSubSectionAdded;
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         if (uiManagerSubSectionHandler == null)
             return;
 

@@ -37,13 +37,19 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
         }
 
         AssignSubSectionFunctions(CurrentSectionIndex());
-        // This subscription is paired with the unsubscribe in OnDisable. Because Start returns
-        // early when the handler is null, OnDisable uses the same field.
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (uiManagerSubSectionHandler == null) return;
+        // This subscription is paired with the unsubscribe in OnDisable, which uses the same field.
         uiManagerSubSectionHandler.OnSubSectionAdded += UiManagerSubSectionHandler_OnSubSectionAdded;
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         uiManagerSubSectionHandler.OnSubSectionAdded -= UiManagerSubSectionHandler_OnSubSectionAdded;
     }
 

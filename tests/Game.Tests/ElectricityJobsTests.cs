@@ -357,6 +357,18 @@ namespace Game.Tests
             Assert.DoesNotContain(Combo(2).capacitorLeftLeg.transform, Combo(1).capacitorRightLeg.GetCurrentList());
         }
 
+        [Fact] // J-B2a-2
+        public void TheChapterDisabledAndEnabledAgainStillWiresEachTabsSubSections()
+        {
+            At("1");
+            var manager = Find<PhysHSCPart2Ch2UIDocManager>().gameObject;
+            manager.SetActive(false);
+            manager.SetActive(true);
+            Tap("2");
+            Tap("2.2");
+            Assert.Equal(new[] { "Panel2.1" }, ActivePanels("2"));
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
