@@ -222,6 +222,7 @@ public class PhysHSCChapterManager : MonoBehaviour
 
         foreach (var dropdown in uIInteractionController.GetUIDropdowns())
         {
+            dropdown.GetTMP_Dropdown().onValueChanged.RemoveAllListeners();
             dropdown.gameObject.SetActive(false);
         }
 

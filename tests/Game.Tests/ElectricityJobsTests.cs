@@ -369,6 +369,16 @@ namespace Game.Tests
             Assert.Equal(new[] { "Panel2.1" }, ActivePanels("2"));
         }
 
+        [Fact] // J-B2a-19
+        public void TheGaussUsesOpenedTwiceShowEachScenarioOnce()
+        {
+            At("11");
+            Tap("11.2");
+            Tap("11.2");
+            User.Pick("Dropdown1", 1);
+            Assert.Equal("gaussLawUsage PointCharge", Definition);
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
