@@ -609,8 +609,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 {
                     switchButton.SetButtonText("Swtich On");
                     dischargeButton.GetButton().interactable = true;
-                    // A new Discharge listener is added on every switch-off, and none are removed
-                    // here. Each later click on Discharge runs every listener added so far.
+                    // The Discharge listener of an earlier switch-off is removed before this one is
+                    // added, so a click on Discharge runs it once.
+                    dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
                         sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeToCDc);
@@ -1108,6 +1109,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 {
                     switchButton.SetButtonText("Swtich On");
                     dischargeButton.GetButton().interactable = true;
+                    dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
 

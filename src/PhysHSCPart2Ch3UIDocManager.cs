@@ -678,7 +678,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
 
                         dischargeButton.GetButton().interactable = true;
 
-                        // The discharge handler is registered each time the switch is turned off.
+                        // The discharge handler is registered each time the switch is turned off, in
+                        // place of the one registered before.
+                        dischargeButton.GetButton().onClick.RemoveAllListeners();
                         dischargeButton.GetButton().onClick.AddListener(() =>
                         {
                             sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeToCDc);
@@ -1195,6 +1197,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     switchButton.SetButtonText("Swtich On");
                     dischargeButton.GetButton().interactable = true;
 
+                    dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
                         sec12InsulatorandDielectricController.DielectricController.Discharge();
