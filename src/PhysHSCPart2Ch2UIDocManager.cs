@@ -555,9 +555,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             });
 
 
-            // This local function runs only on slider changes, so energy and timeToCDc stay 0
-            // until a slider moves. A switch-on before any slider change therefore passes zeros to
-            // Charge.
+            // This local function runs on slider changes and once below, so a switch-on before any
+            // slider change charges with the energy and time constant of the sliders shown.
             void UpdateCalculations(float vval, float dval, float aval, float rval)
             {
 
@@ -587,6 +586,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             }
 
             infoText.SetTexts("C = EA/d");
+            UpdateCalculations(voltageVal, distanceVal, areaVal, resistanceVal);
 
             //misc
 

@@ -659,6 +659,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 });
 
                 textFields[0].SetTexts("C = EA/d");
+                ApplyFormulaAndImages(VVal, DVal, AVal, RVal);
 
                 switchButton.GetButton().onClick.AddListener(() =>
                 {
@@ -710,8 +711,8 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // The time constant RC is in seconds, because capacitance here is in farads
                     // rather than nF. Example: 1 Ω × 1.77e-8 F = 1.77e-8 s.
                     float t = (rval) * capacitance;
-                    // timeToCDc is captured by the switch and discharge handlers. Until a slider
-                    // moves, it and energy keep their starting value of 0.
+                    // timeToCDc is captured by the switch and discharge handlers. It and energy are
+                    // worked out once at setup too, so they never keep their starting value of 0.
                     timeToCDc = t;
 
                 }

@@ -379,6 +379,14 @@ namespace Game.Tests
             Assert.Equal("gaussLawUsage PointCharge", Definition);
         }
 
+        [Fact] // J-B2a-10
+        public void ThePlatePanelWorksOutItsReadingsBeforeASliderMoves()
+        {
+            At("8");
+            Tap("8.4");
+            Assert.Equal(new[] { "C = 17.71 nF", "Energy Stored,\nE = 1/2 CV² = 0.09 nJ" }, Texts(2, 3));
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
