@@ -524,9 +524,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
             UITMPTextGUIs eFI = textFields[0];
             UITMPTextGUIs eP = textFields[1];
 
-            eFI.SetTexts(string.Format(" Electric Field Intensity{0:F2} V", sec6ElectricDipoleController.GetSensorReadings().Item1));
+            eFI.SetTexts(string.Format(" Electric Field Intensity{0:F2} N/C", sec6ElectricDipoleController.GetSensorReadings().Item1));
 
-            eP.SetTexts(string.Format(" Electric Potential {0:F2} N/C", sec6ElectricDipoleController.GetSensorReadings().Item2));
+            eP.SetTexts(string.Format(" Electric Potential {0:F2} V", sec6ElectricDipoleController.GetSensorReadings().Item2));
 
         }
 
