@@ -661,11 +661,11 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 // controller refused the add, for example at a limit, the counts differ and the
                 // value is dropped again, so capacitorValues stays one-to-one with the drawn
                 // capacitors.
-                numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                 string inputText = addFaradVal.GetInputField().text;
-                // An empty field counts as 0. Text that is not a valid number makes
-                // Convert.ToDecimal throw, and the capacitor has already been added by this point.
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                // An empty field counts as 0. Text that is not a valid number, such as a lone "-",
+                // adds no capacitor, so it is read before the controller adds one.
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                 // The series panel keeps its values in capacitorValues and the parallel panel in
                 // parallelCapacitorValues, each in step with its own controller.
                 capacitorValues.Add(currentTextInputField);
@@ -784,9 +784,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             addButton.GetButton().onClick.AddListener(() =>
             {
-                numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                 string inputText = addFaradVal.GetInputField().text;
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                 capacitorValues.Add(currentTextInputField);
 
 
@@ -906,9 +906,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             addButtonSeries.GetButton().onClick.AddListener(() =>
             {
-                numberOfCapacitorsSeries = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: true);
                 string inputText = addFaradVal.GetInputField().text;
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitorsSeries = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: true);
                 seriesCaps.Add(currentTextInputField);
                 if (seriesCaps.Count != numberOfCapacitorsSeries)
                 {
@@ -935,9 +935,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             addButtonParallel.GetButton().onClick.AddListener(() =>
             {
-                numberOfCapacitorsParallel = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: false);
                 string inputText = addFaradVal.GetInputField().text;
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitorsParallel = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: false);
                 parallelCaps.Add(currentTextInputField);
                 if (parallelCaps.Count != numberOfCapacitorsParallel)
                 {

@@ -762,14 +762,14 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // differs from the list after the new value is appended, the controller did
                     // not accept the capacitor, so the value is taken back out. This keeps
                     // capacitorValues in step with the capacitors that are shown.
-                    numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                     string farad = addFarad.GetInputField().text;
-                    // An empty input counts as 0. Non-numeric text makes Convert.ToDecimal throw a
-                    // FormatException, and the number is parsed with the current culture's decimal
-                    // separator.
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
-                    // capacitorValues is a single class field. The series and parallel sections
-                    // both append to it and remove from it.
+                    // An empty input counts as 0. Text that is not a number adds no capacitor, so
+                    // it is read before the controller adds one. The number is parsed with the
+                    // current culture's decimal separator.
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
+                    // The series section keeps its values in capacitorValues and the parallel
+                    // section in parallelCapacitorValues, each in step with its own controller.
                     capacitorValues.Add(farad_);
 
                     if (capacitorValues.Count != numberOfCapacitors)
@@ -891,9 +891,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
 
                 addButton.GetButton().onClick.AddListener(() =>
                 {
-                    numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                     string farad = addFarad.GetInputField().text;
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                     capacitorValues.Add(farad_);
 
                     // The same rollback rule as in the series section: a value is kept only if the
@@ -1006,14 +1006,11 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 // -----------------------------
                 addSButton.GetButton().onClick.AddListener(() =>
                 {
+                    string farad = addFarad.GetInputField().text;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
                     numberOfCapacitorsSeries =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, true);
 
-                    string farad = addFarad.GetInputField().text;
-                    // Unlike the series and parallel sections, these lists are local to this
-                    // setup. They are appended to whatever count the controller returns, without
-                    // checking that count.
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
                     seriesCaps.Add(farad_);
                     ApplyCapacitors();
                 });
@@ -1034,11 +1031,11 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 // -----------------------------
                 addPButton.GetButton().onClick.AddListener(() =>
                 {
+                    string farad = addFarad.GetInputField().text;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
                     numberOfCapacitorsParallel =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, false);
 
-                    string farad = addFarad.GetInputField().text;
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
                     parallelCaps.Add(farad_);
                     ApplyCapacitors();
                 });

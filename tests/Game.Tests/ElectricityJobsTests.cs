@@ -387,6 +387,20 @@ namespace Game.Tests
             Assert.Equal(new[] { "C = 17.71 nF", "Energy Stored,\nE = 1/2 CV² = 0.09 nJ" }, Texts(2, 3));
         }
 
+        [Fact] // J-B2a-11, J-B2a-13
+        public void TextThatIsNoNumberAddsNoCapacitor()
+        {
+            At("8");
+            Tap("8.5");
+            Capacitor("-", "Add");
+            Capacitor("2", "Add");
+            Assert.Equal("\n\n1/C = 1/2\n\nCeq = 2.0000 uF", Text(2));
+            Tap("8.7");
+            Capacitor("-", "Add Series");
+            Capacitor("2", "Add Series");
+            Assert.Equal(new[] { false, false }, new[] { "SeriesCapacitor2", "ComboSeriesCapacitor2" }.Select(n => Any(n).activeSelf));
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
