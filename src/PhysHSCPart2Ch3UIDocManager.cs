@@ -883,6 +883,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 UITMPTextGUIs currentEquivalent = textFields[2];
 
                 float numberOfCapacitors = 0;
+                List<decimal> capacitorValues = parallelCapacitorValues;
 
 
                 addFarad.SetTitle("Add Farad");
@@ -998,8 +999,10 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 float numberOfCapacitorsParallel = 0;
                 decimal currentEquivalent_ = 0m;
 
-                List<decimal> seriesCaps = new List<decimal>();
-                List<decimal> parallelCaps = new List<decimal>();
+                // The lists are fields, so a reopened panel still holds the capacitors its
+                // controller draws.
+                List<decimal> seriesCaps = combinationSeriesCapacitorValues;
+                List<decimal> parallelCaps = combinationParallelCapacitorValues;
 
                 // -----------------------------
                 // Add / Remove Series Capacitors
@@ -1011,7 +1014,14 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     numberOfCapacitorsSeries =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, true);
 
+                    // As in the series and parallel sections, a value is kept only if the
+                    // controller's count matches the list length after the append.
                     seriesCaps.Add(farad_);
+                    if (seriesCaps.Count != numberOfCapacitorsSeries)
+                    {
+                        seriesCaps.RemoveAt(seriesCaps.Count - 1);
+                        return;
+                    }
                     ApplyCapacitors();
                 });
 
@@ -1037,6 +1047,11 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, false);
 
                     parallelCaps.Add(farad_);
+                    if (parallelCaps.Count != numberOfCapacitorsParallel)
+                    {
+                        parallelCaps.RemoveAt(parallelCaps.Count - 1);
+                        return;
+                    }
                     ApplyCapacitors();
                 });
 
@@ -1623,6 +1638,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
 
 
     [SerializeField] private List<decimal> capacitorValues = new List<decimal>();
+    [SerializeField] private List<decimal> parallelCapacitorValues = new List<decimal>();
+    [SerializeField] private List<decimal> combinationSeriesCapacitorValues = new List<decimal>();
+    [SerializeField] private List<decimal> combinationParallelCapacitorValues = new List<decimal>();
 
     /// <summary>
     /// Formats a value as mantissa and power of ten, rounded to the given significant figures
