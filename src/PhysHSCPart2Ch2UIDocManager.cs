@@ -54,6 +54,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
     //Section 12
     Sec15GaussLawController sec15GaussLawController;
+    // The Gauss panel's flux handler on the static drag event, so a reopened panel or a destroyed
+    // manager removes it.
+    Action updateFlux;
 
 
     protected override void Start()
@@ -87,6 +90,13 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             return;
 
         uiManagerSubSectionHandler.OnSubSectionAdded -= UiManagerSubSectionHandler_OnSubSectionAdded;
+    }
+
+    // The drag event is static, so this manager's handlers leave it with the manager.
+    private void OnDestroy()
+    {
+        ObjectDragController.OnDragging -= UpdateUIValues;
+        ObjectDragController.OnDragging -= updateFlux;
     }
 
     /// <summary>
@@ -1307,18 +1317,20 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             {
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(true);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(false);
-                // The flux handler is removed before it is added, so switching shapes repeatedly
-                // never subscribes UpdateFlux to OnDragging more than once.
-                ObjectDragController.OnDragging -= UpdateFlux;
-                ObjectDragController.OnDragging += UpdateFlux;
+                // The last flux handler, of this opening of the panel or an earlier one, is removed
+                // before this one is added, so UpdateFlux is never subscribed more than once.
+                ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = UpdateFlux;
+                ObjectDragController.OnDragging += updateFlux;
             });
 
             cubeButton.GetButton().onClick.AddListener(() =>
             {
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(false);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(true);
-                ObjectDragController.OnDragging -= UpdateFlux;
-                ObjectDragController.OnDragging += UpdateFlux;
+                ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = UpdateFlux;
+                ObjectDragController.OnDragging += updateFlux;
             });
 
             chargeSlider.GetSlider().onValueChanged.AddListener((_) =>
@@ -1496,7 +1508,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
     /// <summary>
     /// The dipole readings are read on every drag event once a sensor sub-button is chosen. Both
-    /// sub-buttons add this handler once, and it is removed whenever a section is configured.
+    /// sub-buttons add this handler once, and it is removed whenever a section is configured and
+    /// when the manager is destroyed.
     /// </summary>
     void UpdateUIValues()
     {

@@ -25,6 +25,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
     Sec13ElectricFieldIntensity sec13ElectricFieldIntensity;
     Sec14ElectricFluxController sec14ElectricFluxController;
     Sec15GaussLawController sec15GaussLawController;
+    // The Gauss law panel's flux handler on the static drag event, so a reopened panel or a
+    // destroyed manager removes it.
+    Action updateFlux;
 
     protected override void Start()
     {
@@ -51,6 +54,12 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
     {
         base.OnDisable();
         uiManagerSubSectionHandler.OnSubSectionAdded -= UiManagerSubSectionHandler_OnSubSectionAdded;
+    }
+
+    // The drag event is static, so the flux handler leaves it with this manager.
+    private void OnDestroy()
+    {
+        Utilities.ObjectDragController.OnDragging -= updateFlux;
     }
 
     /// <summary>
@@ -1432,10 +1441,12 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(true);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(false);
 
-                // Unsubscribing before subscribing keeps exactly one OnDragging subscription,
-                // however often the Sphere or Cube button is pressed.
-                Utilities.ObjectDragController.OnDragging -= OnUpdateFluxPerspective;
-                Utilities.ObjectDragController.OnDragging += OnUpdateFluxPerspective;
+                // Unsubscribing the last handler, of this setup or an earlier one, before
+                // subscribing keeps exactly one OnDragging subscription, however often the Sphere
+                // or Cube button is pressed.
+                Utilities.ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = OnUpdateFluxPerspective;
+                Utilities.ObjectDragController.OnDragging += updateFlux;
 
             });
             boxButton.GetButton().onClick.AddListener(() =>
@@ -1443,8 +1454,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(false);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(true);
 
-                Utilities.ObjectDragController.OnDragging -= OnUpdateFluxPerspective;
-                Utilities.ObjectDragController.OnDragging += OnUpdateFluxPerspective;
+                Utilities.ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = OnUpdateFluxPerspective;
+                Utilities.ObjectDragController.OnDragging += updateFlux;
             });
 
 

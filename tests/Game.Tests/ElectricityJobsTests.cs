@@ -401,6 +401,22 @@ namespace Game.Tests
             Assert.Equal(new[] { false, false }, new[] { "SeriesCapacitor2", "ComboSeriesCapacitor2" }.Select(n => Any(n).activeSelf));
         }
 
+        [Fact] // J-B2a-8, J-B2a-18
+        public void TheDragReadingsLeaveTheDragEventWhenTheirPanelReopensAndWithTheChapter()
+        {
+            At("11");
+            int Handlers() => ObjectDragController.OnDragging?.GetInvocationList().Length ?? 0;
+            int before = Handlers();
+            foreach (var b in new[] { "11.1", "Sphere", "11.1", "Cube" }) Tap(b);
+            Assert.Equal(before + 1, Handlers());
+            Player.Run(2.1f);
+            Tap("7");
+            Tap("7.2");
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Ch3);
+            Player.Step();
+            Assert.Equal(before, Handlers());
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
