@@ -54,6 +54,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
     //Section 12
     Sec15GaussLawController sec15GaussLawController;
+    // The Gauss panel's flux handler on the static drag event, so a reopened panel or a destroyed
+    // manager removes it.
+    Action updateFlux;
 
 
     protected override void Start()
@@ -67,18 +70,33 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
         }
 
         AssignSubSectionFunctions(CurrentSectionIndex());
-        // Subscribing after the first assignment means sub-buttons are wired only once the handler
-        // reports them. Until then subButtons is empty, and AssignSubSectionFunctions returns
-        // early.
+    }
+
+    // Sub-buttons are wired only once the handler reports them. Until then subButtons is empty,
+    // and AssignSubSectionFunctions returns early.
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (uiManagerSubSectionHandler == null)
+            return;
+
         uiManagerSubSectionHandler.OnSubSectionAdded += UiManagerSubSectionHandler_OnSubSectionAdded;
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         if (uiManagerSubSectionHandler == null)
             return;
 
         uiManagerSubSectionHandler.OnSubSectionAdded -= UiManagerSubSectionHandler_OnSubSectionAdded;
+    }
+
+    // The drag event is static, so this manager's handlers leave it with the manager.
+    private void OnDestroy()
+    {
+        ObjectDragController.OnDragging -= UpdateUIValues;
+        ObjectDragController.OnDragging -= updateFlux;
     }
 
     /// <summary>
@@ -547,9 +565,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             });
 
 
-            // This local function runs only on slider changes, so energy and timeToCDc stay 0
-            // until a slider moves. A switch-on before any slider change therefore passes zeros to
-            // Charge.
+            // This local function runs on slider changes and once below, so a switch-on before any
+            // slider change charges with the energy and time constant of the sliders shown.
             void UpdateCalculations(float vval, float dval, float aval, float rval)
             {
 
@@ -579,6 +596,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             }
 
             infoText.SetTexts("C = EA/d");
+            UpdateCalculations(voltageVal, distanceVal, areaVal, resistanceVal);
 
             //misc
 
@@ -601,8 +619,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 {
                     switchButton.SetButtonText("Swtich On");
                     dischargeButton.GetButton().interactable = true;
-                    // A new Discharge listener is added on every switch-off, and none are removed
-                    // here. Each later click on Discharge runs every listener added so far.
+                    // The Discharge listener of an earlier switch-off is removed before this one is
+                    // added, so a click on Discharge runs it once.
+                    dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
                         sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeToCDc);
@@ -652,11 +671,11 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 // controller refused the add, for example at a limit, the counts differ and the
                 // value is dropped again, so capacitorValues stays one-to-one with the drawn
                 // capacitors.
-                numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                 string inputText = addFaradVal.GetInputField().text;
-                // An empty field counts as 0. Text that is not a valid number makes
-                // Convert.ToDecimal throw, and the capacitor has already been added by this point.
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                // An empty field counts as 0. Text that is not a valid number, such as a lone "-",
+                // adds no capacitor, so it is read before the controller adds one.
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                 // The series panel keeps its values in capacitorValues and the parallel panel in
                 // parallelCapacitorValues, each in step with its own controller.
                 capacitorValues.Add(currentTextInputField);
@@ -775,9 +794,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             addButton.GetButton().onClick.AddListener(() =>
             {
-                numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                 string inputText = addFaradVal.GetInputField().text;
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                 capacitorValues.Add(currentTextInputField);
 
 
@@ -897,9 +916,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             addButtonSeries.GetButton().onClick.AddListener(() =>
             {
-                numberOfCapacitorsSeries = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: true);
                 string inputText = addFaradVal.GetInputField().text;
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitorsSeries = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: true);
                 seriesCaps.Add(currentTextInputField);
                 if (seriesCaps.Count != numberOfCapacitorsSeries)
                 {
@@ -926,9 +945,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
             addButtonParallel.GetButton().onClick.AddListener(() =>
             {
-                numberOfCapacitorsParallel = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: false);
                 string inputText = addFaradVal.GetInputField().text;
-                decimal currentTextInputField = string.IsNullOrEmpty(inputText) ? 0m : Convert.ToDecimal(inputText);
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                numberOfCapacitorsParallel = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: false);
                 parallelCaps.Add(currentTextInputField);
                 if (parallelCaps.Count != numberOfCapacitorsParallel)
                 {
@@ -1100,6 +1119,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 {
                     switchButton.SetButtonText("Swtich On");
                     dischargeButton.GetButton().interactable = true;
+                    dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
 
@@ -1297,18 +1317,20 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             {
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(true);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(false);
-                // The flux handler is removed before it is added, so switching shapes repeatedly
-                // never subscribes UpdateFlux to OnDragging more than once.
-                ObjectDragController.OnDragging -= UpdateFlux;
-                ObjectDragController.OnDragging += UpdateFlux;
+                // The last flux handler, of this opening of the panel or an earlier one, is removed
+                // before this one is added, so UpdateFlux is never subscribed more than once.
+                ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = UpdateFlux;
+                ObjectDragController.OnDragging += updateFlux;
             });
 
             cubeButton.GetButton().onClick.AddListener(() =>
             {
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(false);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(true);
-                ObjectDragController.OnDragging -= UpdateFlux;
-                ObjectDragController.OnDragging += UpdateFlux;
+                ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = UpdateFlux;
+                ObjectDragController.OnDragging += updateFlux;
             });
 
             chargeSlider.GetSlider().onValueChanged.AddListener((_) =>
@@ -1486,7 +1508,8 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
     /// <summary>
     /// The dipole readings are read on every drag event once a sensor sub-button is chosen. Both
-    /// sub-buttons add this handler once, and it is removed whenever a section is configured.
+    /// sub-buttons add this handler once, and it is removed whenever a section is configured and
+    /// when the manager is destroyed.
     /// </summary>
     void UpdateUIValues()
     {

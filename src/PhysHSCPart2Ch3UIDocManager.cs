@@ -25,6 +25,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
     Sec13ElectricFieldIntensity sec13ElectricFieldIntensity;
     Sec14ElectricFluxController sec14ElectricFluxController;
     Sec15GaussLawController sec15GaussLawController;
+    // The Gauss law panel's flux handler on the static drag event, so a reopened panel or a
+    // destroyed manager removes it.
+    Action updateFlux;
 
     protected override void Start()
     {
@@ -37,14 +40,26 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
         }
 
         AssignSubSectionFunctions(CurrentSectionIndex());
-        // This subscription is paired with the unsubscribe in OnDisable. Because Start returns
-        // early when the handler is null, OnDisable uses the same field.
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        if (uiManagerSubSectionHandler == null) return;
+        // This subscription is paired with the unsubscribe in OnDisable, which uses the same field.
         uiManagerSubSectionHandler.OnSubSectionAdded += UiManagerSubSectionHandler_OnSubSectionAdded;
     }
 
-    private void OnDisable()
+    protected override void OnDisable()
     {
+        base.OnDisable();
         uiManagerSubSectionHandler.OnSubSectionAdded -= UiManagerSubSectionHandler_OnSubSectionAdded;
+    }
+
+    // The drag event is static, so the flux handler leaves it with this manager.
+    private void OnDestroy()
+    {
+        Utilities.ObjectDragController.OnDragging -= updateFlux;
     }
 
     /// <summary>
@@ -518,9 +533,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
             UITMPTextGUIs eFI = textFields[0];
             UITMPTextGUIs eP = textFields[1];
 
-            eFI.SetTexts(string.Format(" Electric Field Intensity{0:F2} V", sec6ElectricDipoleController.GetSensorReadings().Item1));
+            eFI.SetTexts(string.Format(" Electric Field Intensity{0:F2} N/C", sec6ElectricDipoleController.GetSensorReadings().Item1));
 
-            eP.SetTexts(string.Format(" Electric Potential {0:F2} N/C", sec6ElectricDipoleController.GetSensorReadings().Item2));
+            eP.SetTexts(string.Format(" Electric Potential {0:F2} V", sec6ElectricDipoleController.GetSensorReadings().Item2));
 
         }
 
@@ -653,6 +668,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 });
 
                 textFields[0].SetTexts("C = EA/d");
+                ApplyFormulaAndImages(VVal, DVal, AVal, RVal);
 
                 switchButton.GetButton().onClick.AddListener(() =>
                 {
@@ -672,7 +688,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
 
                         dischargeButton.GetButton().interactable = true;
 
-                        // The discharge handler is registered each time the switch is turned off.
+                        // The discharge handler is registered each time the switch is turned off, in
+                        // place of the one registered before.
+                        dischargeButton.GetButton().onClick.RemoveAllListeners();
                         dischargeButton.GetButton().onClick.AddListener(() =>
                         {
                             sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeToCDc);
@@ -702,8 +720,8 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // The time constant RC is in seconds, because capacitance here is in farads
                     // rather than nF. Example: 1 Ω × 1.77e-8 F = 1.77e-8 s.
                     float t = (rval) * capacitance;
-                    // timeToCDc is captured by the switch and discharge handlers. Until a slider
-                    // moves, it and energy keep their starting value of 0.
+                    // timeToCDc is captured by the switch and discharge handlers. It and energy are
+                    // worked out once at setup too, so they never keep their starting value of 0.
                     timeToCDc = t;
 
                 }
@@ -753,14 +771,14 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // differs from the list after the new value is appended, the controller did
                     // not accept the capacitor, so the value is taken back out. This keeps
                     // capacitorValues in step with the capacitors that are shown.
-                    numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                     string farad = addFarad.GetInputField().text;
-                    // An empty input counts as 0. Non-numeric text makes Convert.ToDecimal throw a
-                    // FormatException, and the number is parsed with the current culture's decimal
-                    // separator.
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
-                    // capacitorValues is a single class field. The series and parallel sections
-                    // both append to it and remove from it.
+                    // An empty input counts as 0. Text that is not a number adds no capacitor, so
+                    // it is read before the controller adds one. The number is parsed with the
+                    // current culture's decimal separator.
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
+                    // The series section keeps its values in capacitorValues and the parallel
+                    // section in parallelCapacitorValues, each in step with its own controller.
                     capacitorValues.Add(farad_);
 
                     if (capacitorValues.Count != numberOfCapacitors)
@@ -874,6 +892,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 UITMPTextGUIs currentEquivalent = textFields[2];
 
                 float numberOfCapacitors = 0;
+                List<decimal> capacitorValues = parallelCapacitorValues;
 
 
                 addFarad.SetTitle("Add Farad");
@@ -882,9 +901,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
 
                 addButton.GetButton().onClick.AddListener(() =>
                 {
-                    numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                     string farad = addFarad.GetInputField().text;
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
                     capacitorValues.Add(farad_);
 
                     // The same rollback rule as in the series section: a value is kept only if the
@@ -989,23 +1008,29 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 float numberOfCapacitorsParallel = 0;
                 decimal currentEquivalent_ = 0m;
 
-                List<decimal> seriesCaps = new List<decimal>();
-                List<decimal> parallelCaps = new List<decimal>();
+                // The lists are fields, so a reopened panel still holds the capacitors its
+                // controller draws.
+                List<decimal> seriesCaps = combinationSeriesCapacitorValues;
+                List<decimal> parallelCaps = combinationParallelCapacitorValues;
 
                 // -----------------------------
                 // Add / Remove Series Capacitors
                 // -----------------------------
                 addSButton.GetButton().onClick.AddListener(() =>
                 {
+                    string farad = addFarad.GetInputField().text;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
                     numberOfCapacitorsSeries =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, true);
 
-                    string farad = addFarad.GetInputField().text;
-                    // Unlike the series and parallel sections, these lists are local to this
-                    // setup. They are appended to whatever count the controller returns, without
-                    // checking that count.
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
+                    // As in the series and parallel sections, a value is kept only if the
+                    // controller's count matches the list length after the append.
                     seriesCaps.Add(farad_);
+                    if (seriesCaps.Count != numberOfCapacitorsSeries)
+                    {
+                        seriesCaps.RemoveAt(seriesCaps.Count - 1);
+                        return;
+                    }
                     ApplyCapacitors();
                 });
 
@@ -1025,12 +1050,17 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 // -----------------------------
                 addPButton.GetButton().onClick.AddListener(() =>
                 {
+                    string farad = addFarad.GetInputField().text;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
                     numberOfCapacitorsParallel =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, false);
 
-                    string farad = addFarad.GetInputField().text;
-                    decimal farad_ = string.IsNullOrEmpty(farad) ? 0m : Convert.ToDecimal(farad);
                     parallelCaps.Add(farad_);
+                    if (parallelCaps.Count != numberOfCapacitorsParallel)
+                    {
+                        parallelCaps.RemoveAt(parallelCaps.Count - 1);
+                        return;
+                    }
                     ApplyCapacitors();
                 });
 
@@ -1189,6 +1219,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     switchButton.SetButtonText("Swtich On");
                     dischargeButton.GetButton().interactable = true;
 
+                    dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
                         sec12InsulatorandDielectricController.DielectricController.Discharge();
@@ -1410,10 +1441,12 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(true);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(false);
 
-                // Unsubscribing before subscribing keeps exactly one OnDragging subscription,
-                // however often the Sphere or Cube button is pressed.
-                Utilities.ObjectDragController.OnDragging -= OnUpdateFluxPerspective;
-                Utilities.ObjectDragController.OnDragging += OnUpdateFluxPerspective;
+                // Unsubscribing the last handler, of this setup or an earlier one, before
+                // subscribing keeps exactly one OnDragging subscription, however often the Sphere
+                // or Cube button is pressed.
+                Utilities.ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = OnUpdateFluxPerspective;
+                Utilities.ObjectDragController.OnDragging += updateFlux;
 
             });
             boxButton.GetButton().onClick.AddListener(() =>
@@ -1421,8 +1454,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.sphereGauss.gameObject.SetActive(false);
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(true);
 
-                Utilities.ObjectDragController.OnDragging -= OnUpdateFluxPerspective;
-                Utilities.ObjectDragController.OnDragging += OnUpdateFluxPerspective;
+                Utilities.ObjectDragController.OnDragging -= updateFlux;
+                updateFlux = OnUpdateFluxPerspective;
+                Utilities.ObjectDragController.OnDragging += updateFlux;
             });
 
 
@@ -1616,6 +1650,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
 
 
     [SerializeField] private List<decimal> capacitorValues = new List<decimal>();
+    [SerializeField] private List<decimal> parallelCapacitorValues = new List<decimal>();
+    [SerializeField] private List<decimal> combinationSeriesCapacitorValues = new List<decimal>();
+    [SerializeField] private List<decimal> combinationParallelCapacitorValues = new List<decimal>();
 
     /// <summary>
     /// Formats a value as mantissa and power of ten, rounded to the given significant figures

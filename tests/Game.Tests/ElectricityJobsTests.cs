@@ -329,6 +329,94 @@ namespace Game.Tests
             Assert.Equal("6 = 6.0000 µF\n\n\nFinal Ceq = 2.4000 µF", Text(2)); // 4 in series with 6
         }
 
+        [Fact] // J-C-4
+        public void AGridSmallerThanTheArrowCountStillChargesFullyAndDischarges()
+        {
+            At("8", () => Set(Any("Panel8.1").GetComponent<ParallelPlateCapacitorController>(), "maxArrows", 50));
+            Tap("8.4");
+            Slide(2, 5f);
+            Slide(3, 5f);
+            Tap("Swtich On");
+            Player.Run(2f);
+            Assert.Equal(49, Arrows.Count(a => a.gameObject.activeSelf)); // a 7 x 7 grid
+            Tap("Swtich Off");
+            Tap("Discharge");
+            Player.Run(2f);
+            Assert.DoesNotContain(Arrows, a => a.gameObject.activeSelf);
+        }
+
+        [Fact] // J-C-6
+        public void RemovingASeriesCapacitorOfTheCombinationShortensTheWireToIt()
+        {
+            At("8");
+            Tap("8.7");
+            Capacitor("2", "Add Series", "Add Series", "Add Series", "Remove Series");
+            CapacitorsController Combo(int i) => Any("ComboSeriesCapacitor" + i).GetComponent<CapacitorsController>();
+            Assert.DoesNotContain(Combo(3).capacitorLeftLeg.transform, Combo(2).capacitorRightLeg.GetCurrentList());
+            Tap("Remove Series");
+            Assert.DoesNotContain(Combo(2).capacitorLeftLeg.transform, Combo(1).capacitorRightLeg.GetCurrentList());
+        }
+
+        [Fact] // J-B2a-2
+        public void TheChapterDisabledAndEnabledAgainStillWiresEachTabsSubSections()
+        {
+            At("1");
+            var manager = Find<PhysHSCPart2Ch2UIDocManager>().gameObject;
+            manager.SetActive(false);
+            manager.SetActive(true);
+            Tap("2");
+            Tap("2.2");
+            Assert.Equal(new[] { "Panel2.1" }, ActivePanels("2"));
+        }
+
+        [Fact] // J-B2a-19
+        public void TheGaussUsesOpenedTwiceShowEachScenarioOnce()
+        {
+            At("11");
+            Tap("11.2");
+            Tap("11.2");
+            User.Pick("Dropdown1", 1);
+            Assert.Equal("gaussLawUsage PointCharge", Definition);
+        }
+
+        [Fact] // J-B2a-10
+        public void ThePlatePanelWorksOutItsReadingsBeforeASliderMoves()
+        {
+            At("8");
+            Tap("8.4");
+            Assert.Equal(new[] { "C = 17.71 nF", "Energy Stored,\nE = 1/2 CV² = 0.09 nJ" }, Texts(2, 3));
+        }
+
+        [Fact] // J-B2a-11, J-B2a-13
+        public void TextThatIsNoNumberAddsNoCapacitor()
+        {
+            At("8");
+            Tap("8.5");
+            Capacitor("-", "Add");
+            Capacitor("2", "Add");
+            Assert.Equal("\n\n1/C = 1/2\n\nCeq = 2.0000 uF", Text(2));
+            Tap("8.7");
+            Capacitor("-", "Add Series");
+            Capacitor("2", "Add Series");
+            Assert.Equal(new[] { false, false }, new[] { "SeriesCapacitor2", "ComboSeriesCapacitor2" }.Select(n => Any(n).activeSelf));
+        }
+
+        [Fact] // J-B2a-8, J-B2a-18
+        public void TheDragReadingsLeaveTheDragEventWhenTheirPanelReopensAndWithTheChapter()
+        {
+            At("11");
+            int Handlers() => ObjectDragController.OnDragging?.GetInvocationList().Length ?? 0;
+            int before = Handlers();
+            foreach (var b in new[] { "11.1", "Sphere", "11.1", "Cube" }) Tap(b);
+            Assert.Equal(before + 1, Handlers());
+            Player.Run(2.1f);
+            Tap("7");
+            Tap("7.2");
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Ch3);
+            Player.Step();
+            Assert.Equal(before, Handlers());
+        }
+
         [Fact] // J-B2a-14
         public void TheConductorViewIsOrthographicAndItsButtonReadsTheCharge()
         {
