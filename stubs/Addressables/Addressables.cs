@@ -155,6 +155,7 @@ namespace UnityEngine.AddressableAssets
 
         /// <summary>The stand-in keeps no asset memory, so a release only checks the handle.</summary>
         public static void Release<TObject>(AsyncOperationHandle<TObject> handle) => Operation.Of(handle.op);
+        public static void Release(AsyncOperationHandle handle) => Operation.Of(handle.op);
     }
 }
 
