@@ -108,10 +108,10 @@ namespace Utilities
             float topOverlap = panelCorners[1].y - canvasCorners[1].y;
             float bottomOverlap = canvasCorners[0].y - panelCorners[0].y;
 
-            // Correction is applied in local units from world overlaps, which match only when
-            // parent scale is one.
-            if (topOverlap > 0) targetLocalPos.y -= topOverlap;
-            if (bottomOverlap > 0) targetLocalPos.y += bottomOverlap;
+            // The world overlaps are turned into the parent's local units by its world scale.
+            float parentScale = transform.parent.lossyScale.y;
+            if (topOverlap > 0) targetLocalPos.y -= topOverlap / parentScale;
+            if (bottomOverlap > 0) targetLocalPos.y += bottomOverlap / parentScale;
 
             return targetLocalPos;
         }

@@ -1,3 +1,4 @@
+using System.IO;
 using StandIn;
 using TMPro;
 using UnityEngine;
@@ -239,6 +240,35 @@ namespace Game.Tests
             Go("username").GetComponent<TMP_InputField>().onEndEdit.AddListener(_ => ended++);
             User.Key(KeyCode.Escape);
             Assert.Equal(1, ended);
+        }
+
+        [Fact] // J-A-2
+        public void ARememberedPasswordIsStoredEncryptedAndStillPrefilled()
+        {
+            string user = NewUser("pass-1234");
+            Start("LoginScene");
+            User.Toggle("rememberPasswordToggle");
+            LogInAgain(user, "pass-1234");
+            Assert.DoesNotContain("pass-1234", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json")));
+            Restart("LoginScene");
+            Assert.Equal("pass-1234", Go("password").GetComponent<TMP_InputField>().text);
+        }
+
+        [Fact] // J-E-55
+        public void OnAScaledCanvasTheLoginPanelStopsAtTheCanvasTop()
+        {
+            float home = 0;
+            Start("LoginScene", () =>
+            {
+                Screen.orientation = ScreenOrientation.Portrait;
+                Go("Canvas").transform.localScale = new Vector3(2, 2, 1);
+                var panel = (RectTransform)Go("Canvas/LoginPanel").transform;
+                home = Screen.height / 2f - panel.rect.height / 2 - 50;
+                panel.localPosition = new Vector3(0, home, 0);
+            });
+            User.Click("password");
+            Player.Run(0.4f);
+            Assert.Equal(home + 50, Go("Canvas/LoginPanel").transform.localPosition.y, 3);
         }
     }
 }

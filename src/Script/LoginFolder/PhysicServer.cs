@@ -154,7 +154,7 @@ namespace Script.LoginFolder
         private static void SaveCredentials(string user, string pass)
         {
             PlayerPrefs.SetString("SavedUsername", user);
-            PlayerPrefs.SetString("SavedPassword", pass);
+            PlayerPrefs.SetString("SavedPassword", EncryptPassword(pass));
             PlayerPrefs.Save();
         }
 
@@ -163,7 +163,7 @@ namespace Script.LoginFolder
             if (PlayerPrefs.HasKey("SavedUsername") && PlayerPrefs.HasKey("SavedPassword"))
             {
                 username.text = PlayerPrefs.GetString("SavedUsername");
-                password.text = PlayerPrefs.GetString("SavedPassword");
+                password.text = DecryptPassword(PlayerPrefs.GetString("SavedPassword"));
                 rememberPasswordToggle.isOn = true;
             }
         }
