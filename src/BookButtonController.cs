@@ -42,9 +42,13 @@ public class BookButtonController : MonoBehaviour
         _bookButton = root.Q<Button>("bookBtn");
 
         _bookButton.style.visibility = Visibility.Visible;
-        // Subscribed on each enable and never removed, so re-enabling adds another handler and one
-        // click toggles more than once.
-        _bookButton.clicked += () => ToggleBookTexts();
+        // Subscribed on each enable and removed on disable, so one click always toggles once.
+        _bookButton.clicked += ToggleBookTexts;
+    }
+
+    private void OnDisable()
+    {
+        _bookButton.clicked -= ToggleBookTexts;
     }
 
     /// <summary>

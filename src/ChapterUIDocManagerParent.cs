@@ -59,6 +59,7 @@ public class ChapterUIDocManagerParent : MonoBehaviour
     private void OnDestroy()
     {
         chapterAPIManager.OnPdfSetupComplete -= HandlePdfSetup;
+        UIManager.OnDrawingSelected -= UIManager_OnDrawingSelected;
     }
 
     public void SetPdfDynamicSetup(PdfDynamicSetup pdfDynamicSetup)
@@ -81,8 +82,8 @@ public class ChapterUIDocManagerParent : MonoBehaviour
     protected void InitAChapter()
     {
         mainCamera = Camera.main;
-        // Added on every call and never removed here, so calling this twice runs the handler twice
-        // per event.
+        // Removed first, so calling this twice still runs the handler once per event; OnDestroy removes it.
+        UIManager.OnDrawingSelected -= UIManager_OnDrawingSelected;
         UIManager.OnDrawingSelected += UIManager_OnDrawingSelected;
 
         uiDocument = GetComponent<UIDocument>();

@@ -170,5 +170,27 @@ namespace Game.Tests
             process.StandardInput.AutoFlush = true;
             return process;
         }
+
+        [Fact] // J-A-32
+        public void TheBookButtonStillOpensThePanelsAfterItsBarIsDisabledAndEnabled()
+        {
+            Start("PhysHscPart1Ch8");
+            var book = Find<BookButtonController>();
+            book.enabled = false;
+            book.enabled = true;
+            User.Click("MenuBar/bookBtn");
+            Player.Run(0.6f);
+            Assert.True(((GameObject[])Get(book, "_smallPdfViewerScreen"))[0].activeSelf);
+        }
+
+        [Fact] // J-A-46
+        public void ALeftChapterScreenNoLongerHearsTheDrawingTab()
+        {
+            Start("PhysHscPart1Ch8");
+            var screen = Find<ChapterUIDocManagerParent>();
+            User.Click("MenuBtn");
+            Player.Step();
+            Assert.DoesNotContain(UI.UIManager.OnDrawingSelected?.GetInvocationList() ?? new Delegate[0], d => d.Target == (object)screen);
+        }
     }
 }
