@@ -19,7 +19,9 @@ public class MenuManager : MonoBehaviour
 
     void HandleBackButtonPress()
     {
-        SceneManager.LoadScene("menuScene"); 
+        // Set before the load: the scene load destroys this object, and its coroutines with it.
+        Screen.orientation = ScreenOrientation.Portrait;
+        SceneManager.LoadScene(menuScene); 
         StartCoroutine(SetPortraitMode()); 
     }
 

@@ -199,5 +199,16 @@ namespace Game.Tests
             Start("ResetButtonClick");
             Assert.Null(Go("menuButton"));
         }
+
+        [Fact] // J-A-47
+        public void EscapeInASubjectSceneLoadsTheMenuSceneSetOnItInPortrait()
+        {
+            Start("PhysicsScene", () => Set(Find<MenuManager>(), "menuScene", "BiologyScene"));
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
+            User.Key(KeyCode.Escape);
+            Player.Run(0.1f);
+            Assert.Equal("BiologyScene", Active);
+            Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+        }
     }
 }
