@@ -37,6 +37,12 @@ namespace Utilities
             typingCoroutine = StartCoroutine(StartTyping());
         }
 
+        void OnDisable()
+        {
+            // Disabling stops the reveal, so the full text is put back for the next enable to capture.
+            tmpText.text = fullText;
+        }
+
         IEnumerator StartTyping()
         {
             tmpText.text = "";

@@ -185,5 +185,21 @@ namespace Game.Tests
             Player.Run(1.05f);
             Assert.Equal(new[] { ("TMPDynamicTextViewing", ""), ("TMPDynamicTextViewing", "Hi") }, Changes);
         }
+
+        [Fact] // J-E-50
+        public void TMPDynamicTextViewingDisabledMidRevealRevealsAllOfItWhenEnabled()
+        {
+            Start("TMPDynamicTextViewing", () =>
+            {
+                Go("TMPDynamicTextViewing").GetComponent<TextMeshProUGUI>().text = "Hi there";
+                Find<TMPDynamicTextViewing>().typingSpeed = 0.1f;
+            });
+            Player.Run(0.2f);
+            var go = Go("TMPDynamicTextViewing");
+            go.SetActive(false);
+            go.SetActive(true);
+            Player.Run(1f);
+            Assert.Equal("Hi there", Text("TMPDynamicTextViewing"));
+        }
     }
 }
