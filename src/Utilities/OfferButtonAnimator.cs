@@ -46,6 +46,7 @@ namespace Utilities
 
         private bool isRunningEffect = false;
         private float lastPlayTime;
+        private Vector3 shakeStartPos;
 
         void Awake()
         {
@@ -120,6 +121,18 @@ namespace Utilities
             }
         }
 
+        void OnDisable()
+        {
+            // Disabling stops a running effect, so its start state and the busy flag are put back
+            // here and the animation goes on when enabled again.
+            if (!isRunningEffect) return;
+            isRunningEffect = false;
+            transform.localScale = startScale;
+            transform.rotation = startRot;
+            if (animationType == AnimationMode.Shake) transform.localPosition = shakeStartPos;
+            if (targetRenderer) targetRenderer.color = originalColor;
+        }
+
         public void PlayEffect(AnimationMode mode)
         {
             // Only one effect runs at a time; calls during one are ignored.
@@ -148,7 +161,8 @@ namespace Utilities
         IEnumerator ShakeRoutine()
         {
             isRunningEffect = true;
-            Vector3 originalPos = transform.localPosition;
+            shakeStartPos = transform.localPosition;
+            Vector3 originalPos = shakeStartPos;
             float t = 0f;
             // Effects measure time before adding deltaTime, so they end within one frame of the
             // set length and then reset to the stored start state.

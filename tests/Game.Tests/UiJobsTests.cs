@@ -280,5 +280,23 @@ namespace Game.Tests
             Assert.True(moved);
             Assert.True(t.localPosition == new Vector3(3, 4, 0));
         }
+
+        [Fact] // J-E-56
+        public void OfferButtonAnimatorDisabledMidEffectIsRestoredAndGoesOn()
+        {
+            Start("OfferButtonAnimator", () =>
+            {
+                var c = Find<OfferButtonAnimator>();
+                c.animationType = OfferButtonAnimator.AnimationMode.Boom;
+                c.interval = 1f;
+            });
+            var t = Go("OfferButtonAnimator").transform;
+            Player.Run(1.1f);
+            t.gameObject.SetActive(false);
+            t.gameObject.SetActive(true);
+            Assert.Equal(Vector3.one, t.localScale);
+            Player.Run(1f);
+            Assert.NotEqual(Vector3.one, t.localScale);
+        }
     }
 }
