@@ -39,21 +39,22 @@ public class CachVideoPlayer : MonoBehaviour
         else
         {
             Debug.Log("Downloading video: " + currentURL);
-            StartCoroutine(DownloadAndCacheVideo());
+            StartCoroutine(DownloadAndCacheVideo(currentURL, currentLocalPath));
         }
     }
 
-    IEnumerator DownloadAndCacheVideo()
+    // The URL and path are the call's own, so a later PlayVideo cannot redirect this download's bytes.
+    IEnumerator DownloadAndCacheVideo(string url, string localPath)
     {
-        using (UnityWebRequest www = UnityWebRequest.Get(currentURL))
+        using (UnityWebRequest www = UnityWebRequest.Get(url))
         {
             yield return www.SendWebRequest();
 
             if (www.result == UnityWebRequest.Result.Success)
             {
-                System.IO.File.WriteAllBytes(currentLocalPath, www.downloadHandler.data);
-                Debug.Log("Video cached: " + currentLocalPath);
-                PlayFromCache();
+                System.IO.File.WriteAllBytes(localPath, www.downloadHandler.data);
+                Debug.Log("Video cached: " + localPath);
+                if (localPath == currentLocalPath) PlayFromCache();
             }
             else
             {

@@ -194,5 +194,15 @@ namespace Game.Tests
             Assert.False(trigger.playIndicator.activeSelf);
             Assert.Equal(PlayState.Paused, trigger.playableDirector.state);
         }
+
+        [Fact] // J-A-27
+        public void AVideoAskedForDuringADownloadDoesNotTakeTheFirstVideosBytes()
+        {
+            Start("CachVideoPlayer");
+            Find<CachVideoPlayer>().PlayVideo(Server.Url + "/video/missing.mp4");
+            Player.Step();
+            Assert.True(File.Exists(Path.Combine(DataPath, "lesson.mp4")));
+            Assert.False(File.Exists(Path.Combine(DataPath, "missing.mp4")));
+        }
     }
 }
