@@ -95,8 +95,10 @@ public class AddressableAndroidSceneManager : MonoBehaviour
             // Get scene size
             AsyncOperationHandle<long> sizeHandle = Addressables.GetDownloadSizeAsync(sceneAsset);
             yield return sizeHandle;
+            bool nothingToDownload = sizeHandle.Status == AsyncOperationStatus.Succeeded && sizeHandle.Result == 0;
+            Addressables.Release(sizeHandle);
 
-            if (sizeHandle.Status == AsyncOperationStatus.Succeeded && sizeHandle.Result == 0)
+            if (nothingToDownload)
             {
                 loadingText.text = "Loading scene...";
             }
@@ -128,7 +130,10 @@ public class AddressableAndroidSceneManager : MonoBehaviour
                     yield return null;
                 }
 
-                if (downloadHandle.Status == AsyncOperationStatus.Failed)
+                // The handle is not auto-released, so it is released here once its status is read.
+                bool downloadFailed = downloadHandle.Status == AsyncOperationStatus.Failed;
+                Addressables.Release(downloadHandle);
+                if (downloadFailed)
                 {
                     retryCount++;
                     loadingText.text = $"Download Failed! Retrying ({retryCount}/{maxRetries})...";
@@ -151,6 +156,7 @@ public class AddressableAndroidSceneManager : MonoBehaviour
             float loadStartTime = Time.time;
             bool sceneFailed = false;
             bool connectionLost = false;
+            float lastTextTime = Time.time;
 
             while (!sceneHandle.IsDone)
             {
@@ -185,9 +191,9 @@ public class AddressableAndroidSceneManager : MonoBehaviour
                 displayedProgress = Mathf.Lerp(displayedProgress, currentPercent, Time.deltaTime * 3f);
                 loadingImage.fillAmount = displayedProgress;
 
-                if (Time.time - lastUpdateTime > 0.5f)
+                if (Time.time - lastTextTime > 0.5f)
                 {
-                    lastUpdateTime = Time.time;
+                    lastTextTime = Time.time;
                     UpdateDownloadProgressText(sceneHandle.GetDownloadStatus(), startTime, displayedProgress);
                 }
             
