@@ -9,7 +9,7 @@ public class UserPreferences
     /// This string is the PlayerPrefs key for the chapter id.
     /// </summary>
     private const string chapterId = "34";
-    private const string bookId = null;
+    private const string bookId = "bookId";
 
     public static void SaveApiEndPoint(string endPoint)
     {

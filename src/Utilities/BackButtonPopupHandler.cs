@@ -23,7 +23,8 @@ namespace Utilities
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                Input.GetKeyDown(KeyCode.Escape);
+                if (Input.GetKeyDown(KeyCode.Escape))
+                    TryShowPopup();
             }
         }
 

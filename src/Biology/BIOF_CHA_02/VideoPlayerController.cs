@@ -88,8 +88,9 @@ namespace Biology.BIOF_CHA_02
                 }
                 else if (videoPlayer.clip != null)
                 {
-                    // If not prepared, prepare first then play
-                    videoPlayer.Prepare();
+                    // If not prepared, Play prepares first then plays
+                    videoPlayer.Play();
+                    UpdateButtonImage(true);
                 }
             }
         }
