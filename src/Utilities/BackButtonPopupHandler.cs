@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Utilities
 {
     /// <summary>
-    /// Opens the quit confirmation from the exit button.
+    /// Opens the quit confirmation from the exit button or, on Android, the back key.
     /// </summary>
     public class BackButtonPopupHandler : MonoBehaviour
     {
