@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Utilities
 {
     /// <summary>
-    /// Opens the quit confirmation from the exit button.
+    /// Opens the quit confirmation from the exit button or, on Android, the back key.
     /// </summary>
     public class BackButtonPopupHandler : MonoBehaviour
     {
@@ -23,7 +23,8 @@ namespace Utilities
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                Input.GetKeyDown(KeyCode.Escape);
+                if (Input.GetKeyDown(KeyCode.Escape))
+                    TryShowPopup();
             }
         }
 
