@@ -116,7 +116,8 @@ namespace Host
             {
                 PeriodicTable(true);
                 var clone = new GameObject("DestroyClone", typeof(SpriteRenderer));
-                new GameObject("sprite", typeof(SpriteRenderer)).transform.SetParent(clone.transform, false);
+                foreach (var name in new[] { "sprite", "sprite (1)" })
+                    new GameObject(name, typeof(SpriteRenderer)).transform.SetParent(clone.transform, false);
                 clone.AddComponent<DestroyClone>().Compound = GameObject.Find("Compound");
             });
         }

@@ -15,13 +15,14 @@ namespace Pelsatix
         void Start()
         {
             SpriteRenderer = GetComponent<SpriteRenderer>();
-            // The result includes this object's own renderer at index 0, so index 1 is the first
-            // real child; at least two renderers are required.
+            // The result includes this object's own renderer at index 0, so indices 1 and 2 are the
+            // first two children; at least three renderers are required.
             SpriteRendererInChildren = GetComponentsInChildren<SpriteRenderer>();
 
-            // GameObject.Find returns only active objects, so this is null if Compound starts out
-            // inactive.
-            Compound = GameObject.Find("Compound");
+            // GameObject.Find returns only active objects, so inactive ones are searched too, as
+            // Compound may start out inactive.
+            Compound = System.Array.Find(FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None),
+                t => t.name == "Compound")?.gameObject;
         }
 
         // Update is called once per frame
@@ -33,16 +34,16 @@ namespace Pelsatix
                 // Full alpha; the RGB values are copied from this renderer, so all three renderers
                 // take its colour.
                 newColor.a = Mathf.Clamp01(1);
-                SpriteRendererInChildren[0].color = newColor;
                 SpriteRendererInChildren[1].color = newColor;
+                SpriteRendererInChildren[2].color = newColor;
                 SpriteRenderer.color = newColor;
             }
             else
             {
                 Color newColor = SpriteRenderer.color;
                 newColor.a = Mathf.Clamp01(0);
-                SpriteRendererInChildren[0].color = newColor;
                 SpriteRendererInChildren[1].color = newColor;
+                SpriteRendererInChildren[2].color = newColor;
                 SpriteRenderer.color = newColor;
             }
         }

@@ -32,6 +32,7 @@ namespace Game.Tests
         static void Tint(string element, Color colour) => Find<PeriodicManager>().HighlightElement(On<Element>(element), colour, colour);
         /// <summary>Clicks and runs the frame that shows the release, so the next press is seen on its own.</summary>
         static void Tap(string name) { User.Click(name); Player.Step(); }
+        static float[] Alphas() => Go("DestroyClone").GetComponentsInChildren<SpriteRenderer>().Select(r => r.color.a).ToArray();
         /// <summary>The periodic table with its data loaded from the backend.</summary>
         static void Table() { Start("PeriodicManager"); Player.Step(); }
 
@@ -212,12 +213,20 @@ namespace Game.Tests
         public void CloneSpritesShowOnlyWhileTheCompoundViewIsChosen()
         {
             Start("DestroyClone");
-            float[] Alphas() => Go("DestroyClone").GetComponentsInChildren<SpriteRenderer>().Select(r => r.color.a).ToArray();
-            Assert.Equal(new[] { 1f, 1f }, Alphas());
+            Assert.Equal(new[] { 1f, 1f, 1f }, Alphas());
             Tap("PropertyButton");
-            Assert.Equal(new[] { 0f, 0f }, Alphas());
+            Assert.Equal(new[] { 0f, 0f, 0f }, Alphas());
             Tap("CompoundButton");
-            Assert.Equal(new[] { 1f, 1f }, Alphas());
+            Assert.Equal(new[] { 1f, 1f, 1f }, Alphas());
+        }
+
+        [Fact] // J-D-26
+        public void CloneSpritesFollowACompoundThatStartsHidden()
+        {
+            Start("DestroyClone", () => Go("Compound").SetActive(false));
+            Assert.Equal(new[] { 0f, 0f, 0f }, Alphas());
+            Tap("CompoundButton");
+            Assert.Equal(new[] { 1f, 1f, 1f }, Alphas());
         }
 
         [Fact] // J-D-27
