@@ -183,6 +183,7 @@ namespace BIO_CHA_2
             {
                 for (int i = 0; i < objectsToDisplay.Length; i++)
                 {
+                    if (objectsToDisplay[i] == null) continue;
                     while (isPaused) yield return null;
 
                     // -1 means nothing is showing yet, so the first object fades in with no
@@ -318,6 +319,7 @@ namespace BIO_CHA_2
             float firstDelay = isFirstSequence ? 1f : 0f;
             for (int i = 0; i < objectsToDisplay.Length; i++)
             {
+                if (objectsToDisplay[i] == null) continue;
                 // E.g. 3 objects, 0.5s transitions, 1s delays: 1 + 3*(0.5+1) = 5.5s on the first
                 // pass.
                 firstDelay += transitionDuration + GetDelayForIndex(i);

@@ -206,6 +206,15 @@ namespace Game.Tests
             Assert.True(Shown("Step1") && !Shown("Step3"));
         }
 
+        [Fact] // J-D-9
+        public void TheSequenceSkipsAnEmptySlotInItsTimingToo()
+        {
+            Start("SequentialObjectDisplayer", () => Find<SequentialObjectDisplayer>().objectsToDisplay = Find<SequentialObjectDisplayer>().objectsToDisplay.Prepend(null).ToArray());
+            Player.Run(1.2f);
+            Assert.True(Shown("Step1"));
+            Near(1.2f / 5.5f, Slider("progressSlider"), 0.01f);
+        }
+
         [Fact] // J-D-7
         public void TheDropDownShowsOnlyThePickedGroup()
         {
