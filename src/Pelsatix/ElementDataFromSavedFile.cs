@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 
@@ -28,8 +29,8 @@ namespace Pelsatix
                 // fields naively, so a quoted field that holds a comma shifts every later column.
                 if (row.Length >= 17)
                 {
-                    // Any field that fails to parse drops the whole row. float.Parse follows the
-                    // current culture, so "1.5" can fail on comma-decimal locales.
+                    // Any field that fails to parse drops the whole row. Decimals are read with a
+                    // point whatever the device's culture, as the file writes them.
                     try
                     {
 
@@ -37,8 +38,8 @@ namespace Pelsatix
                         myElementsFromSavedData element = new myElementsFromSavedData
                         {
                             Name = row[0],
-                            AtomicNumber = float.Parse(row[1]),
-                            MassNumber = float.Parse(row[2]),
+                            AtomicNumber = float.Parse(row[1], CultureInfo.InvariantCulture),
+                            MassNumber = float.Parse(row[2], CultureInfo.InvariantCulture),
 
                             ElectronNumber = int.Parse(row[3]),
                             ProtonNumber = int.Parse(row[4]),
@@ -46,14 +47,14 @@ namespace Pelsatix
                             Group = row[6],
                             Block = row[7],
 
-                            MeltingPointCelsius = float.Parse(row[8]),
-                            boilingPointCelsius = float.Parse(row[9]),
-                            EnergyLevel = float.Parse(row[10]),
-                            ElectroNegativity_KJperMol = float.Parse(row[11]),
-                            ElectronAffinity_KJperMol = float.Parse(row[12]),
+                            MeltingPointCelsius = float.Parse(row[8], CultureInfo.InvariantCulture),
+                            boilingPointCelsius = float.Parse(row[9], CultureInfo.InvariantCulture),
+                            EnergyLevel = float.Parse(row[10], CultureInfo.InvariantCulture),
+                            ElectroNegativity_KJperMol = float.Parse(row[11], CultureInfo.InvariantCulture),
+                            ElectronAffinity_KJperMol = float.Parse(row[12], CultureInfo.InvariantCulture),
 
-                            IonizationEnergy_KJperMol = float.Parse(row[13]),
-                            AtomicRadius = float.Parse(row[14]),
+                            IonizationEnergy_KJperMol = float.Parse(row[13], CultureInfo.InvariantCulture),
+                            AtomicRadius = float.Parse(row[14], CultureInfo.InvariantCulture),
                             StandardState = row[15],
                             SpecificGroup = row[16]
                         };

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using System.Collections;
@@ -108,8 +109,9 @@ namespace Pelsatix
 
         private float TryParseFloat(string input, float fallback = 0f)
         {
-            // TryParse follows the current culture, and a blank field gives the fallback value.
-            return float.TryParse(input.Trim(), out float result) ? result : fallback;
+            // Decimals are read with a point whatever the device's culture, and a blank field gives
+            // the fallback value.
+            return float.TryParse(input.Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float result) ? result : fallback;
         }
 
         private int TryParseInt(string input, int fallback = 0)

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -47,21 +48,21 @@ namespace Pelsatix
                         GoogleDriveElement element = new GoogleDriveElement
                         {
                             Name = row[0].Trim(),
-                            AtomicNumber = float.Parse(row[1]),
-                            MassNumber = float.Parse(row[2]),
+                            AtomicNumber = float.Parse(row[1], CultureInfo.InvariantCulture),
+                            MassNumber = float.Parse(row[2], CultureInfo.InvariantCulture),
                             ElectronNumber = int.Parse(row[3]),
                             ProtonNumber = int.Parse(row[4]),
                             NeutronNumber = int.Parse(row[5]),
                             Group = row[6].Trim(),
                             Block = row[7].Trim(),
-                            MeltingPointCelsius = float.Parse(row[8]),
-                            boilingPointCelsius = float.Parse(row[9]),
-                            EnergyLevel = float.Parse(row[10]),
-                            ElectroNegativity_KJperMol = float.Parse(row[11]),
-                            ElectronAffinity_KJperMol = float.Parse(row[12]),
+                            MeltingPointCelsius = float.Parse(row[8], CultureInfo.InvariantCulture),
+                            boilingPointCelsius = float.Parse(row[9], CultureInfo.InvariantCulture),
+                            EnergyLevel = float.Parse(row[10], CultureInfo.InvariantCulture),
+                            ElectroNegativity_KJperMol = float.Parse(row[11], CultureInfo.InvariantCulture),
+                            ElectronAffinity_KJperMol = float.Parse(row[12], CultureInfo.InvariantCulture),
 
-                            IonizationEnergy_KJperMol = float.Parse(row[13]),
-                            AtomicRadius = float.Parse(row[14]),
+                            IonizationEnergy_KJperMol = float.Parse(row[13], CultureInfo.InvariantCulture),
+                            AtomicRadius = float.Parse(row[14], CultureInfo.InvariantCulture),
                             StandardState = row[15].Trim(),
                             SpecificGroup = row[16].Trim()
                         };

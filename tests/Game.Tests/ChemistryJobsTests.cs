@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using LanleVo;
 using Pelsatix;
@@ -265,6 +266,17 @@ namespace Game.Tests
             Player.Step();
             Assert.Contains("Loaded 36 elements from CSV.", Player.Log);
             Assert.Equal(36, ((System.Collections.IList)Get(Find<ElementDataLoaderFromGoogleDrive>(), "elements")).Count);
+        }
+
+        [Fact] // J-D-27, J-D-28
+        public void ElementLoadersReadDecimalPointsOnADeviceThatWritesDecimalCommas()
+        {
+            Start("PeriodicManager", () => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+            Player.Step();
+            Assert.Equal((-259.16f, 2.2f), (Find<ElementDataLoader>().elements[0].MeltingPointCelsius, Find<ElementDataFromSavedFile>().elements[0].ElectroNegativity_KJperMol));
+            Start("ElementDataLoaderFromGoogleDrive", () => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+            Player.Step();
+            Assert.Equal(-259.16f, ((List<GoogleDriveElement>)Get(Find<ElementDataLoaderFromGoogleDrive>(), "elements"))[0].MeltingPointCelsius);
         }
 
         [Fact] // J-D-32
