@@ -103,7 +103,13 @@ namespace LanleVo
             if (selectedObject != null)
             {
                 Ray ray = mainCamera.ScreenPointToRay(Input.mousePosition);
-                if (Physics.Raycast(ray, out RaycastHit hit))
+                // The dragged object sits under the pointer, so it is on the Ignore Raycast layer
+                // while the ray looks for a container behind it.
+                int layer = selectedObject.gameObject.layer;
+                selectedObject.gameObject.layer = 2;
+                bool hitSomething = Physics.Raycast(ray, out RaycastHit hit);
+                selectedObject.gameObject.layer = layer;
+                if (hitSomething)
                 {
                     if (hit.collider != null && hit.transform.GetComponent<Container>() != null)
                     {

@@ -108,6 +108,14 @@ namespace Game.Tests
             Assert.False(On<DraggableObject>("ObjectA").identifyer.activeSelf);
         }
 
+        [Fact] // J-D-17
+        public void AContainerBehindTheDraggedObjectStillTakesIt()
+        {
+            Start("DragDrop3D", () => Go("ContainerA").transform.position = new Vector3(-2f, 2f, 11f));
+            DragTo("ObjectA", Go("ContainerA").transform.position);
+            Assert.Equal(Go("ContainerA").transform.position, Go("ObjectA").transform.position);
+        }
+
         [Fact] // J-D-19
         public void MiddleAndBottomLayersShiftOnlyAboveTheThreshold()
         {
