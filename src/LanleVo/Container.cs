@@ -18,6 +18,10 @@ namespace LanleVo
                 CurrentObject.GetComponent<DraggableObject>().ResetPosition();
             }
 
+            // A container it was taken out of no longer holds it
+            foreach (Container other in FindObjectsOfType<Container>())
+                if (other.CurrentObject == newObject) other.CurrentObject = null;
+
             // Update the CurrentObject and move it into the container
             CurrentObject = newObject;
             newObject.position = transform.position;

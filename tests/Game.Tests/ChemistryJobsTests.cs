@@ -116,6 +116,18 @@ namespace Game.Tests
             Assert.Equal(Go("ContainerA").transform.position, Go("ObjectA").transform.position);
         }
 
+        [Fact] // J-D-17
+        public void AnObjectMovedToAnotherContainerIsNotSentBackByTheFirst()
+        {
+            Start("DragDrop3D");
+            DragTo("ObjectA", Go("ContainerA").transform.position);
+            DragTo("ObjectA", Go("ContainerB").transform.position);
+            DragTo("ObjectB", Go("ContainerA").transform.position);
+            Player.Run(2f);
+            Assert.Equal(Go("ContainerB").transform.position, Go("ObjectA").transform.position);
+            Assert.Equal(Go("ContainerA").transform.position, Go("ObjectB").transform.position);
+        }
+
         [Fact] // J-D-19
         public void MiddleAndBottomLayersShiftOnlyAboveTheThreshold()
         {
