@@ -43,11 +43,12 @@ namespace DG.Tweening
             }
         }
 
-        internal static int Kill(object target)
+        /// <summary>Kills the live tweens whose target or id (SetId) is the given object; returns how many.</summary>
+        public static int Kill(object targetOrId)
         {
             int n = 0;
             foreach (var t in tweens.ToArray())
-                if (ReferenceEquals(t.target, target)) { Remove(t); n++; }
+                if (ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId)) { Remove(t); n++; }
             return n;
         }
 

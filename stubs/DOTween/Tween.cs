@@ -9,6 +9,7 @@ namespace DG.Tweening
     {
         const double Eps = 1e-6;
         internal readonly object target;
+        internal object id;
         internal readonly float duration;
         internal float delay;
         internal int loops = 1;
@@ -112,6 +113,7 @@ namespace DG.Tweening
         /// <summary>loops in total; -1 loops forever.</summary>
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
+        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
