@@ -65,6 +65,9 @@ public class ToggleSubsections : ToggleSubsectionController
     /// </summary>
     private void FadeInSubSection(BiologySubSectionData biologySectionData)
     {
+        // A delayed call of this subsection's last fade out, still pending, would hide it again.
+        DOTween.Kill(biologySectionData);
+
         foreach (var label in biologySectionData.LabelControllers)
             label.ActivateAllLabels();
 
@@ -78,11 +81,14 @@ public class ToggleSubsections : ToggleSubsectionController
             {
                 biologyObject.gameObject.SetActive(true);
             }
-        });
+        }).SetId(biologySectionData);
     }
 
     private void FadeOutSubSection(BiologySubSectionData biologySectionData)
     {
+        // Likewise a pending delayed call of its last fade in would show it while it fades out.
+        DOTween.Kill(biologySectionData);
+
         foreach (var label in biologySectionData.LabelControllers)
             label.FadeAllLabels();
 
@@ -100,6 +106,6 @@ public class ToggleSubsections : ToggleSubsectionController
             {
                 biologyObject.gameObject.SetActive(false);
             }
-        });
+        }).SetId(biologySectionData);
     }
 }

@@ -75,6 +75,9 @@ namespace BIO_CHA_3
         }
         private void FadeInSection(BiologySectionData biologySectionData)
         {
+            // A delayed call of this section's last fade out, still pending, would hide it again.
+            DOTween.Kill(biologySectionData);
+
             foreach (var labelController in biologySectionData.LabelControllers)
             {
                 labelController.ActivateAllLabels();
@@ -94,13 +97,16 @@ namespace BIO_CHA_3
                 {
                     transform.gameObject.SetActive(true);
                 }
-            });
+            }).SetId(biologySectionData);
             
             AudioManager.Instance.PlaySfx(SoundType.Click);
         }
 
         private void FadeOutSection(BiologySectionData biologySectionData)
         {
+            // Likewise a pending delayed call of its last fade in would show it while it fades out.
+            DOTween.Kill(biologySectionData);
+
             foreach (var labelController in biologySectionData.LabelControllers)
             {
                 labelController.FadeAllLabels();
@@ -114,8 +120,7 @@ namespace BIO_CHA_3
             }
             
             // Objects are turned off and the camera is reset only after DeactivationTime so the
-            // dissolve can play out. The delayed call is not cancelled, so switching back within
-            // that time can hide a section that was just shown.
+            // dissolve can play out. Switching back within that time cancels the delayed call.
             DOVirtual.DelayedCall(biologySectionData.DeactivationTime, () =>
             {
                 foreach (var transform in biologySectionData.m_Transforms)
@@ -124,7 +129,7 @@ namespace BIO_CHA_3
                 }
                 
                 biologySectionData.cameraPanner.ResetCamera();
-            });
+            }).SetId(biologySectionData);
         }
     }
 }

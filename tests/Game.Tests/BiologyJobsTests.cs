@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BIO_CHA_2;
 using Host;
@@ -101,6 +102,34 @@ namespace Game.Tests
             Player.Run(1.1f);
             Assert.False(Shown("SubMenuToggleControll/m_Panel"));
             Assert.True(Shown("Submenu/m_Panel") && Shown("Neuron"));
+        }
+
+        [Fact] // J-D-12, J-A-52
+        public void ASectionPickedAgainBeforeItsFadeOutEndsKeepsItsObjectsAndCamera()
+        {
+            OpenChapter();
+            // Sections that dissolve for longer than the tabs stay locked after a switch.
+            foreach (var data in (List<BIO_CHA_3.BiologySectionData>)Get(Find<BIO_CHA_3.BiologySequenceController>(), "m_SectionData"))
+                Set(data, "m_DeactivationTime", 3f);
+            User.Drag("Model1", 200f, 0f);
+            Player.Run(1f);
+            var at = Obj("Camera1").transform.position;
+            User.Click("2");
+            Player.Run(2.1f);
+            User.Click("1");
+            for (int i = 0; i < 90; i++, Player.Step()) Assert.True(Shown("AnimationSliderControl"));
+            Near(at, Obj("Camera1").transform.position, 0.1f);
+        }
+
+        [Fact] // J-B2b-21, J-B2b-22
+        public void ASubSectionPickedAgainBeforeItsFadeOutEndsStaysShown()
+        {
+            Start("ToggleSubsections");
+            Player.Run(0.6f);
+            User.Click("SubButton2");
+            Player.Run(0.2f);
+            User.Click("SubButton1");
+            for (int i = 0; i < 60; i++, Player.Step()) Assert.True(Shown("Part1") && !Shown("Part2"));
         }
 
         [Fact] // J-B2b-21, J-B2b-22
