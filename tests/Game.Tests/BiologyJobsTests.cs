@@ -324,6 +324,21 @@ namespace Game.Tests
             Assert.Equal(-2f, cam.GetComponent<CinemachinePositionComposer>().TargetOffset.y, 3);
         }
 
+        [Fact] // J-A-52
+        public void ThePannerWithAYawLimitTurnsOnFromAStartFacingWest()
+        {
+            Start("CameraPanner", () =>
+            {
+                var panner = Find<Script.NewInputSystem.CameraPanner>();
+                panner.limitHorizontalRotation = true;
+                panner.transform.position = new Vector3(10f, 0f, 0f);
+            });
+            User.Drag("Model", 20f, 0f);
+            Player.Run(2f);
+            // 20 px at 0.5 degrees a pixel: from yaw -90 to -80.
+            Near(new Vector3(10f * Mathf.Cos(10f * Mathf.Deg2Rad), 0f, -10f * Mathf.Sin(10f * Mathf.Deg2Rad)), Obj("CameraPanner").transform.position, 0.01f);
+        }
+
         [Fact] // J-D-5
         public void DragZoomPansTheCameraWithinItsRectangleAndZoomsAlongZ()
         {

@@ -97,9 +97,9 @@ namespace Script.NewInputSystem
             // the camera where it was placed.
             Quaternion q = Quaternion.LookRotation(-dir.normalized);
             Vector3 euler = q.eulerAngles;
-            _initialAngleY = _angleY = _targetAngleY = euler.y;
             // eulerAngles gives 0..360. For example, 330 becomes -30, so the signed clamp ranges
-            // apply correctly.
+            // apply correctly to yaw and pitch.
+            _initialAngleY = _angleY = _targetAngleY = euler.y > 180f ? euler.y - 360f : euler.y;
             _initialAngleX = _angleX = _targetAngleX =
                 euler.x > 180f ? euler.x - 360f : euler.x; // Convert to -180 to 180 range
 
@@ -218,7 +218,7 @@ namespace Script.NewInputSystem
                                 Quaternion currentRot = Quaternion.LookRotation(-currentDir.normalized);
                                 Vector3 currentEuler = currentRot.eulerAngles;
 
-                                _targetAngleY = _angleY = currentEuler.y;
+                                _targetAngleY = _angleY = currentEuler.y > 180f ? currentEuler.y - 360f : currentEuler.y;
                                 _targetAngleX = _angleX = currentEuler.x > 180f ? currentEuler.x - 360f : currentEuler.x;
                             }
 
