@@ -90,6 +90,7 @@ namespace Script.NewInputSystem
 
             _initialFOV = cam.Lens.FieldOfView;
             _initialPanOffset = _composer != null ? _composer.TargetOffset : Vector3.zero;
+            _composerOffset = _initialPanOffset;
 
             // Store initial rotation angles
             Vector3 dir = (cam.transform.position - target.position);
@@ -294,7 +295,7 @@ namespace Script.NewInputSystem
             _composerOffset.x = Mathf.Clamp(_composerOffset.x, panClampX.x, panClampX.y);
             _composerOffset.y = Mathf.Clamp(_composerOffset.y, panClampY.x, panClampY.y);
 
-            _composer.TargetOffset = new Vector3(_composerOffset.x, _composerOffset.y, 0f);
+            _composer.TargetOffset = _composerOffset;
         }
 
         private void ClampRotation()
