@@ -63,11 +63,11 @@ namespace Pelsatix
                 transform.position = new Vector3(worldPosition.x, worldPosition.y, initialPosition.z); // Restrict to 2D
             }
 
-            // Panning stays off while held so dragging does not also move the camera; with several
-            // grabbables the last to update decides.
+            // Panning stays off while held so dragging does not also move the camera; it comes back
+            // once the button is up, so another grabbable cannot turn it on during the drag.
             if(isGrabbed && CameraPanner)
                 CameraPanner.enabled=false;
-            else if (CameraPanner)
+            else if (CameraPanner && !Input.GetMouseButton(0))
                 CameraPanner.enabled = true;
 
         }

@@ -320,6 +320,20 @@ namespace Game.Tests
             Assert.True(Find<CameraPanner>().enabled);
         }
 
+        [Fact] // J-D-32
+        public void AnotherGrabbableKeepsPanningOffWhileOneIsDragged()
+        {
+            Start("GrabbableObject", () =>
+                new GameObject("Other", typeof(BoxCollider)).AddComponent<GrabbableObject>().transform.position = new Vector3(3f, 0f, 10f));
+            var grab = Go("GrabbableObject").GetComponent<GrabbableObject>();
+            bool panning = false;
+            grab.gameObject.AddComponent<Probe>().Each = () => panning |= grab.IsBeingGrabbed() && Find<CameraPanner>().enabled;
+            User.Drag("GrabbableObject", 200f, 0f);
+            Assert.False(panning);
+            Player.Step();
+            Assert.True(Find<CameraPanner>().enabled);
+        }
+
         [Fact] // J-D-33
         public void AgentWalksToEachPositionAndHaltsWithinAUnit()
         {
