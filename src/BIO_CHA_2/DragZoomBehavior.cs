@@ -120,6 +120,8 @@ namespace BIO_CHA_2
             // Pinch to zoom with two fingers
             if (Input.touchCount == 2)
             {
+                // The one-finger pan ends here, so the finger left after the pinch needs a Began.
+                isTouching = false;
                 Touch touchZero = Input.GetTouch(0);
                 Touch touchOne = Input.GetTouch(1);
 

@@ -352,6 +352,24 @@ namespace Game.Tests
             Near(-1f, cam.position.x, 0.02f);
         }
 
+        [Fact] // J-D-5
+        public void DragZoomDoesNotJumpWhenTheFingerLeftFromAPinchMoves()
+        {
+            Start("DragZoomBehavior");
+            // No gesture of StandIn.User lifts one of two fingers, so the frames' touches are queued as the screen gives them.
+            var queue = typeof(Input).GetMethod("QueueTouches", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            void Touches(params (int id, float x, TouchPhase phase)[] fingers)
+            {
+                queue.Invoke(null, new object[] { fingers.Select(f => new Touch { fingerId = f.id, position = new Vector2(f.x, 300f), phase = f.phase }).ToArray() });
+                Player.Step();
+            }
+            Touches((0, 100f, TouchPhase.Began));
+            Touches((0, 100f, TouchPhase.Stationary), (1, 400f, TouchPhase.Began));
+            Touches((0, 100f, TouchPhase.Ended), (1, 400f, TouchPhase.Stationary));
+            Touches((1, 410f, TouchPhase.Moved));
+            Near(0f, Obj("virtualCamera").transform.position.x);
+        }
+
         [Fact] // J-D-8
         public void MaterialFadeButtonsHideTheModelBelowAFifthAndEndAFadeInOpaque()
         {
