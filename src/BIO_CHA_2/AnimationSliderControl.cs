@@ -39,9 +39,9 @@ namespace BIO_CHA_2
                 // Update slider value based on animation progress (normalized time)
                 float normalizedTime = animator.GetCurrentAnimatorStateInfo(0).normalizedTime % 1; // Looping time
 
-                // Setting the value fires onValueChanged, so SetAnimationProgress re-seeks the
-                // animator to the same point every unpaused frame.
-                slider.value = normalizedTime;
+                // Set without notify, so following the animation does not seek it back through
+                // SetAnimationProgress every unpaused frame.
+                slider.SetValueWithoutNotify(normalizedTime);
             }
         }
 
