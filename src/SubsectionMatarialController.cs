@@ -127,7 +127,7 @@ public class SubSectionMatarialController : MonoBehaviour
         material.SetInt("_Surface", 1);
         material.renderQueue = 3000;
         material.SetShaderPassEnabled("DepthOnly", false);
-        material.SetShaderPassEnabled("SHADOWCATER", true);
+        material.SetShaderPassEnabled("SHADOWCASTER", true);
 
         material.SetOverrideTag("RenderType", "Transparent");
         material.EnableKeyword("_SURFACE_TYPE_TRANSPARENT");
