@@ -26,7 +26,7 @@ namespace Pelsatix
 
         IEnumerator LoadCSVFromWeb()
         {
-            UnityWebRequest www = UnityWebRequest.Get(csvUrl);
+            using UnityWebRequest www = UnityWebRequest.Get(csvUrl);
             yield return www.SendWebRequest();
 
             if (www.result != UnityWebRequest.Result.Success)
