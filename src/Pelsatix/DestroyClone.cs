@@ -19,8 +19,8 @@ namespace Pelsatix
             // first two children; at least three renderers are required.
             SpriteRendererInChildren = GetComponentsInChildren<SpriteRenderer>();
 
-            // GameObject.Find returns only active objects, so inactive ones are searched too, as
-            // Compound may start out inactive.
+            // Inactive objects are searched too, as GameObject.Find would miss a Compound that
+            // starts out inactive.
             Compound = System.Array.Find(FindObjectsByType<Transform>(FindObjectsInactive.Include, FindObjectsSortMode.None),
                 t => t.name == "Compound")?.gameObject;
         }
