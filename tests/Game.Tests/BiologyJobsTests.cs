@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BIO_CHA_2;
 using Host;
@@ -101,6 +102,34 @@ namespace Game.Tests
             Player.Run(1.1f);
             Assert.False(Shown("SubMenuToggleControll/m_Panel"));
             Assert.True(Shown("Submenu/m_Panel") && Shown("Neuron"));
+        }
+
+        [Fact] // J-D-12, J-A-52
+        public void ASectionPickedAgainBeforeItsFadeOutEndsKeepsItsObjectsAndCamera()
+        {
+            OpenChapter();
+            // Sections that dissolve for longer than the tabs stay locked after a switch.
+            foreach (var data in (List<BIO_CHA_3.BiologySectionData>)Get(Find<BIO_CHA_3.BiologySequenceController>(), "m_SectionData"))
+                Set(data, "m_DeactivationTime", 3f);
+            User.Drag("Model1", 200f, 0f);
+            Player.Run(1f);
+            var at = Obj("Camera1").transform.position;
+            User.Click("2");
+            Player.Run(2.1f);
+            User.Click("1");
+            for (int i = 0; i < 90; i++, Player.Step()) Assert.True(Shown("AnimationSliderControl"));
+            Near(at, Obj("Camera1").transform.position, 0.1f);
+        }
+
+        [Fact] // J-B2b-21, J-B2b-22
+        public void ASubSectionPickedAgainBeforeItsFadeOutEndsStaysShown()
+        {
+            Start("ToggleSubsections");
+            Player.Run(0.6f);
+            User.Click("SubButton2");
+            Player.Run(0.2f);
+            User.Click("SubButton1");
+            for (int i = 0; i < 60; i++, Player.Step()) Assert.True(Shown("Part1") && !Shown("Part2"));
         }
 
         [Fact] // J-B2b-21, J-B2b-22
@@ -206,6 +235,15 @@ namespace Game.Tests
             Assert.True(Shown("Step1") && !Shown("Step3"));
         }
 
+        [Fact] // J-D-9
+        public void TheSequenceSkipsAnEmptySlotInItsTimingToo()
+        {
+            Start("SequentialObjectDisplayer", () => Find<SequentialObjectDisplayer>().objectsToDisplay = Find<SequentialObjectDisplayer>().objectsToDisplay.Prepend(null).ToArray());
+            Player.Run(1.2f);
+            Assert.True(Shown("Step1"));
+            Near(1.2f / 5.5f, Slider("progressSlider"), 0.01f);
+        }
+
         [Fact] // J-D-7
         public void TheDropDownShowsOnlyThePickedGroup()
         {
@@ -286,6 +324,21 @@ namespace Game.Tests
             Assert.Equal(-2f, cam.GetComponent<CinemachinePositionComposer>().TargetOffset.y, 3);
         }
 
+        [Fact] // J-A-52
+        public void ThePannerWithAYawLimitTurnsOnFromAStartFacingWest()
+        {
+            Start("CameraPanner", () =>
+            {
+                var panner = Find<Script.NewInputSystem.CameraPanner>();
+                panner.limitHorizontalRotation = true;
+                panner.transform.position = new Vector3(10f, 0f, 0f);
+            });
+            User.Drag("Model", 20f, 0f);
+            Player.Run(2f);
+            // 20 px at 0.5 degrees a pixel: from yaw -90 to -80.
+            Near(new Vector3(10f * Mathf.Cos(10f * Mathf.Deg2Rad), 0f, -10f * Mathf.Sin(10f * Mathf.Deg2Rad)), Obj("CameraPanner").transform.position, 0.01f);
+        }
+
         [Fact] // J-D-5
         public void DragZoomPansTheCameraWithinItsRectangleAndZoomsAlongZ()
         {
@@ -297,6 +350,24 @@ namespace Game.Tests
             Near(-5f, cam.position.z);
             User.Drag("DragZoomBehavior", 600f, 0f);
             Near(-1f, cam.position.x, 0.02f);
+        }
+
+        [Fact] // J-D-5
+        public void DragZoomDoesNotJumpWhenTheFingerLeftFromAPinchMoves()
+        {
+            Start("DragZoomBehavior");
+            // No gesture of StandIn.User lifts one of two fingers, so the frames' touches are queued as the screen gives them.
+            var queue = typeof(Input).GetMethod("QueueTouches", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            void Touches(params (int id, float x, TouchPhase phase)[] fingers)
+            {
+                queue.Invoke(null, new object[] { fingers.Select(f => new Touch { fingerId = f.id, position = new Vector2(f.x, 300f), phase = f.phase }).ToArray() });
+                Player.Step();
+            }
+            Touches((0, 100f, TouchPhase.Began));
+            Touches((0, 100f, TouchPhase.Stationary), (1, 400f, TouchPhase.Began));
+            Touches((0, 100f, TouchPhase.Ended), (1, 400f, TouchPhase.Stationary));
+            Touches((1, 410f, TouchPhase.Moved));
+            Near(0f, Obj("virtualCamera").transform.position.x);
         }
 
         [Fact] // J-D-8

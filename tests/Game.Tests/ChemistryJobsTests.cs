@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using LanleVo;
 using Pelsatix;
@@ -32,6 +33,7 @@ namespace Game.Tests
         static void Tint(string element, Color colour) => Find<PeriodicManager>().HighlightElement(On<Element>(element), colour, colour);
         /// <summary>Clicks and runs the frame that shows the release, so the next press is seen on its own.</summary>
         static void Tap(string name) { User.Click(name); Player.Step(); }
+        static float[] Alphas() => Go("DestroyClone").GetComponentsInChildren<SpriteRenderer>().Select(r => r.color.a).ToArray();
         /// <summary>The periodic table with its data loaded from the backend.</summary>
         static void Table() { Start("PeriodicManager"); Player.Step(); }
 
@@ -104,6 +106,26 @@ namespace Game.Tests
             Assert.Equal(Go("ContainerA").transform.position, Go("ObjectB").transform.position);
             Assert.Equal(new Vector3(-2f, -2f, 10f), Go("ObjectA").transform.position);
             Assert.False(On<DraggableObject>("ObjectA").identifyer.activeSelf);
+        }
+
+        [Fact] // J-D-17
+        public void AContainerBehindTheDraggedObjectStillTakesIt()
+        {
+            Start("DragDrop3D", () => Go("ContainerA").transform.position = new Vector3(-2f, 2f, 11f));
+            DragTo("ObjectA", Go("ContainerA").transform.position);
+            Assert.Equal(Go("ContainerA").transform.position, Go("ObjectA").transform.position);
+        }
+
+        [Fact] // J-D-17
+        public void AnObjectMovedToAnotherContainerIsNotSentBackByTheFirst()
+        {
+            Start("DragDrop3D");
+            DragTo("ObjectA", Go("ContainerA").transform.position);
+            DragTo("ObjectA", Go("ContainerB").transform.position);
+            DragTo("ObjectB", Go("ContainerA").transform.position);
+            Player.Run(2f);
+            Assert.Equal(Go("ContainerB").transform.position, Go("ObjectA").transform.position);
+            Assert.Equal(Go("ContainerA").transform.position, Go("ObjectB").transform.position);
         }
 
         [Fact] // J-D-19
@@ -212,12 +234,20 @@ namespace Game.Tests
         public void CloneSpritesShowOnlyWhileTheCompoundViewIsChosen()
         {
             Start("DestroyClone");
-            float[] Alphas() => Go("DestroyClone").GetComponentsInChildren<SpriteRenderer>().Select(r => r.color.a).ToArray();
-            Assert.Equal(new[] { 1f, 1f }, Alphas());
+            Assert.Equal(new[] { 1f, 1f, 1f }, Alphas());
             Tap("PropertyButton");
-            Assert.Equal(new[] { 0f, 0f }, Alphas());
+            Assert.Equal(new[] { 0f, 0f, 0f }, Alphas());
             Tap("CompoundButton");
-            Assert.Equal(new[] { 1f, 1f }, Alphas());
+            Assert.Equal(new[] { 1f, 1f, 1f }, Alphas());
+        }
+
+        [Fact] // J-D-26
+        public void CloneSpritesFollowACompoundThatStartsHidden()
+        {
+            Start("DestroyClone", () => Go("Compound").SetActive(false));
+            Assert.Equal(new[] { 0f, 0f, 0f }, Alphas());
+            Tap("CompoundButton");
+            Assert.Equal(new[] { 1f, 1f, 1f }, Alphas());
         }
 
         [Fact] // J-D-27
@@ -258,6 +288,17 @@ namespace Game.Tests
             Assert.Equal(36, ((System.Collections.IList)Get(Find<ElementDataLoaderFromGoogleDrive>(), "elements")).Count);
         }
 
+        [Fact] // J-D-27, J-D-28
+        public void ElementLoadersReadDecimalPointsOnADeviceThatWritesDecimalCommas()
+        {
+            Start("PeriodicManager", () => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+            Player.Step();
+            Assert.Equal((-259.16f, 2.2f), (Find<ElementDataLoader>().elements[0].MeltingPointCelsius, Find<ElementDataFromSavedFile>().elements[0].ElectroNegativity_KJperMol));
+            Start("ElementDataLoaderFromGoogleDrive", () => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+            Player.Step();
+            Assert.Equal(-259.16f, ((List<GoogleDriveElement>)Get(Find<ElementDataLoaderFromGoogleDrive>(), "elements"))[0].MeltingPointCelsius);
+        }
+
         [Fact] // J-D-32
         public void GrabbedObjectFollowsTheMouseAndSnapsBackOnRelease()
         {
@@ -276,6 +317,20 @@ namespace Game.Tests
             Assert.False(panning);
             Player.Step();
             Assert.Equal(new Vector3(0f, 0f, 10f), grab.transform.position);
+            Assert.True(Find<CameraPanner>().enabled);
+        }
+
+        [Fact] // J-D-32
+        public void AnotherGrabbableKeepsPanningOffWhileOneIsDragged()
+        {
+            Start("GrabbableObject", () =>
+                new GameObject("Other", typeof(BoxCollider)).AddComponent<GrabbableObject>().transform.position = new Vector3(3f, 0f, 10f));
+            var grab = Go("GrabbableObject").GetComponent<GrabbableObject>();
+            bool panning = false;
+            grab.gameObject.AddComponent<Probe>().Each = () => panning |= grab.IsBeingGrabbed() && Find<CameraPanner>().enabled;
+            User.Drag("GrabbableObject", 200f, 0f);
+            Assert.False(panning);
+            Player.Step();
             Assert.True(Find<CameraPanner>().enabled);
         }
 

@@ -90,6 +90,7 @@ namespace Script.NewInputSystem
 
             _initialFOV = cam.Lens.FieldOfView;
             _initialPanOffset = _composer != null ? _composer.TargetOffset : Vector3.zero;
+            _composerOffset = _initialPanOffset;
 
             // Store initial rotation angles
             Vector3 dir = (cam.transform.position - target.position);
@@ -97,9 +98,9 @@ namespace Script.NewInputSystem
             // the camera where it was placed.
             Quaternion q = Quaternion.LookRotation(-dir.normalized);
             Vector3 euler = q.eulerAngles;
-            _initialAngleY = _angleY = _targetAngleY = euler.y;
             // eulerAngles gives 0..360. For example, 330 becomes -30, so the signed clamp ranges
-            // apply correctly.
+            // apply correctly to yaw and pitch.
+            _initialAngleY = _angleY = _targetAngleY = euler.y > 180f ? euler.y - 360f : euler.y;
             _initialAngleX = _angleX = _targetAngleX =
                 euler.x > 180f ? euler.x - 360f : euler.x; // Convert to -180 to 180 range
 
@@ -218,7 +219,7 @@ namespace Script.NewInputSystem
                                 Quaternion currentRot = Quaternion.LookRotation(-currentDir.normalized);
                                 Vector3 currentEuler = currentRot.eulerAngles;
 
-                                _targetAngleY = _angleY = currentEuler.y;
+                                _targetAngleY = _angleY = currentEuler.y > 180f ? currentEuler.y - 360f : currentEuler.y;
                                 _targetAngleX = _angleX = currentEuler.x > 180f ? currentEuler.x - 360f : currentEuler.x;
                             }
 
@@ -294,7 +295,7 @@ namespace Script.NewInputSystem
             _composerOffset.x = Mathf.Clamp(_composerOffset.x, panClampX.x, panClampX.y);
             _composerOffset.y = Mathf.Clamp(_composerOffset.y, panClampY.x, panClampY.y);
 
-            _composer.TargetOffset = new Vector3(_composerOffset.x, _composerOffset.y, 0f);
+            _composer.TargetOffset = _composerOffset;
         }
 
         private void ClampRotation()
