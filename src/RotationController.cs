@@ -8,7 +8,7 @@ public class RotationController : MonoBehaviour
     public float mouseSensitivity = 0.1f;
     public float touchSensitivity = 0.2f;
     
-    private CinemachineRotationComposer composers;
+    private CinemachineRotationComposer composer;
     private Vector2 lastTouchPos;
     private Vector2 lastMousePos;
     public bool isRotating ;
@@ -19,14 +19,14 @@ public class RotationController : MonoBehaviour
         // null and Update does nothing.
         if (GetComponent<Camera>() != null)
         {
-            composers = camera.GetCinemachineComponent(CinemachineCore.Stage.Aim)
+            composer = camera.GetCinemachineComponent(CinemachineCore.Stage.Aim)
                 as CinemachineRotationComposer;
         }
     }
 
     void Update()
     {
-        if (composers == null) return;
+        if (composer == null) return;
         HandleMouseRotation();
         HandleTouchRotation();
     }
@@ -82,7 +82,7 @@ public class RotationController : MonoBehaviour
         float sensitivity = isTouch ? touchSensitivity : mouseSensitivity;
         // TargetOffset is changed in place; dragging right moves it plus X and dragging up moves
         // it minus Y.
-        composers.TargetOffset.x += delta.x * sensitivity;
-        composers.TargetOffset.y -= delta.y * sensitivity;
+        composer.TargetOffset.x += delta.x * sensitivity;
+        composer.TargetOffset.y -= delta.y * sensitivity;
     }
 }
