@@ -84,12 +84,12 @@ namespace Drawing
             drawSurface.texture = _drawTexture;
             PrecomputeBrush();
             clearButton.onClick.AddListener(ClearTexture);
-            eraseButton.onClick.AddListener(EraseDrawing);
+            eraseButton.onClick.AddListener(ToggleEraser);
             penButton.onClick.AddListener(TogglePen);
         }
 
         private bool erasing;
-        private void EraseDrawing()
+        private void ToggleEraser()
         {
             erasing = !erasing;
 
@@ -254,11 +254,10 @@ namespace Drawing
         private void ClearTexture()
         {
             // Filling the texture with a fully transparent color
-            Color transparentWhite = new Color(0f, 0f, 0f, 0f);
             Color[] clearColors = new Color[_drawTexture.width * _drawTexture.height];
             for (int i = 0; i < clearColors.Length; i++)
             {
-                clearColors[i] = transparentWhite;
+                clearColors[i] = Color.clear;
             }
             _drawTexture.SetPixels(clearColors);
             _drawTexture.Apply();
@@ -290,17 +289,17 @@ namespace Drawing
             drawColor = newColor;
             _buttonImageColor.color = drawColor;
             PrecomputeBrush(); 
-            ObjectDeActive();
+            HidePanels();
         }
         
         public void SetSize(int size)
         {
             brushSize = size;
             PrecomputeBrush(); 
-            ObjectDeActive();
+            HidePanels();
         }
 
-        void ObjectDeActive()
+        void HidePanels()
         {
             foreach (GameObject panel in panels)
             {
