@@ -118,7 +118,7 @@ public class ModelViewerController : MonoBehaviour
                 {
                     if (_isFirstSingleTouch)
                     {
-                        // ✅ Camera-aligned angle calculation
+                        // Camera-aligned angle calculation
                         Vector3 direction = cam.transform.position - target.position;
                         Quaternion rotation = Quaternion.LookRotation(-direction.normalized);
                         Vector3 euler = rotation.eulerAngles;
@@ -180,11 +180,10 @@ public class ModelViewerController : MonoBehaviour
         _angleY = Mathf.LerpAngle(_angleY, _targetAngleY, Time.deltaTime / rotationSmoothTime);
 
         var rotation = Quaternion.Euler(_angleX, _angleY, 0f);
-        var smoothedTargetPosition = _targetPanPosition; // ✅ New: exact final position
-        Vector3 position = smoothedTargetPosition - rotation * Vector3.forward * distance;
+        Vector3 position = _targetPanPosition - rotation * Vector3.forward * distance;
 
         cam.transform.position = position;
-        cam.transform.rotation = Quaternion.LookRotation(smoothedTargetPosition - position);
+        cam.transform.rotation = Quaternion.LookRotation(_targetPanPosition - position);
     }
 
 
