@@ -105,10 +105,10 @@ public class ArrowIndicator : MonoBehaviour
     {
         if (!startPoint) return;
         
-        float fovInRadians = activeCamera.fieldOfView * 0.5f * Mathf.Deg2Rad;
-        float orthographicSize = Mathf.Tan(fovInRadians);
+        float halfFovInRadians = activeCamera.fieldOfView * 0.5f * Mathf.Deg2Rad;
+        float halfFovTangent = Mathf.Tan(halfFovInRadians);
 
-        float scale = Vector3.Distance(activeCamera.transform.position, startPoint.position)  * orthographicSize * sizeMultiplier;
+        float scale = Vector3.Distance(activeCamera.transform.position, startPoint.position)  * halfFovTangent * sizeMultiplier;
         
         lineRenderer.startWidth = scale * width;
         lineRenderer.endWidth = scale * width;
