@@ -20,7 +20,7 @@ public class MoveAlongSpline : MonoBehaviour
 
     private float _moveSpeed = 1;
 
-    private float _currentDistance = 0f;
+    private float _splineProgress = 0f;
 
     private void OnTriggerEnter(Collider other)
     {
@@ -51,13 +51,13 @@ public class MoveAlongSpline : MonoBehaviour
 
     void Update()
     {
-        // _currentDistance is a normalised 0-1 spline position, not a length in units.
-        Vector3 nextPosition = m_SplineContainer.EvaluatePosition(_currentDistance);
+        // _splineProgress is a normalised 0-1 spline position, not a length in units.
+        Vector3 nextPosition = m_SplineContainer.EvaluatePosition(_splineProgress);
         // MoveTowards caps movement at the speed, so the body trails the target instead of jumping
         // to it.
         transform.position = Vector3.MoveTowards(transform.position, nextPosition, _moveSpeed * Time.deltaTime);
 
-        Vector3 direction = m_SplineContainer.EvaluateTangent(_currentDistance);
+        Vector3 direction = m_SplineContainer.EvaluateTangent(_splineProgress);
 
         if (direction != Vector3.zero)
         {
@@ -67,9 +67,9 @@ public class MoveAlongSpline : MonoBehaviour
         }
 
         // At the end of the spline the position goes back to the start for a closed loop.
-        if (_currentDistance >= 1f)
+        if (_splineProgress >= 1f)
         {
-            _currentDistance = 0f;
+            _splineProgress = 0f;
             return;
         }
 
@@ -79,6 +79,6 @@ public class MoveAlongSpline : MonoBehaviour
         // 0.002.
         float step = _moveSpeed * Time.deltaTime / splineLength;
 
-        _currentDistance += step;
+        _splineProgress += step;
     }
 }
