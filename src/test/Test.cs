@@ -17,9 +17,9 @@ namespace test
             if (objects != null)
             {
                 // Null entries in the array would throw here, so every element must be assigned.
-                foreach (var VARIABLE in objects)
+                foreach (var obj in objects)
                 {
-                    VARIABLE.SetActive(false);
+                    obj.SetActive(false);
                 }
             }
             
