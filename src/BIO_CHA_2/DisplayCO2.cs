@@ -10,8 +10,7 @@ namespace BIO_CHA_2
         void Start()
         {
             // Uses the Unicode subscript two, so the font asset needs that glyph.
-            string textToDisplay = "CO₂";
-            textMeshProUI.text = textToDisplay;
+            textMeshProUI.text = "CO₂";
         }
     }
 }

@@ -25,9 +25,8 @@ namespace Pelsatix
 
             // The first two views reset every element's highlight to black, which clears any
             // filter colouring; the compound view leaves it alone.
-            foreach (var key in periodicTableManager.elements)
+            foreach (var element in periodicTableManager.elements)
             {
-                Element element = key;
                 periodicTableManager.HighlightElement(element, Color.black, Color.black);
             }
         }
@@ -39,9 +38,8 @@ namespace Pelsatix
             modelObject[2].SetActive(false);
             modelObject[3].SetActive(false);
 
-            foreach (var key in periodicTableManager.elements)
+            foreach (var element in periodicTableManager.elements)
             {
-                Element element = key;
                 periodicTableManager.HighlightElement(element, Color.black, Color.black);
             }
         }
