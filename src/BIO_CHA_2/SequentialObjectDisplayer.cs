@@ -316,15 +316,15 @@ namespace BIO_CHA_2
 
         float CalculateTotalDuration()
         {
-            float firstDelay = isFirstSequence ? 1f : 0f;
+            float total = isFirstSequence ? 1f : 0f;
             for (int i = 0; i < objectsToDisplay.Length; i++)
             {
                 if (objectsToDisplay[i] == null) continue;
                 // E.g. 3 objects, 0.5s transitions, 1s delays: 1 + 3*(0.5+1) = 5.5s on the first
                 // pass.
-                firstDelay += transitionDuration + GetDelayForIndex(i);
+                total += transitionDuration + GetDelayForIndex(i);
             }
-            return firstDelay;
+            return total;
         }
 
         public void TogglePauseResume()
