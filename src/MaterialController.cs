@@ -106,8 +106,8 @@ public class MaterialController : MonoBehaviour
     /// </summary>
     private void SetTransparentMode(Material material)
     {
-        material.SetInt("_SrcBlend", 5); // SrcAlpha
-        material.SetInt("_DstBlend", 10); // OneMinusSrcAlpha
+        material.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.SrcAlpha);
+        material.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.OneMinusSrcAlpha);
         material.SetInt("_ZWrite", 0); // Off
         material.SetInt("_Surface", 1); // Transparent
         material.renderQueue = 3000;
@@ -123,8 +123,8 @@ public class MaterialController : MonoBehaviour
     /// </summary>
     private void SetOpaqueMode(Material material)
     {
-        material.SetInt("_SrcBlend", 1); // One
-        material.SetInt("_DstBlend", 0); // Zero
+        material.SetInt("_SrcBlend", (int)UnityEngine.Rendering.BlendMode.One);
+        material.SetInt("_DstBlend", (int)UnityEngine.Rendering.BlendMode.Zero);
         material.SetInt("_ZWrite", 1); // On
         material.SetInt("_Surface", 0); // Opaque
         material.renderQueue = 2000;
