@@ -33,7 +33,7 @@ namespace Pelsatix
                 Color newColor = SpriteRenderer.color;
                 // Full alpha; the RGB values are copied from this renderer, so all three renderers
                 // take its colour.
-                newColor.a = Mathf.Clamp01(1);
+                newColor.a = 1;
                 SpriteRendererInChildren[1].color = newColor;
                 SpriteRendererInChildren[2].color = newColor;
                 SpriteRenderer.color = newColor;
@@ -41,7 +41,7 @@ namespace Pelsatix
             else
             {
                 Color newColor = SpriteRenderer.color;
-                newColor.a = Mathf.Clamp01(0);
+                newColor.a = 0;
                 SpriteRendererInChildren[1].color = newColor;
                 SpriteRendererInChildren[2].color = newColor;
                 SpriteRenderer.color = newColor;

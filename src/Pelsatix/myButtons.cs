@@ -13,7 +13,7 @@ namespace Pelsatix
         {
             ContentManager = GetComponentInParent<ContentManager>();
 
-            myIndex = this.transform.GetSiblingIndex(); ;
+            myIndex = this.transform.GetSiblingIndex();
         }
 
         public void ButtonPress()
