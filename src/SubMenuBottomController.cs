@@ -12,7 +12,7 @@ public class SubMenuBottomController : MonoBehaviour
     private void Start()
     {
        
-        subMenuIconButton.onClick.AddListener(OnLavelCanvasControllerClicked);
+        subMenuIconButton.onClick.AddListener(OnSubMenuIconClicked);
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class SubMenuBottomController : MonoBehaviour
    
     
 
-    private void OnLavelCanvasControllerClicked()
+    private void OnSubMenuIconClicked()
     {
         if (subMenu == null) return;
         subMenu.SetActive(true);
