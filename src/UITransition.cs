@@ -65,9 +65,9 @@ public class UITransition : UIPanelBase
     {
         var screenWidth = Screen.width;
 
-        var startX = state ? 0f : screenWidth;
+        var targetX = state ? 0f : screenWidth;
 
-        var endX = state ? screenWidth : 0f;
+        var fromX = state ? screenWidth : 0f;
 
         foreach (var text in bookTexts)
         {
@@ -84,9 +84,9 @@ public class UITransition : UIPanelBase
             // afterwards.
             text.SetActive(true);
 
-            textRect.anchoredPosition = new Vector2(endX, textRect.anchoredPosition.y);
+            textRect.anchoredPosition = new Vector2(fromX, textRect.anchoredPosition.y);
 
-            textRect.DOAnchorPosX(startX, 0.5f)
+            textRect.DOAnchorPosX(targetX, 0.5f)
                 .SetEase(Ease.InOutSine)
                 .OnComplete(() =>
                 {
