@@ -33,13 +33,13 @@ namespace Script.MenuSceneLoad
         public TextMeshProUGUI loadingText;                    // Text showing progress percentage
 
         private AsyncOperationHandle<SceneInstance>? _currentSceneHandle; // Tracks the currently loaded scene
-        private string SaveAuthToken;
+        private string savedAuthToken;
         private string pdfApiEndpoint = "https://api.books-platform.example/chaptertopics/list/withindex/by/chapterId?chapterId";
 
         private void Start()
         {
             // Load the stored authentication token from PlayerPrefs
-            SaveAuthToken = PlayerPrefs.GetString("SavedAuthToken", "");
+            savedAuthToken = PlayerPrefs.GetString("SavedAuthToken", "");
 
             // Validate that all inspector lists are correctly populated and have matching counts
             if (buttonList.Count != sceneList.Count || buttonList.Count != chapterIds.Count)
@@ -71,7 +71,7 @@ namespace Script.MenuSceneLoad
             // Landscape is set before loading. A failed load switches back to portrait.
             Screen.orientation = ScreenOrientation.LandscapeLeft;
             // Store user preferences like chapter ID, auth token, and book ID
-            StoreUserPreferences(chapterId, SaveAuthToken, bookId);
+            StoreUserPreferences(chapterId, savedAuthToken, bookId);
             print(chapterId + " :chapterId");
 
             // Directly begin scene loading without fetching chapter names
@@ -82,14 +82,14 @@ namespace Script.MenuSceneLoad
         /// <summary>
         /// Store chapter ID, auth token, and book ID in player preferences.
         /// </summary>
-        private void StoreUserPreferences(int chapterId, string SaveAuthToken, int bookId)
+        private void StoreUserPreferences(int chapterId, string authToken, int bookId)
         {
             // If one save throws, the error is logged, the remaining saves are skipped, and
             // loading still goes ahead.
             try
             {
                 UserPreferences.SaveApiEndPoint(pdfApiEndpoint);
-                UserPreferences.SaveAuthToken(SaveAuthToken);
+                UserPreferences.SaveAuthToken(authToken);
                 UserPreferences.SaveChapterId(chapterId);
                 UserPreferences.SaveBookId(bookId);
             }
