@@ -8,8 +8,8 @@ public class UserPreferences
     /// <summary>
     /// This string is the PlayerPrefs key for the chapter id.
     /// </summary>
-    private const string chapterId = "34";
-    private const string bookId = "bookId";
+    private const string chapterIdKey = "34";
+    private const string bookIdKey = "bookId";
 
     public static void SaveApiEndPoint(string endPoint)
     {
@@ -37,24 +37,24 @@ public class UserPreferences
 
     public static void SaveChapterId(int id)
     {
-        PlayerPrefs.SetInt(chapterId, id);
+        PlayerPrefs.SetInt(chapterIdKey, id);
         PlayerPrefs.Save();
     }
 
     public static int GetChapterId()
     {
-        return PlayerPrefs.GetInt(chapterId, 0);
+        return PlayerPrefs.GetInt(chapterIdKey, 0);
     }
 
     public static void SaveBookId(int id)
     {
-        PlayerPrefs.SetInt(bookId, id);
+        PlayerPrefs.SetInt(bookIdKey, id);
         PlayerPrefs.Save();
     }
 
     public static int GetBookId()
     {
-        return PlayerPrefs.GetInt(bookId, 0);
+        return PlayerPrefs.GetInt(bookIdKey, 0);
     }
 
     /// <summary>
