@@ -47,11 +47,11 @@ public class VideoUIReferences : MonoBehaviour
     }
 
     /// <summary>
-    /// obj is true only when a usable URL was assigned.
+    /// isVideoAvailable is true only when a usable URL was assigned.
     /// </summary>
-    private void VideoManager_OnVideoAvailablilityCheck(bool obj)
+    private void VideoManager_OnVideoAvailablilityCheck(bool isVideoAvailable)
     {
-        videoBtn.gameObject.SetActive(obj);
+        videoBtn.gameObject.SetActive(isVideoAvailable);
     }
 
     // Small utility: change color helper
