@@ -79,11 +79,10 @@ namespace Utilities
             // gives a top of -200.
             float panelCurrentTop = originalPosition.y + (panelHeight / 2);
             float movementNeeded = 0 - panelCurrentTop;
-            float clampValue = defaultMoveUpValue;
 
             // Moves the top toward local y 0 within plus or minus the default, e.g. a top of -200
             // needs 200 but is held to 100.
-            return Mathf.Clamp(movementNeeded, -clampValue, clampValue);
+            return Mathf.Clamp(movementNeeded, -defaultMoveUpValue, defaultMoveUpValue);
         }
         Vector3 ClampToSafeArea(Vector3 targetLocalPos)
         {

@@ -162,17 +162,16 @@ namespace Utilities
         {
             isRunningEffect = true;
             shakeStartPos = transform.localPosition;
-            Vector3 originalPos = shakeStartPos;
             float t = 0f;
             // Effects measure time before adding deltaTime, so they end within one frame of the
             // set length and then reset to the stored start state.
             while (t < 0.3f)
             {
-                transform.localPosition = originalPos + (Vector3)Random.insideUnitCircle * intensity;
+                transform.localPosition = shakeStartPos + (Vector3)Random.insideUnitCircle * intensity;
                 t += Time.deltaTime;
                 yield return null;
             }
-            transform.localPosition = originalPos;
+            transform.localPosition = shakeStartPos;
             isRunningEffect = false;
         }
 
