@@ -806,8 +806,6 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 });
 
 
-                #region GPT Calc
-
                 // Updates the formula and equivalent capacitance (Ceq) display
                 void ApplyCapacitors(decimal[] values)
                 {
@@ -857,8 +855,6 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     calculations.SetTexts($"\n\n{calcText}\n\nCeq = {ceq:F4} uF");
                 }
 
-
-                #endregion
             }
 
             SCSection();
