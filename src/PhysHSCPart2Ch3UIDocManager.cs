@@ -549,7 +549,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
     {
         sec7ConductorCapacitanceController = contentSections[currentSectionIndex].GetComponent<Sec7ConductorCapacitanceController>();
 
-        float timeToCDc = 0, energy = 0;
+        float timeConstant = 0, energy = 0;
 
         SetPanelsOff();
 
@@ -633,7 +633,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // The assignment inside the argument updates the captured DVal before it is
                     // used. The other values are the latest ones kept by their own sliders, so
                     // every recalculation uses all four current settings.
-                    ApplyFormulaAndImages(VVal, DVal = GetSliderValue(distanceSlider), AVal, RVal);
+                    ApplyCapacitance(VVal, DVal = GetSliderValue(distanceSlider), AVal, RVal);
 
                     distanceSlider.SetSliderTexts("cv‡Zi `~iZ¡", string.Format("({0:0.0}mm)", DVal));
 
@@ -643,7 +643,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 {
                     sec7ConductorCapacitanceController.ParallelPlateCapacitorController.SetSurfaceScale(GetSliderValue(areaSlider));
 
-                    ApplyFormulaAndImages(VVal, DVal, AVal = GetSliderValue(areaSlider), RVal);
+                    ApplyCapacitance(VVal, DVal, AVal = GetSliderValue(areaSlider), RVal);
 
                     areaSlider.SetSliderTexts("cv‡Zi †ÿÎ", string.Format("({0:0.0}m²)", AVal));
 
@@ -654,7 +654,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 {
                     sec7ConductorCapacitanceController.ParallelPlateCapacitorController.SetVoltage(GetSliderValue(voltageSlider));
 
-                    ApplyFormulaAndImages(VVal = GetSliderValue(voltageSlider), DVal, AVal, RVal);
+                    ApplyCapacitance(VVal = GetSliderValue(voltageSlider), DVal, AVal, RVal);
 
                 });
 
@@ -663,12 +663,12 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 {
                     sec7ConductorCapacitanceController.ParallelPlateCapacitorController.SetResistor(GetSliderValue(resistanceSlider));
 
-                    ApplyFormulaAndImages(VVal, DVal, AVal, RVal = GetSliderValue(resistanceSlider));
+                    ApplyCapacitance(VVal, DVal, AVal, RVal = GetSliderValue(resistanceSlider));
 
                 });
 
                 textFields[0].SetTexts("C = EA/d");
-                ApplyFormulaAndImages(VVal, DVal, AVal, RVal);
+                ApplyCapacitance(VVal, DVal, AVal, RVal);
 
                 switchButton.GetButton().onClick.AddListener(() =>
                 {
@@ -677,7 +677,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // switch is turned off again.
                     if (sec7ConductorCapacitanceController.ParallelPlateCapacitorController.SetSwitchOnOff())
                     {
-                        sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Charge(energy, timeToCDc);
+                        sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Charge(energy, timeConstant);
 
                         dischargeButton.GetButton().interactable = false;
                         switchButton.SetButtonText("Swtich Off");
@@ -693,13 +693,13 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                         dischargeButton.GetButton().onClick.RemoveAllListeners();
                         dischargeButton.GetButton().onClick.AddListener(() =>
                         {
-                            sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeToCDc);
+                            sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeConstant);
                         });
                     }
 
                 });
 
-                void ApplyFormulaAndImages(float vval, float dval, float aval, float rval)
+                void ApplyCapacitance(float vval, float dval, float aval, float rval)
                 {
                     // The permittivity of free space is 8.854e-12 F/m. The slider gives the plate
                     // distance in millimetres, and the next line converts it to metres.
@@ -719,10 +719,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     textFields[2].SetTexts(string.Format("Energy Stored,\nE = 1/2 CV² = {0:F2} nJ", energy = ((capacitanceInNF * vval * vval) / 2)));
                     // The time constant RC is in seconds, because capacitance here is in farads
                     // rather than nF. Example: 1 Ω × 1.77e-8 F = 1.77e-8 s.
-                    float t = (rval) * capacitance;
-                    // timeToCDc is captured by the switch and discharge handlers. It and energy are
+                    // timeConstant is captured by the switch and discharge handlers. It and energy are
                     // worked out once at setup too, so they never keep their starting value of 0.
-                    timeToCDc = t;
+                    timeConstant = rval * capacitance;
 
                 }
             }
@@ -775,11 +774,11 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                     // An empty input counts as 0. Text that is not a number adds no capacitor, so
                     // it is read before the controller adds one. The number is parsed with the
                     // current culture's decimal separator.
-                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal faradValue)) return;
                     numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                     // The series section keeps its values in capacitorValues and the parallel
                     // section in parallelCapacitorValues, each in step with its own controller.
-                    capacitorValues.Add(farad_);
+                    capacitorValues.Add(faradValue);
 
                     if (capacitorValues.Count != numberOfCapacitors)
                     {
@@ -898,9 +897,9 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 addButton.GetButton().onClick.AddListener(() =>
                 {
                     string farad = addFarad.GetInputField().text;
-                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal faradValue)) return;
                     numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
-                    capacitorValues.Add(farad_);
+                    capacitorValues.Add(faradValue);
 
                     // The same rollback rule as in the series section: a value is kept only if the
                     // controller's count matches the list length after the append.
@@ -1015,13 +1014,13 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 addSButton.GetButton().onClick.AddListener(() =>
                 {
                     string farad = addFarad.GetInputField().text;
-                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal faradValue)) return;
                     numberOfCapacitorsSeries =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, true);
 
                     // As in the series and parallel sections, a value is kept only if the
                     // controller's count matches the list length after the append.
-                    seriesCaps.Add(farad_);
+                    seriesCaps.Add(faradValue);
                     if (seriesCaps.Count != numberOfCapacitorsSeries)
                     {
                         seriesCaps.RemoveAt(seriesCaps.Count - 1);
@@ -1047,11 +1046,11 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 addPButton.GetButton().onClick.AddListener(() =>
                 {
                     string farad = addFarad.GetInputField().text;
-                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal farad_)) return;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(farad) ? "0" : farad, out decimal faradValue)) return;
                     numberOfCapacitorsParallel =
                         sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, false);
 
-                    parallelCaps.Add(farad_);
+                    parallelCaps.Add(faradValue);
                     if (parallelCaps.Count != numberOfCapacitorsParallel)
                     {
                         parallelCaps.RemoveAt(parallelCaps.Count - 1);
@@ -1441,7 +1440,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 // subscribing keeps exactly one OnDragging subscription, however often the Sphere
                 // or Cube button is pressed.
                 Utilities.ObjectDragController.OnDragging -= updateFlux;
-                updateFlux = OnUpdateFluxPerspective;
+                updateFlux = UpdateFlux;
                 Utilities.ObjectDragController.OnDragging += updateFlux;
 
             });
@@ -1451,7 +1450,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.cubeGauss.gameObject.SetActive(true);
 
                 Utilities.ObjectDragController.OnDragging -= updateFlux;
-                updateFlux = OnUpdateFluxPerspective;
+                updateFlux = UpdateFlux;
                 Utilities.ObjectDragController.OnDragging += updateFlux;
             });
 
@@ -1477,10 +1476,10 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 }
 
 
-                OnUpdateFluxPerspective();
+                UpdateFlux();
             });
 
-            void OnUpdateFluxPerspective()
+            void UpdateFlux()
             {
 
                 float fluxValue = sec15GaussLawController.GetfluxValue;
@@ -1529,7 +1528,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.GaussSimulator.SetCharge(Value);
                 chargeSlider.SetSliderTexts("PvR", string.Format("(C) {0:0.0}", Value));
 
-                OnUpdateFluxLaw();
+                UpdateIntensityAndFlux();
             });
 
             radiusSlider.GetSlider().onValueChanged.AddListener((float t) =>
@@ -1539,7 +1538,7 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.GaussSimulator.SetRadius(Value);
                 radiusSlider.SetSliderTexts("`~iZ¡", string.Format("(m) {0:0.0}", Value));
 
-                OnUpdateFluxLaw();
+                UpdateIntensityAndFlux();
             });
 
             densitySlider.GetSlider().onValueChanged.AddListener((float t) =>
@@ -1549,11 +1548,11 @@ public class PhysHSCPart2Ch3UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.GaussSimulator.SetDensity(Value);
                 densitySlider.SetSliderTexts("NbZ¡", string.Format("(C/m²) {0:0.0}", Value));
 
-                OnUpdateFluxLaw();
+                UpdateIntensityAndFlux();
             });
 
 
-            void OnUpdateFluxLaw() 
+            void UpdateIntensityAndFlux() 
             {
                 // GetIntensityAndFlux is called once for each item of the pair it returns.
                 float efvalue = sec15GaussLawController.GaussSimulator.GetIntensityAndFlux().Item1;
