@@ -462,7 +462,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
     {
         sec7ConductorCapacitanceController = contentSections[currentSectionIndex].GetComponent<Sec7ConductorCapacitanceController>();
         float energy = 0;
-        float timeToCDc = 0;
+        float timeConstant = 0;
 
 
         SetPanelsOff();
@@ -587,11 +587,10 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 // E = Energy Calculation
                 energy = capacitanceNF * vval * vval / 2;
 
-                infoTextList[2].SetTexts($"Energy Stored,\nE = 1/2 CV² = {energy * 1:F2} nJ");
+                infoTextList[2].SetTexts($"Energy Stored,\nE = 1/2 CV² = {energy:F2} nJ");
 
                 // Time constant τ = R × C
-                float timeConstant = rval * capacitanceFarads; // C in farads
-                timeToCDc = timeConstant;
+                timeConstant = rval * capacitanceFarads; // C in farads
 
             }
 
@@ -610,7 +609,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 // is opened again.
                 if (sec7ConductorCapacitanceController.ParallelPlateCapacitorController.SetSwitchOnOff())
                 {
-                    sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Charge(energy, timeToCDc);
+                    sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Charge(energy, timeConstant);
                     dischargeButton.GetButton().interactable = false;
                     switchButton.SetButtonText("Swtich Off");
 
@@ -624,7 +623,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                     dischargeButton.GetButton().onClick.RemoveAllListeners();
                     dischargeButton.GetButton().onClick.AddListener(() =>
                     {
-                        sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeToCDc);
+                        sec7ConductorCapacitanceController.ParallelPlateCapacitorController.Discharge(timeConstant);
 
                     });
 
@@ -674,11 +673,11 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 string inputText = addFaradVal.GetInputField().text;
                 // An empty field counts as 0. Text that is not a valid number, such as a lone "-",
                 // adds no capacitor, so it is read before the controller adds one.
-                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal faradValue)) return;
                 numberOfCapacitors = sec7ConductorCapacitanceController.SeriesCapacitorConnectionController.AddDiscardCapacitors(1);
                 // The series panel keeps its values in capacitorValues and the parallel panel in
                 // parallelCapacitorValues, each in step with its own controller.
-                capacitorValues.Add(currentTextInputField);
+                capacitorValues.Add(faradValue);
 
 
                 if (capacitorValues.Count != numberOfCapacitors)
@@ -795,9 +794,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             addButton.GetButton().onClick.AddListener(() =>
             {
                 string inputText = addFaradVal.GetInputField().text;
-                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal faradValue)) return;
                 numberOfCapacitors = sec7ConductorCapacitanceController.ParallelCapacitorConnectionController.AddDiscardCapacitors(1);
-                capacitorValues.Add(currentTextInputField);
+                capacitorValues.Add(faradValue);
 
 
                 if (capacitorValues.Count != numberOfCapacitors)
@@ -842,7 +841,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
                 string formulaString = "C = ";
                 string calcString = "C = ";
-                decimal sumOfReciprocals = 0;
+                decimal sum = 0;
 
                 for (int i = 0; i < values.Length; i++)
                 {
@@ -855,21 +854,21 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                     formulaString += $"C{i + 1}";
                     decimal val = values[i];
 
-                    // Here the values are summed directly, which is the parallel rule despite the
-                    // variable name. Example: 2 + 3 = 5. A negative entry prints as "0" but is
+                    // Here the values are summed directly, which is the parallel rule. Example:
+                    // 2 + 3 = 5. A negative entry prints as "0" but is
                     // still added.
                     calcString += val > 0 ? $"{val}" : "0";
 
                     if (val != 0)
 
-                        sumOfReciprocals += val;
+                        sum += val;
 
 
                 }
 
                 formula.SetTexts(formulaString);
 
-                var result = sumOfReciprocals > 0 ? sumOfReciprocals : 0;
+                var result = sum > 0 ? sum : 0;
                 calculations.SetTexts($"\n\n{calcString}\n\nCeq = {result:F4} uF");
             }
 
@@ -917,9 +916,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             addButtonSeries.GetButton().onClick.AddListener(() =>
             {
                 string inputText = addFaradVal.GetInputField().text;
-                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal faradValue)) return;
                 numberOfCapacitorsSeries = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: true);
-                seriesCaps.Add(currentTextInputField);
+                seriesCaps.Add(faradValue);
                 if (seriesCaps.Count != numberOfCapacitorsSeries)
                 {
                     seriesCaps.RemoveAt(seriesCaps.Count - 1); // remove Last Inserted
@@ -946,9 +945,9 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
             addButtonParallel.GetButton().onClick.AddListener(() =>
             {
                 string inputText = addFaradVal.GetInputField().text;
-                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal currentTextInputField)) return;
+                if (!decimal.TryParse(string.IsNullOrEmpty(inputText) ? "0" : inputText, out decimal faradValue)) return;
                 numberOfCapacitorsParallel = sec7ConductorCapacitanceController.ParallelSeriesCombinationCapacitorController.AddDiscardCapacitors(1, series: false);
-                parallelCaps.Add(currentTextInputField);
+                parallelCaps.Add(faradValue);
                 if (parallelCaps.Count != numberOfCapacitorsParallel)
                 {
                     parallelCaps.RemoveAt(parallelCaps.Count - 1); // remove Last Inserted
@@ -1394,7 +1393,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
 
                 sec15GaussLawController.GaussSimulator.SetCharge(val);
                 chargeSlider.SetSliderTexts("PvR", $"(C) {val:0.0}");
-                UpdateNumberFormat();
+                UpdateIntensityAndFlux();
 
             });
 
@@ -1406,7 +1405,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 sec15GaussLawController.GaussSimulator.SetRadius(val);
                 radiusSlider.SetSliderTexts("`~iZ¡", $"(m) {val:0.0}");
 
-                UpdateNumberFormat();
+                UpdateIntensityAndFlux();
 
             });
 
@@ -1416,12 +1415,12 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
                 float val = Mathf.Lerp(0.1f, 10, Mathf.InverseLerp(0f, 1f, GetSliderValue(densitySlider)));
                 sec15GaussLawController.GaussSimulator.SetDensity(val);
                 densitySlider.SetSliderTexts("NbZ¡", $"(C/m²) {val:0.0}");
-                UpdateNumberFormat();
+                UpdateIntensityAndFlux();
 
             });
 
 
-            void UpdateNumberFormat()
+            void UpdateIntensityAndFlux()
             {
                 var intensityVal = sec15GaussLawController.GaussSimulator.GetIntensityAndFlux().Item1;
                 var fluxVal = sec15GaussLawController.GaussSimulator.GetIntensityAndFlux().Item2;
