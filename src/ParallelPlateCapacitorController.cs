@@ -224,7 +224,7 @@ public class ParallelPlateCapacitorController : MonoBehaviour
                 currArrow.transform.position = pos;
                 currArrow.transform.rotation = Quaternion.LookRotation(plateDir);
                 // Arrow length follows the plate gap so arrows span the space between the plates.
-                currArrow.transform.localScale = Vector3.one * (plateDistance * 1.0f);
+                currArrow.transform.localScale = Vector3.one * plateDistance;
                 currArrow.SetActive(false);
 
                 float distFromCenter = Vector3.Distance(pos, plateCenter);
