@@ -25,9 +25,9 @@ namespace Utilities
             // positionCount is not cleared.
             if (listOfObjectsToRenderFrom.Count < 2) return;
             positions.Clear();
-            foreach (var i in listOfObjectsToRenderFrom)
+            foreach (var point in listOfObjectsToRenderFrom)
             {
-                positions.Add(i.transform.position);
+                positions.Add(point.position);
             }
 
             lineRenderer.positionCount = positions.Count;
