@@ -1152,34 +1152,34 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
         {
             SetPanelsOff();
             sec14ElectricFluxController.SetSurfaceRotation(1);
-            UpdateSelectedButton(1);
+            ApplyDirections(1);
         });
 
         subButtons[2].onClick.AddListener(() =>
         {
             SetPanelsOff();
             sec14ElectricFluxController.SetSurfaceRotation(2);
-            UpdateSelectedButton(2);
+            ApplyDirections(2);
         });
 
         subButtons[3].onClick.AddListener(() =>
         {
             SetPanelsOff();
             sec14ElectricFluxController.SetSurfaceRotation(3);
-            UpdateSelectedButton(3);
+            ApplyDirections(3);
         });
 
         subButtons[4].onClick.AddListener(() =>
         {
             SetPanelsOff();
             sec14ElectricFluxController.SetSurfaceRotation(4);
-            UpdateGlobal();
+            ApplyFlux();
 
         });
 
 
 
-        void UpdateSelectedButton(int directionButtonID)
+        void ApplyDirections(int directionButtonID)
         {
             var textEle = GetCurrentSectionInfoTextFields(1)[0];
             switch (directionButtonID)
@@ -1201,7 +1201,7 @@ public class PhysHSCPart2Ch2UIDocManager : PhysHSCChapterManager
         }
         // This runs on every click of sub-button 4, and each run adds another listener to each
         // slider, so repeated clicks stack duplicate handlers.
-        void UpdateGlobal()
+        void ApplyFlux()
         {
             var sliders = GetCurrentSectionSliders(3);
 
