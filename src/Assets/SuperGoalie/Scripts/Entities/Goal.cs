@@ -20,11 +20,11 @@ namespace Assets.SuperGoalie.Scripts.Entities
             Vector3 bottomLeft = transform.InverseTransformPoint(_goalMouth._pointBottomLeft.position);
             Vector3 bottomRight = transform.InverseTransformPoint(_goalMouth._pointBottomRight.position);
             // Only this point's y is used, as the upper bound.
-            Vector3 topRight = transform.InverseTransformPoint(_goalMouth._pointTopLeft.position);
+            Vector3 topLeft = transform.InverseTransformPoint(_goalMouth._pointTopLeft.position);
 
             // Assumes the bottom-left corner has the smaller local x, or no point passes.
             bool xWithinFrustrum = point.x > bottomLeft.x && point.x < bottomRight.x;
-            bool yWithinFrustrum = point.y > bottomLeft.y && point.y < topRight.y;
+            bool yWithinFrustrum = point.y > bottomLeft.y && point.y < topLeft.y;
 
             return xWithinFrustrum && yWithinFrustrum;
         }
