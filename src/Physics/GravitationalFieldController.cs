@@ -55,10 +55,10 @@ namespace Physics
                 return;
 
             // Gravitational field strength at Small Object due to Big Object
-            float fieldStrengthAtSmall = (gravitationalConstant * (_bigObjectMass *(float)5e+6)) / (distance * distance);
+            float fieldStrengthAtSmall = (gravitationalConstant * (_bigObjectMass * 5e+6f)) / (distance * distance);
 
             // Gravitational field strength at Big Object due to Small Object
-            float fieldStrengthAtBig = (gravitationalConstant * (_smallObjectMass * (float)5e+6)) / (distance * distance);
+            float fieldStrengthAtBig = (gravitationalConstant * (_smallObjectMass * 5e+6f)) / (distance * distance);
 
             // Log the results
             Debug.Log("Gravitational Field at Object 2 due to Object 1: " + fieldStrengthAtSmall);
