@@ -201,8 +201,7 @@ public class XRayController : MonoBehaviour
 
         // Projects each object onto the beam axis; e.g. origin at 0, screen at z=10, a block at
         // z=3 sorts before one at z=7.
-        var ordered = found.OrderBy(t => Vector3.Dot(t.transform.position - origin, dir)).ToArray();
-        orderedObjects = ordered;
+        orderedObjects = found.OrderBy(t => Vector3.Dot(t.transform.position - origin, dir)).ToArray();
 
         // inform the fluorescent screen too
         if (screen != null)
