@@ -116,7 +116,6 @@ public class PhysCh2RainEquationController : MonoBehaviour
     {
         float rainSpd = rainSpeed;
         float windSpd = windSpeed;
-        float personSpd = Mathf.Abs(personVelocityX);
 
         float alphaRad = (alphaDeg) * Mathf.Deg2Rad;
         // Vector 1: Person Velocity (Horizontal only)
