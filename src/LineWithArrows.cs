@@ -16,7 +16,7 @@ public class LineWithArrows : MonoBehaviour
 
     private GameObject arrowInstance;
     private SpriteRenderer arrowSprite;
-    private LineRendererControllerr _vectorPoint;
+    private LineRendererControllerr _vector;
     public GameObject _canvas;
 
 
@@ -27,8 +27,8 @@ public class LineWithArrows : MonoBehaviour
         arrowSprite = arrowPrefab.GetComponentInChildren<SpriteRenderer>();
         // Needs a LineRendererControllerr on this object or a parent; without one the color lookup
         // below throws.
-        _vectorPoint = GetComponentInParent<LineRendererControllerr>();
-        vectorColor = _vectorPoint.vectorColor;
+        _vector = GetComponentInParent<LineRendererControllerr>();
+        vectorColor = _vector.vectorColor;
         arrowSprite.color = vectorColor;
 
         if (lineRenderer == null)
