@@ -38,9 +38,9 @@ namespace Utilities
             PhysicsCar.OnCarDirectionChanged -= PhysicsCar_OnCarDirectionChanged;
         }
 
-        private void PhysicsCar_OnCarDirectionChanged(int obj)
+        private void PhysicsCar_OnCarDirectionChanged(int directionIndex)
         {
-            UpdateRotationDirection(obj);
+            UpdateRotationDirection(directionIndex);
         }
 
         // Method to set rotation direction based on directionID
