@@ -66,14 +66,13 @@ public class InfiniteZoomGrids : MonoBehaviour
         Debug.DrawLine(new Vector3(-gridSize, 0, 0), new Vector3(gridSize, 0, 0), axisColor);
         Debug.DrawLine(new Vector3(0, -gridSize, 0), new Vector3(0, gridSize, 0), axisColor);
 
-        float scaledSpacing = gridSpacing;
         // Float stepping can accumulate error, so the last line at +gridSize may be missed for
         // spacings like 0.1. A spacing of 0 or less never ends.
-        for (float x = -gridSize; x <= gridSize; x += scaledSpacing)
+        for (float x = -gridSize; x <= gridSize; x += gridSpacing)
         {
             // The inner loop repeats the same vertical lines once per y step; only the outer x
             // value varies them.
-            for (float y = -gridSize; y <= gridSize; y += scaledSpacing)
+            for (float y = -gridSize; y <= gridSize; y += gridSpacing)
             {
                 if (x != 0)
                 {
