@@ -74,8 +74,8 @@ public class PhysCh2BoatEquationController : MonoBehaviour
     {
         // InverseLerp clamps to 0..1, so the shown time never exceeds crossingTime; e.g.
         // crossingTime 8 and time 9.3 displays "08.00". A run that never crosses shows its time.
-        var lerp = float.IsInfinity(crossingTime) ? time : Mathf.Lerp(0, crossingTime, Mathf.InverseLerp(0, crossingTime, time));
-        timeLavel.text = lerp.ToString("00.00");
+        var shownTime = float.IsInfinity(crossingTime) ? time : Mathf.Lerp(0, crossingTime, Mathf.InverseLerp(0, crossingTime, time));
+        timeLavel.text = shownTime.ToString("00.00");
 
     }
 
