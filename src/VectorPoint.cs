@@ -76,7 +76,6 @@ public class VectorPoint : MonoBehaviour
         lineRenderer.endColor = vectorColor;
 
         // Setup point visual
-        var pointRenderer = pointVisual.GetComponent<SpriteRenderer>();
         // pointSize scales the visual and is also the grab radius in HandleDragging, so changing
         // it changes how close a click must land.
         pointVisual.transform.localScale = new Vector3(pointSize, pointSize, 1);
