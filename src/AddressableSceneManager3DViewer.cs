@@ -77,10 +77,10 @@ public class AddressableSceneManager3DViewer : MonoBehaviour
 
         while (!sceneHandle.IsDone)
         {
-            // Step 1: Get real progress from Unity
+            // Get real progress from Unity
             float targetProgress = sceneHandle.PercentComplete;
 
-            // Step 2: Smooth progress using Lerp
+            // Smooth progress using Lerp
             float elapsedTime = 0f;
             while (elapsedTime < 0.5f)
             {
@@ -90,7 +90,7 @@ public class AddressableSceneManager3DViewer : MonoBehaviour
                 yield return null; // Wait a frame
             }
 
-            // Step 3: Make sure UI matches actual progress
+            // Make sure UI matches actual progress
             displayedProgress = targetProgress;
         }
 
