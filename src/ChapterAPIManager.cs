@@ -43,7 +43,7 @@ public class ChapterAPIManager : MonoBehaviour
 
     private void BuildPdfSetup()
     {
-        var pageDataMap = new Dictionary<int, (int chapterNo, int pageCounts, string videoUrl)>();
+        var pageDataMap = new Dictionary<int, (int startPage, int pageCounts, string videoUrl)>();
         List<PdfIndexResponse> sections = chapterDownloader.pdfIndexResponses ?? new List<PdfIndexResponse>();
         for (int i = 0; i < sections.Count; i++)
             pageDataMap[i] = (sections[i].startPage, sections[i].pageCount, sections[i].youtubeLink);

@@ -8,13 +8,13 @@ using UnityEngine;
 /// </summary>
 public class PdfDynamicSetup
 {
-    private Dictionary<int, (int chapterNo, int pageCounts, string videoUrl)> _pageDataMap;
+    private Dictionary<int, (int startPage, int pageCounts, string videoUrl)> _pageDataMap;
     private readonly SectionNoteRenderer _sectionNoteRenderer;
     private readonly SectionNoteRenderer2 _sectionNoteRenderer2;
     private readonly VideoManager _videoManager;
 
 
-    public PdfDynamicSetup(Dictionary<int, (int chapterNo, int pageCounts, string videoUrl)> pageDataMap, SectionNoteRenderer sectionNoteRenderer, VideoManager videoManager, SectionNoteRenderer2 sectionNoteRenderer2)
+    public PdfDynamicSetup(Dictionary<int, (int startPage, int pageCounts, string videoUrl)> pageDataMap, SectionNoteRenderer sectionNoteRenderer, VideoManager videoManager, SectionNoteRenderer2 sectionNoteRenderer2)
     {
         _pageDataMap = pageDataMap;
         _sectionNoteRenderer = sectionNoteRenderer;
@@ -30,8 +30,8 @@ public class PdfDynamicSetup
         // they showed before.
         if (_pageDataMap != null && _pageDataMap.TryGetValue(sectionIndex, out var pageInfo))
         {
-            _sectionNoteRenderer.SetPageInfo(pageInfo.chapterNo, pageInfo.pageCounts);
-            _sectionNoteRenderer2.SetPageInfo(pageInfo.chapterNo, pageInfo.pageCounts);
+            _sectionNoteRenderer.SetPageInfo(pageInfo.startPage, pageInfo.pageCounts);
+            _sectionNoteRenderer2.SetPageInfo(pageInfo.startPage, pageInfo.pageCounts);
             _videoManager.SetVideoUrl(pageInfo.videoUrl, sectionIndex);
         }
         else
