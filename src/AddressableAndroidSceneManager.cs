@@ -21,12 +21,12 @@ public class AddressableAndroidSceneManager : MonoBehaviour
     
     private AsyncOperationHandle<SceneInstance>? _currentSceneHandle;
     private string pdfApiEndpoint = "https://api.coursehub.example/chaptertopics/list/withindex/by/chapterId?chapterId";
-    private string SaveAuthToken ;
+    private string savedAuthToken;
     private float lastUpdateTime;
 
     void Start()
     {
-        SaveAuthToken = PlayerPrefs.GetString("SavedAuthToken", "");
+        savedAuthToken = PlayerPrefs.GetString("SavedAuthToken", "");
         if (buttonList.Count != sceneList.Count || buttonList.Count != chapterIds.Count)
         {
             Debug.LogError("Mismatch between buttonList, sceneList, and chapterIds counts.");
@@ -45,7 +45,7 @@ public class AddressableAndroidSceneManager : MonoBehaviour
     {
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         
-        StoreUserPreferences(chapterId, SaveAuthToken, bookId);
+        StoreUserPreferences(chapterId, savedAuthToken, bookId);
         StartCoroutine(SmartSceneLoad(sceneList[index], 3));
         
         MyBack.sceneTypeMyBack = "Scene";
