@@ -14,7 +14,7 @@ public class BuyTextPanel : MonoBehaviour
         exitBtn.onClick.AddListener(Exit);
     }
     
-    private void DeletePanel()
+    private void ShowPanel()
     {
         panel?.SetActive(true);
         if (panel == null)
