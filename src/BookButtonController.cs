@@ -28,9 +28,9 @@ public class BookButtonController : MonoBehaviour
 
     private void Awake()
     {
-        foreach (var text in _smallPdfViewerScreen)
+        foreach (var panel in _smallPdfViewerScreen)
         {
-            text.SetActive(false);
+            panel.SetActive(false);
         }
     }
 
@@ -78,11 +78,11 @@ public class BookButtonController : MonoBehaviour
         float targetX = state ? 0 : screenWidth;
         float hideX = state ? screenWidth : 0;
 
-        foreach (var text in _smallPdfViewerScreen)
+        foreach (var panel in _smallPdfViewerScreen)
         {
-            if (text)
+            if (panel)
             {
-                RectTransform rectTransform = text.GetComponent<RectTransform>();
+                RectTransform rectTransform = panel.GetComponent<RectTransform>();
 
                 if (rectTransform)
                 {
@@ -92,14 +92,14 @@ public class BookButtonController : MonoBehaviour
 
                     // Panels are activated even when hiding, so the slide-out animation is visible
                     // before OnComplete deactivates them.
-                    text.SetActive(true);
+                    panel.SetActive(true);
                     rectTransform.anchoredPosition = new Vector2(hideX, rectTransform.anchoredPosition.y);
                     rectTransform.DOAnchorPosX(targetX, 0.5f)
                                  .SetEase(Ease.OutCubic)
                                  .OnComplete(() =>
                                  {
                                      if (!state)
-                                         text.SetActive(false);
+                                         panel.SetActive(false);
                                  });
 
                 }
@@ -127,9 +127,9 @@ public class BookButtonController : MonoBehaviour
     public void DeactivateBookUI()
     {
         _isActive = false;
-        foreach (var text in _smallPdfViewerScreen)
+        foreach (var panel in _smallPdfViewerScreen)
         {
-            text.SetActive(false);
+            panel.SetActive(false);
         }
 
         SetBigScreenPdfActive(false);
