@@ -414,7 +414,7 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         // Shadows the root field; here it means the scroll view.
         var root = navScrollView;
 
-        void CaptureStuff(PointerDownEvent evt, VisualElement visualElement)
+        void OnDown(PointerDownEvent evt, VisualElement visualElement)
         {
             if (evt.button == (int)MouseButton.LeftMouse)
             {
@@ -481,7 +481,7 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         {
             // TrickleDown catches the press on the way down, before the button handles it.
             child.RegisterCallback<PointerDownEvent>(
-                (evt) => CaptureStuff(evt, child), TrickleDown.TrickleDown);
+                (evt) => OnDown(evt, child), TrickleDown.TrickleDown);
             child.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
             child.RegisterCallback<PointerUpEvent>(
                 (evt) => OnUp(evt, child), TrickleDown.NoTrickleDown);
@@ -489,7 +489,7 @@ public class ChapterUIDocManagerParent : MonoBehaviour
 
         // Calls on parent only
         root.RegisterCallback<PointerDownEvent>(
-            (evt) => CaptureStuff(evt, root), TrickleDown.NoTrickleDown);
+            (evt) => OnDown(evt, root), TrickleDown.NoTrickleDown);
         root.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
         root.RegisterCallback<PointerUpEvent>(
             (evt) => OnUp(evt, root), TrickleDown.NoTrickleDown);
