@@ -104,9 +104,9 @@ public class MenuBarController : MonoBehaviour
 
     // ---------------- VIDEO ----------------
 
-    private void VideoManager_OnVideoAvailablilityCheck(bool obj)
+    private void VideoManager_OnVideoAvailablilityCheck(bool isAvailable)
     {
-        bookVideoBtn.style.visibility = obj ? Visibility.Visible : Visibility.Hidden;
+        bookVideoBtn.style.visibility = isAvailable ? Visibility.Visible : Visibility.Hidden;
     }
 
     private void OnMenuSceneClick()
