@@ -112,7 +112,7 @@ namespace Biology.BIOF_CHA_02
             if (!videoPlayer || !videoPlayer.clip) return 0f;
             // The fractional part is truncated, so a 95.7 s clip reports 95 and the slider cannot
             // seek into the final partial second.
-            return (float)(int)videoPlayer.clip.length;
+            return (int)videoPlayer.clip.length;
         }
 
         private void UpdateButtonImage(bool isPlaying)
