@@ -411,8 +411,7 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         if (navScrollView == null)
             return;
 
-        // Shadows the root field; here it means the scroll view.
-        var root = navScrollView;
+        var scrollView = navScrollView;
 
         void OnDown(PointerDownEvent evt, VisualElement visualElement)
         {
@@ -488,11 +487,11 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         }
 
         // Calls on parent only
-        root.RegisterCallback<PointerDownEvent>(
-            (evt) => OnDown(evt, root), TrickleDown.NoTrickleDown);
-        root.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
-        root.RegisterCallback<PointerUpEvent>(
-            (evt) => OnUp(evt, root), TrickleDown.NoTrickleDown);
+        scrollView.RegisterCallback<PointerDownEvent>(
+            (evt) => OnDown(evt, scrollView), TrickleDown.NoTrickleDown);
+        scrollView.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
+        scrollView.RegisterCallback<PointerUpEvent>(
+            (evt) => OnUp(evt, scrollView), TrickleDown.NoTrickleDown);
     }
 
 }
