@@ -387,9 +387,9 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         leftSubMenu.style.left = new Length(20, LengthUnit.Percent);
     }
 
-    protected void SetRightSubMenuVisualElementOffset(VisualElement leftSubMenu)
+    protected void SetRightSubMenuVisualElementOffset(VisualElement rightSubMenu)
     {
-        leftSubMenu.style.right = new Length(5, LengthUnit.Percent);
+        rightSubMenu.style.right = new Length(5, LengthUnit.Percent);
     }
 
     protected void SetMainMenuVisualElementOffset(VisualElement mainMenu)
