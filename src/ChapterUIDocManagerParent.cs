@@ -387,9 +387,9 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         leftSubMenu.style.left = new Length(20, LengthUnit.Percent);
     }
 
-    protected void SetRightSubMenuVisualElementOffset(VisualElement leftSubMenu)
+    protected void SetRightSubMenuVisualElementOffset(VisualElement rightSubMenu)
     {
-        leftSubMenu.style.right = new Length(5, LengthUnit.Percent);
+        rightSubMenu.style.right = new Length(5, LengthUnit.Percent);
     }
 
     protected void SetMainMenuVisualElementOffset(VisualElement mainMenu)
@@ -411,10 +411,9 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         if (navScrollView == null)
             return;
 
-        // Shadows the root field; here it means the scroll view.
-        var root = navScrollView;
+        var scrollView = navScrollView;
 
-        void CaptureStuff(PointerDownEvent evt, VisualElement visualElement)
+        void OnDown(PointerDownEvent evt, VisualElement visualElement)
         {
             if (evt.button == (int)MouseButton.LeftMouse)
             {
@@ -481,18 +480,18 @@ public class ChapterUIDocManagerParent : MonoBehaviour
         {
             // TrickleDown catches the press on the way down, before the button handles it.
             child.RegisterCallback<PointerDownEvent>(
-                (evt) => CaptureStuff(evt, child), TrickleDown.TrickleDown);
+                (evt) => OnDown(evt, child), TrickleDown.TrickleDown);
             child.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
             child.RegisterCallback<PointerUpEvent>(
                 (evt) => OnUp(evt, child), TrickleDown.NoTrickleDown);
         }
 
         // Calls on parent only
-        root.RegisterCallback<PointerDownEvent>(
-            (evt) => CaptureStuff(evt, root), TrickleDown.NoTrickleDown);
-        root.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
-        root.RegisterCallback<PointerUpEvent>(
-            (evt) => OnUp(evt, root), TrickleDown.NoTrickleDown);
+        scrollView.RegisterCallback<PointerDownEvent>(
+            (evt) => OnDown(evt, scrollView), TrickleDown.NoTrickleDown);
+        scrollView.RegisterCallback<PointerMoveEvent>(OnMove, TrickleDown.NoTrickleDown);
+        scrollView.RegisterCallback<PointerUpEvent>(
+            (evt) => OnUp(evt, scrollView), TrickleDown.NoTrickleDown);
     }
 
 }
